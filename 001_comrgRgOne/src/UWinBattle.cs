@@ -1,0 +1,904 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using UnityEngine;
+
+namespace com.rg.RgOne
+{
+    public partial class UWinBattle : UWin
+    {
+        #region 刷新 强化 材料
+        /// <summary>
+        /// Rebuilds the upgrade-material strip for the item at mCurExpendShow. The container is
+        /// destroyed and recreated on every call, so old icons never pile up.
+        /// </summary>
+        public void RefreshNeedCont()
+        {
+            RefreshExpendMsg();
+
+            tExNeedCont = UtilG.Destory<RgContainer>(tExNeedCont);
+            tExNeedCont = RgCreator.CreateContainer(tBgDown.tf, "tExNeedCont", 50f, 0f, tBgDown.Depth + 1);
+
+            // An empty material list means the item is already at full level. In that case
+            // mCanExpend is left unchanged and returns without being set.
+            if (Dt.inst.dMake.ts[mCurExpendShow].info.Count == 0)
+            {
+                RgLabel roView = RgCreator.CreateText(tExNeedCont, "道具已达到满级", -50f, 0f, tBgDown.Depth + 1, 30, UIWidget.Pivot.Center, true);
+                roView.SetColor(2270901503u);
+                return;
+            }
+            else
+            {
+                RgLabel roView = RgCreator.CreateText(tExNeedCont, "升级材料", -280f, 0f, tBgDown.Depth + 1, 30, UIWidget.Pivot.Center, true);
+                roView.SetColor(2270901503u);
+                // Starts as true and is set to false by any material whose count is short, so
+                // upgrading is allowed only when every material is sufficient.
+                mCanExpend = true;
+            }
+            for (int i = 0; i < Dt.inst.dMake.ts[mCurExpendShow].info.Count; i++)
+            {
+                // Centres N slots 150 apart. For N=3 the x values are -150, 0 and 150.
+                RgSprite c_sp = RgCreator.CreateSprite(tExNeedCont, "internalNGUI/Atlas/Base5/Base5", "g5_3", (-75 * (Dt.inst.dMake.ts[mCurExpendShow].info.Count - 1)) + 150 * i, 0f, 1, UIWidget.Pivot.Center);
+                UtilUI.WinScaleEffect2(null, c_sp);
+
+                RDMake.Info data = Dt.inst.dMake.ts[mCurExpendShow].info[i];
+                obdelin.CONFIG_ITEM idata = GetItemDataByID(data.i);
+                RgSprite item_icon = RgCreator.CreateSprite(c_sp.tf, "externalNGUI/Atlas/Item/Item" + idata.iconteam, idata.icon, 0f, 0f, c_sp.Depth + 1, UIWidget.Pivot.Center);
+                item_icon.SetWH(90f, 90f);
+                // The closure captures data and idata, which are declared inside the loop, so each
+                // slot's click shows its own "have/need" counts.
+                c_sp.GetEventLis(true).onClick += delegate (GameObject _go)
+                {
+                    UWinTool.ConfirmWinForItem(mWinCont, "道具不足", idata, null, false, data.n + "/" + data.an, "确定");
+                };
+
+                RgLabel n_num = RgCreator.CreateText(c_sp.tf, data.an.ToString(), 47f, -55f, c_sp.Depth + 2, 20, UIWidget.Pivot.Right);
+                n_num.SetColor(0x2BA9D2FFu);
+                n_num.SetOutline(Color.white);
+                // Laid out right-to-left: the "n/" label is placed to the left of the needed-count
+                // label using that label's width.
+                RgLabel a_num = RgCreator.CreateText(c_sp.tf, data.n + "/", 47f - n_num.Width, -55f, c_sp.Depth + 2, 20, UIWidget.Pivot.Right);
+                a_num.SetColor(0x2BA9D2FFu);
+                a_num.SetOutline(Color.white);
+                if (data.n < data.an)
+                {
+                    a_num.SetColor(0x727272FFu);
+                    mCanExpend = false;
+                    RgSprite c_bg = RgCreator.CreateSprite(c_sp.tf, "internalNGUI/Atlas/Base/Base", "bg_white", 0f, 0f, c_sp.Depth + 2, UIWidget.Pivot.Center);
+                    c_bg.SetStyle(UIBasicSprite.Type.Sliced);
+                    c_bg.SetWH(100, 130);
+                    c_bg.SetColor(0x727272FFu);
+                }
+            }
+        }
+        #endregion
+        #region 刷新 强化 信息
+        public void RefreshExpendMsg()
+        {
+            // mExpendDatas is rebuilt to match Dt.inst.dMake.ts index for index, so mCurExpendShow
+            // must be a valid index into ts.
+            mExpendDatas.Clear();
+            for (int i = 0; i < Dt.inst.dMake.ts.Count; i++)
+            {
+                mExpendDatas.Add(GetMakeDataByID(Dt.inst.dMake.ts[i].i));
+            }
+            tExItemName.Text = MultiLanguage.inst.Format(mExpendDatas[mCurExpendShow].name);
+            tExItemDesc.Text = MultiLanguage.inst.Format(mExpendDatas[mCurExpendShow].desc);
+            if (tExItemHd != null)
+            {
+                tExItemHd = UtilG.Destory<RgSprite>(tExItemHd);
+            }
+            tExItemHd = RgCreator.CreateSprite(tItemHdBg.tf, "externalNGUI/Atlas/Item/Item" + mExpendDatas[mCurExpendShow].iconteam, mExpendDatas[mCurExpendShow].icon, 0f, 0f, tItemHdBg.Depth + 1, UIWidget.Pivot.Center);
+            tExItemHd.SetWH(90f, 90f);
+            UtilUI.WinScaleEffect2(null, tExItemHd);
+        }
+        #endregion
+        public void BreadDown(int downBNum, bool isDead = false)
+        {
+            // "3002i" is the bread entry in mBagItems. Nothing changes when there is no bread. The
+            // bag count and MazeMgr's count are reduced by the same amount to keep them in step.
+            if (mBagItems.ContainsKey("3002i") && mBagItems["3002i"].mNum > 0)
+            {
+                if (!isDead)
+                {
+                    mBagItems["3002i"].mNum -= downBNum;
+                    MazeMgr.inst.mBreadNum -= downBNum;
+                }
+                else
+                {
+                    // On death, half the bread is lost, rounded down by integer division: 7
+                    // becomes 4 left, and a single loaf is not lost at all.
+                    int _num = mBagItems["3002i"].mNum / 2;
+                    mBagItems["3002i"].mNum -= _num;
+                    MazeMgr.inst.mBreadNum -= _num;
+                }
+                // A normal reduction can take the count below zero. The entry is removed once it
+                // reaches zero or less, so ContainsKey then means there is some bread.
+                if (mBagItems["3002i"].mNum <= 0)
+                {
+                    mBagItems.Remove("3002i");
+                }
+                RefreshMazeMsg();
+            }
+        }
+
+        public void ReFreshBread()
+        {
+            if (mBagItems.ContainsKey("3002i") && mBagItems["3002i"].mNum > 0)
+            {
+                // Re-syncs the maze count from the bag, with no bread meaning 0.
+                MazeMgr.inst.mBreadNum = mBagItems["3002i"].mNum;
+            }
+            else
+            {
+                MazeMgr.inst.mBreadNum = 0;
+            }
+            RefreshMazeMsg();
+        }
+
+        public void OpenGirls()
+        {
+            // The team panel and the items panel are mutually exclusive, so opening one closes the
+            // other. The content is shown only after the background's scale effect finishes.
+            CloseMake();
+            if (mItemsCont.active)
+            {
+                CloseItems();
+            }
+            if (mGirlsCont.active)
+            {
+                return;
+            }
+            mGirlsBg.active = true;
+            UtilUI.WinScaleEffect2(null, mGirlsBg, delegate
+            {
+                mGirlsCont.active = true;
+            });
+        }
+
+        public void CloseGirls()
+        {
+            mGirlsCont.active = false;
+            mGirlsBg.active = false;
+        }
+
+        public void OpenItems()
+        {
+            CloseMake();
+            if (mGirlsCont.active)
+            {
+                CloseGirls();
+            }
+            if (mItemsCont.active)
+            {
+                return;
+            }
+            foreach (KeyValuePair<int, ItemForBattle> item in mItems)
+            {
+                item.Value.RefreshNum();
+            }
+            mItemsBg.active = true;
+            UtilUI.WinScaleEffect2(null, mItemsBg, delegate
+            {
+                mItemsCont.active = true;
+            });
+        }
+
+        public void CloseItems()
+        {
+            mItemsCont.active = false;
+            mItemsBg.active = false;
+        }
+        public void CloseMakeTeam(GameObject _go)
+        {
+            SetSceneCam(true);
+            // Clears the pluses, tasks and sprites owned by this screen so that timers and wink
+            // tasks do not outlive the team container.
+            if (mItemPluses != null)
+            {
+                mItemPluses.Clear();
+            }
+            if (mMonsterEyeTask != null)
+            {
+                TalkMgr.inst.StopWinkTask(mMonsterEyeTask);
+                TalkMgr.inst.mWinkEyes.Remove(mMonsterActorID);
+            }
+            if (mMonsterFloatTask != null)
+            {
+                TaskManager.inst.StopTask(mMonsterFloatTask);
+                mMonsterFloatTask = null;
+            }
+            if (mPowerTimeCount != null)
+            {
+                TaskManager.inst.StopTask(mPowerTimeCount);
+                mPowerTimeCount = null;
+            }
+            if (mShowMonster != null)
+            {
+                mShowMonster = UtilG.Destory<RgSprite>(mShowMonster);
+            }
+            mTeamCont = UtilG.Destory<RgContainer>(mTeamCont);
+			
+			UMain.mr.newBoard.CantInputForUI();
+        }
+
+        public void RefreshHadItemNum()
+        {
+            tMaxItems.Text = mNowHadItemNum + "/" + MAX_UPITEM_NUM;
+        }
+
+        public void PutMagicGirlUp(GameObject _go)
+        {
+            // Does nothing once CAN_UPGIRL_NUM members are on the team.
+            if (mNowHadMagicGirlNum < CAN_UPGIRL_NUM)
+            {
+                mShuoldCheckFetteShow = true;
+                MagicGirlForBattle _girl = (MagicGirlForBattle)RgView.GetListener(_go).parameter;
+                PutUp(_girl);
+            }
+        }
+
+        public void PutUp(MagicGirlForBattle m, bool hasUE = true)
+        {
+            RemoveGirlFromList(m);
+            AddGirlToSelect(m,hasUE);
+            // The count and the list must change together, because RefreshMsg reads
+            // mMagicGirlsList.
+            mNowHadMagicGirlNum++;
+            UnitSort();
+            mMagicGirlsList.Add(m.mBattleData);
+            RefreshMsg();
+        }
+
+        public void GetMagicGirlDown(GameObject _go)
+        {
+            if (!mGirlsCont.active)
+            {
+                OpenGirls();
+                return;
+            }
+            if (mNowHadMagicGirlNum > 0)
+            {
+                MagicGirlForBattle _girl = (MagicGirlForBattle)RgView.GetListener(_go).parameter;
+                RemoveGirlFromSelect(_girl);
+                AddGirlToList(_girl);
+                mNowHadMagicGirlNum--;
+                UnitSort();
+                // The loop removes matching entries while moving forward, so an entry directly
+                // after a removed one is skipped. This is correct only while each mid appears
+                // once.
+                for (int i = 0; i < mMagicGirlsList.Count; i++)
+                {
+                    if (mMagicGirlsList[i].mid == _girl.mBattleData.mid)
+                    {
+                        mMagicGirlsList.RemoveAt(i);
+                    }
+                }
+                RefreshMsg();
+            }
+        }
+
+        public void RemoveGirlFromList(MagicGirlForBattle m)
+        {
+    
+            m.mBg.active = false;
+        }
+
+        public void AddGirlToSelect(MagicGirlForBattle m, bool hasUE)
+        {
+            // Fills the first free slot, one with no cloth texture. When every slot is taken the
+            // member is added to nothing, while the caller still increments the count.
+            for (int i = 0; i < mSelectedGirls.Length; i++)
+            {
+                if (mSelectedGirls[i].mClothTex == null)
+                {
+                    mSelectedGirls[i] = new MagicGirlForBattle(i, this, true, m.mNetdata, true,hasUE);
+                    break;
+                }
+            }
+        }
+
+        public void RemoveGirlFromSelect(MagicGirlForBattle m)
+        {
+            for (int i = 0; i < mGirls.Count; i++)
+            {
+                // Finds the member paired with the one being removed and hides or reassigns its
+                // pairing mark. The index of the slot picks the colour of that member's mark.
+                if (mGirls[i].mBattleData.mdata.ID == m.mFetteID)
+                {
+                    if (mGirls[i].mBg.active)
+                    {
+                        mGirls[i].mFette.active = false;
+                    }
+                    else
+                    {
+                        for (int j = 0; j < mSelectedGirls.Length; j++)
+                        {
+                            if (mSelectedGirls[j].mBattleData != null && mSelectedGirls[j].mBattleData.mdata.ID == mGirls[i].mBattleData.mdata.ID)
+                            {
+                                string _spName = string.Empty;
+                                switch (j)
+                                {
+                                    case 0:
+                                        _spName = "battle_rh";
+                                        break;
+                                    case 1:
+                                        _spName = "battle_oh";
+                                        break;
+                                    case 2:
+                                        _spName = "battle_ph";
+                                        break;
+                                    case 3:
+                                        _spName = "battle_bh";
+                                        break;
+                                    case 4:
+                                        _spName = "battle_yh";
+                                        break;
+                                    default:
+                                        break;
+                                }
+                                mSelectedGirls[j].mFette.mUISprite.spriteName = _spName;
+                            }
+                        }
+                    }
+                    break;
+                }
+            }
+            // Destroying the cloth texture is what frees the slot for AddGirlToSelect.
+            m.mClothTex = UtilG.Destory<RgTexture>(m.mClothTex);
+        }
+
+        public void AddGirlToList(MagicGirlForBattle m)
+        {
+            for (int i = 0; i < mGirls.Count; i++)
+            {
+                if (mGirls[i].mBattleData.mdata.ID == m.mBattleData.mdata.ID && !mGirls[i].mBg.active)
+                {
+                    mGirls[i].mBg.active = true;
+                    mGirls[i].mFette.active = false;
+                }
+            }
+            // Restores the pairing marks on listed members whose partner is still selected,
+            // copying the partner slot's sprite.
+            for (int i = 0; i < mSelectedGirls.Length; i++)
+            {
+                if (mSelectedGirls[i].mClothTex != null)
+                {
+                    for (int j = 0; j < mGirls.Count; j++)
+                    {
+                        if (mSelectedGirls[i].mBattleData.mdata.ID == mGirls[j].mFetteID)
+                        {
+                            mGirls[j].mFette.mUISprite.spriteName = mSelectedGirls[i].mFette.mUISprite.spriteName;
+                            mGirls[j].mFette.active = true;
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+
+        public void UnitSort()
+        {
+            int _girlIndex = 0;
+            foreach (MagicGirlForBattle _girl in mGirls)
+            {
+                if (_girl.mBg.active)
+                {
+                    // Five-column grid with 115 px spacing and 110 px rows. Index 6 goes to (-115,
+                    // -50). Only visible members take a position.
+                    _girl.mBg.SetTweenTowardPos(-230 + (_girlIndex % 5) * 115, 60 - (_girlIndex / 5) * 110, 0.3f, UITweener.Style.Once, UITweener.Method.EaseOut);
+                    
+                    _girl.ShowMsg(mBattleHeadType);
+                    _girlIndex++;
+                }
+            }
+        }
+
+        public void SelectItemSort()
+        {
+            int _itemIndex = 0;
+            foreach (KeyValuePair<int, ItemForBattle> item in mSelectItems)
+            {
+                if (item.Value.mIcon.active)
+                {
+                    // Three-column grid of selected items. The first _itemIndex plus slots are
+                    // hidden, so the pluses only mark empty slots.
+                    item.Value.mIcon.SetTweenTowardPos(-65 + ((_itemIndex % 3) * 65), 110 - ((_itemIndex / 3) * 70), 0.3f, UITweener.Style.Once, UITweener.Method.EaseOut);
+                    _itemIndex++;
+                }
+            }
+            for (int i = 0; i < mItemPluses.Count; i++)
+            {
+                if (i < _itemIndex)
+                {
+                    mItemPluses[i].active = false;
+                }
+                else
+                {
+                    mItemPluses[i].active = true;
+                }
+            }
+        }
+
+        public void UnSelItemSort()
+        {
+            int _itemIndex = 0;
+            foreach (KeyValuePair<int, ItemForBattle> item in mItems)
+            {
+                if (item.Value.mBg.active)
+                {
+                    // Four-column grid of the items not yet taken. Hidden, used-up items keep no
+                    // place in the grid.
+                    item.Value.mBg.SetTweenTowardPos(-165 + (_itemIndex % 4) * 110, 55 - (_itemIndex / 4) * 110, 0.3f, UITweener.Style.Once, UITweener.Method.EaseOut);
+                    _itemIndex++;
+                }
+            }
+        }
+
+        public void PutItemUp(GameObject _go)
+        {
+            if (mNowHadItemNum < MAX_UPITEM_NUM)
+            {
+                ItemForBattle _item = (ItemForBattle)RgView.GetListener(_go).parameter;
+                // Refuses a new item type once MAX_ITEM_TYPE types are held. More of a type
+                // already chosen can still be added.
+                if ((mNowHasItemType >= MAX_ITEM_TYPE && !mSelectItems.ContainsKey(_item.mid)) || mNowHadItemNum >= MAX_UPITEM_NUM)
+                {
+                    return;
+                }
+                StartPutItemUp(_item, 1);
+            }
+            else
+            {
+                UWinTool.ShowTextPrompt(UMain.mr, "背包已满");
+            }
+        }
+
+        public void StartPutItemUp(ItemForBattle i, int num)
+        {
+            RemoveItemFromList(i, num);
+            AddItemToSelect(i, num);
+            RefreshHadItemNum();
+        }
+
+        public void GetItemDown(GameObject _go)
+        {
+            if (!mItemsCont.active)
+            {
+                OpenItems();
+                return;
+            }
+            if (_go == null)
+            {
+                return;
+            }
+            ItemForBattle _item = (ItemForBattle)RgView.GetListener(_go).parameter;
+            RemoveItemFromSelect(_item);
+            AddItemToList(_item);
+            // The total count drops by one, matching RemoveItemFromSelect's default num of 1.
+            mNowHadItemNum--;
+            RefreshHadItemNum();
+        }
+
+
+        public void RemoveItemFromList(ItemForBattle i, int num)
+        {
+            if (mItems.ContainsKey(i.mid))
+            {
+                ItemForBattle _item = mItems[i.mid];
+                // An item whose count reaches zero or less is hidden rather than removed, so
+                // AddItemToList can show it again later.
+                if (_item.mBattleData.mNum > 0)
+            {
+                    _item.mBattleData.mNum -= num;
+                    _item.RefreshNum();
+                    if (_item.mBattleData.mNum <= 0)
+                    {
+                        _item.mBg.active = false;
+                        UnSelItemSort();
+                    }
+                }
+            }
+        }
+
+        public void AddItemToSelect(ItemForBattle i, int num)
+        {
+            if (!mSelectItems.ContainsKey(i.mid))
+            {
+                // The new item's slot index is the dictionary count, so indices can repeat after
+                // items are removed. SelectItemSort positions items by visible order anyway.
+                mSelectItems.Add(i.mid, new ItemForBattle(mSelectItems.Count, this, true, i.mid, num));
+                mNowHasItemType++;
+            }
+            else
+            {
+                mSelectItems[i.mid].mBattleData.mNum += num;
+                mSelectItems[i.mid].RefreshNum();
+            }
+            mNowHadItemNum += num;
+            SelectItemSort();
+        }
+
+        public void RemoveItemFromSelect(ItemForBattle i,int num = 1)
+        {
+            if (i.mBattleData.mNum > 0)
+            {
+                i.mBattleData.mNum -= num;
+                i.RefreshNum();
+                // Once the last unit is taken off, the icon is destroyed and the type count is
+                // reduced.
+                if (i.mBattleData.mNum <= 0)
+                {
+                    i.mIcon = UtilG.Destory<RgSprite>(i.mIcon);
+                    mSelectItems.Remove(i.mid);
+                    if (mSelectItems.Count==0)
+                    {
+                        mSelectItems.Clear();
+                    }
+                    mNowHasItemType--;
+                }
+            }
+            SelectItemSort();
+        }
+
+        public void AddItemToList(ItemForBattle i)
+        {
+            if (mItems.ContainsKey(i.mid))
+            {
+                if (!mItems[i.mid].mBg.active)
+                {
+                    mItems[i.mid].mBg.active = true;
+                }
+                mItems[i.mid].mBattleData.mNum += 1;
+                mItems[i.mid].RefreshNum();
+            }
+            else
+            {
+                mItems.Add(i.mid, new ItemForBattle(mItems.Count, this, false, i.mid, 1));
+            }
+            UnSelItemSort();
+        }
+
+        public void RefreshMsg()
+        {
+            float _mark = 0f;
+            float _markDown = 0f;
+            for (int i = 0; i < mMagicGirlsList.Count; i++)//我方人员
+            {
+                float _atk = mMagicGirlsList[i].mBaseAtk;
+                _mark += mMagicGirlsList[i].mBaseHp;
+                for (int j = 0; j < mMagicGirlsList.Count; j++)//精灵合击
+                {
+                    // Pairing bonus: fette holds "partnerID,percent". If the partner is also on
+                    // the team, this member's attack is multiplied by 1 + percent/100, e.g.
+                    // "1203,20" turns 500 into 600. A bonus percent that fails to parse gives no
+                    // change only if ConvertToFloat returns 0 on bad input.
+                    if (mMagicGirlsList[i].mdata.fette.Split(',')[0] == mMagicGirlsList[j].mdata.ID.ToString())
+                    {
+                        _atk *= 1 + UtilG.ConvertToFloat(mMagicGirlsList[i].mdata.fette.Split(',')[1]) / 100;
+                    }
+                }
+                _markDown+=_atk;
+            }
+            // Only the first member with captain data counts as captain, because the loop breaks
+            // after handling it. The bonus loops below start at index 1, so they assume the
+            // captain sits at index 0 and must not boost itself.
+            for (int i = 0; i < mMagicGirlsList.Count; i++)//计算队长
+            {
+                if (mMagicGirlsList[i].mcdata != null)
+                {
+                    #region 计算人物技能对队长属性克制
+                    // Maps the captain's leadera code to a nature value that members are matched
+                    // against. The value 5 means the skill affects the whole team rather than one
+                    // nature. An unknown or null code leaves n at -1, which matches no member, so
+                    // no captain bonus is added.
+                    int n = -1;
+                    string NatureString = mMagicGirlsList[i].mcdata.leadera;
+                    if (NatureString != null)
+                    {
+                        switch (NatureString)
+                        { 
+                            case "1":
+                                n = 3;
+                                break;
+                            case "2":
+                                n = 2;
+                                break;
+                            case "3":
+                                n = 1;
+                                break;
+                            case "4":
+                                n = 4;
+                                break;
+                            case "5":
+                                n = 5;
+                                break;
+                            default:
+                                Debug.Log("属性错误");
+                                break;
+                        }
+                    }
+                    else
+                    {
+                        Debug.Log("属性错误");
+                    }
+                    #endregion
+                    if (n == 5)
+                    {
+                        #region 计算人物技能对队长技能
+                        NatureString = mMagicGirlsList[i].mcdata.leaderid;
+                        if (NatureString != null)
+                        {
+                            switch (NatureString)
+                            {
+                                case "2001":
+                                    // Team-wide attack skill: adds leadernum percent of each other
+                                    // member's base attack to the shown total. For example,
+                                    // leadernum "10" with two others at 400 and 600 adds 100.
+                                    for (int j = 1; j < mMagicGirlsList.Count; j++)
+                                    {
+                                        _markDown += mMagicGirlsList[j].mBaseAtk * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
+                                    }
+                                    break;
+                                // 2002 changes only speed in the fight calculation, and speed is
+                                // not part of the shown totals, so nothing is added here.
+                                case "2002":
+                                    break;
+                                case "2003":
+                                    for (int j = 1; j < mMagicGirlsList.Count; j++)
+                                    {
+                                        _mark += mMagicGirlsList[j].mBaseHp * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
+                                    }                             
+                                    break;
+                                default:
+                                    Debug.Log("技能非全体效果");
+                                    break;
+                            }
+                        }
+                        else
+                        {
+                            Debug.Log("技能非全体效果");
+                        }
+                        #endregion
+                    }
+                    else
+                    {
+                        #region 计算人物技能对队长技能
+                        NatureString = mMagicGirlsList[i].mcdata.leaderid;
+                        // Single-nature skills only boost members whose nature equals n. The
+                        // 2008–2011 speed codes are left out here because speed is not displayed.
+                        for (int j = 1; j < mMagicGirlsList.Count; j++)
+                        {
+                            if (mMagicGirlsList[j].mdata.nature == n)
+                            {
+                                if (NatureString == "2004" || NatureString == "2005" || NatureString == "2006" || NatureString == "2007")
+                                {
+                                    _markDown += mMagicGirlsList[j].mBaseAtk * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
+                                }
+                                if (NatureString == "2012" || NatureString == "2013" || NatureString == "2014" || NatureString == "2015")
+                                {
+                                    _mark += mMagicGirlsList[j].mBaseHp * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
+
+                                }
+                            }
+                        }
+                        #endregion
+                    }                    
+                    break;
+                }
+            }
+            // Both totals are rounded up, so 1000.2 displays as 1001.
+            tMaxAtk.Text = Mathf.CeilToInt(_markDown).ToString();
+            tMaxHp.Text = Mathf.CeilToInt(_mark).ToString();
+            tDropPNum.Text = "出战人数：" + mMagicGirlsList.Count;
+            // One star is shown for each member on the team; any stars beyond the team count are
+            // hidden.
+            for (int i = 0; i < tDropStars.Count; i++)
+            {
+                if (i < mMagicGirlsList.Count)
+                {
+                    tDropStars[i].active = true;
+                }
+                else
+                {
+                    tDropStars[i].active = false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds combat stats from the base values on every call, so calling it repeatedly never
+        /// stacks bonuses. The order is fixed: reset, then the captain skill, then the shared
+        /// defence, dodge and hit values, then the pairing attack bonus. Because of this order, the
+        /// pairing multiplier applies on top of any captain attack boost. The list must not be
+        /// empty, because index 0 is read.
+        /// </summary>
+        public void ReFreshGirlsAtk(List<MagicGirlsForFight> mGirls)
+        {
+            #region 重置梦梦队员属性
+            for (int i = 0; i < mGirls.Count; i++)//我方人员
+            {
+                mGirls[i].matk = mGirls[i].mBaseAtk;
+                mGirls[i].mHp = mGirls[i].mBaseHp;
+                mGirls[i].mSpd = mGirls[i].mBaseSpd;
+                mGirls[i].mBaoji = mGirls[i].mBaseBaoji;
+                mGirls[i].mShanbi = mGirls[i].mBaseShanbi;
+                mGirls[i].mMingzhong = mGirls[i].mBaseMingzhong;
+                mGirls[i].mFangyu = mGirls[i].mBaseFangyu;
+            }
+            #endregion
+            #region 梦梦属性设置
+
+            #region 梦梦队长技能
+            for (int i = 0; i < mGirls.Count; i++)//我方人员
+            {
+                if (mGirls[i].mcdata!=null)
+                {
+                    #region 计算梦梦队长对各个梦梦属性克制
+                    int n = -1;
+                    string NatureString = mGirls[i].mcdata.leadera;
+                    if (NatureString!=null)
+                    {
+                        switch (NatureString)
+                        {
+                            case "1":
+                                n = 3;
+                                break;
+                            case "2":
+                                n = 2;
+                                break;
+                            case "3":
+                                n = 1;
+                                break;
+                            case "4":
+                                n = 4;
+                                break;
+                            case "5":
+                                n = 5;
+                                break;
+                            default:
+                                Debug.Log("属性错误");
+                                break;
+                        }
+                    }
+                    else
+                    {
+                        Debug.Log("属性错误");
+                    }
+                    #endregion
+                    if (n == 5)
+                    {
+                        #region 梦梦队长对全体技能
+                        NatureString = mGirls[i].mcdata.leaderid;
+                        if (NatureString != null)
+                        {
+                            switch (NatureString)
+                            {
+                                case "2001":
+                                    for (int j = 1; j < mGirls.Count; j++)
+                                    {
+                                        // Fight bonuses multiply the stat, e.g. leadernum "15"
+                                        // turns 200 into 230. This differs from the preview, which
+                                        // adds a percent of base attack or base health. The two
+                                        // agree for one bonus, but the pairing bonus then
+                                        // compounds in the fight only.
+                                        mGirls[j].matk *= 1 + UtilG.ConvertToFloat(mGirls[i].mcdata.leadernum) / 100;
+                                    }
+                                    break;
+                                case "2002":
+                                    for (int j = 1; j < mGirls.Count; j++)
+                                    {
+                                        mGirls[j].mSpd *= 1 + UtilG.ConvertToFloat(mGirls[i].mcdata.leadernum) / 100;
+                                    }
+                                    break;
+                                case "2003":
+                                    for (int j = 1; j < mGirls.Count; j++)
+                                    {
+                                        mGirls[j].mHp *= 1 + UtilG.ConvertToFloat(mGirls[i].mcdata.leadernum) / 100;
+                                    }
+                                    break;
+                                case "2016":
+                                    for (int j = 1; j < mGirls.Count; j++)
+                                    {
+                                        mGirls[j].mFangyu *= 1 + UtilG.ConvertToFloat(mGirls[i].mcdata.leadernum) / 100;
+                                    }
+                                    break;
+                                case "2017":
+                                    for (int j = 1; j < mGirls.Count; j++)
+                                    {
+                                        mGirls[j].mBaoji *= 1 + UtilG.ConvertToFloat(mGirls[i].mcdata.leadernum) / 100;
+                                    }
+                                    break;
+                                case "2018":
+                                    for (int j = 1; j < mGirls.Count; j++)
+                                    {
+                                        mGirls[j].mShanbi *= 1 + UtilG.ConvertToFloat(mGirls[i].mcdata.leadernum) / 100;
+                                    }
+                                    break;
+                                case "2019":
+                                    for (int j = 1; j < mGirls.Count; j++)
+                                    {
+                                        mGirls[j].mMingzhong *= 1 + UtilG.ConvertToFloat(mGirls[i].mcdata.leadernum) / 100;
+                                    }
+                                    break;
+                                default:
+                                    Debug.Log("技能非全体效果");
+                                    break;
+                            }
+                        }
+                        else
+                        {
+                            Debug.Log("技能非全体效果");
+                        }
+                        #endregion
+                    }
+                    else
+                    {
+                        #region 梦梦队长对固定梦梦技能
+                        NatureString = mGirls[i].mcdata.leaderid;
+                        for (int j = 1; j < mGirls.Count; j++)
+                        {
+                            if (mGirls[j].mdata.nature == n)
+                            {
+                                if (NatureString == "2004" || NatureString == "2005" || NatureString == "2006" || NatureString == "2007")
+                                {
+                                    mGirls[j].matk *= 1 + UtilG.ConvertToFloat(mGirls[i].mcdata.leadernum) / 100;
+                                }
+                                if (NatureString == "2008" || NatureString == "2009" || NatureString == "2010" || NatureString == "2011")
+                                {
+                                    mGirls[j].mSpd *= 1 + UtilG.ConvertToFloat(mGirls[i].mcdata.leadernum) / 100;
+                                }                                   
+                                if (NatureString == "2012" || NatureString == "2013" || NatureString == "2014" || NatureString == "2015")
+                                {
+                                    mGirls[j].mHp *= 1 + UtilG.ConvertToFloat(mGirls[i].mcdata.leadernum) / 100;
+                                    
+                                }
+                            }
+                        }
+                        #endregion
+                    }                    
+                    break;
+                }
+            }
+            #endregion
+            #endregion
+            #region　战斗管理器数值对于梦梦数值设置
+            // The battle manager's defence, dodge and hit start from the captain at index 0. Each
+            // other member adds 10% of their own value, e.g. 100 + 0.1*(80+60) = 114. These values
+            // are read after the captain boosts are applied.
+            BattleMgr.inst.mFangyu = mGirls[0].mFangyu;
+            BattleMgr.inst.mShanbi = mGirls[0].mShanbi;
+            BattleMgr.inst.mMingzhong = mGirls[0].mMingzhong;
+
+            if (mGirls.Count > 1)
+            {
+                for (int i = 1; i < mGirls.Count; i++)
+                {
+                    BattleMgr.inst.mShanbi += mGirls[i].mShanbi*0.1f;
+                    BattleMgr.inst.mMingzhong += mGirls[i].mMingzhong * 0.1f;
+                    BattleMgr.inst.mFangyu += mGirls[i].mFangyu * 0.1f;
+                }
+            }
+            #endregion
+            #region　锁队状态
+            // The team's maximum HP is the sum of every member's health after boosts, rounded up.
+            float PlayerHps = 0;
+            for (int i = 0; i < mGirls.Count; i++)//我方人员
+            {
+                #region 精灵合击
+                for (int j = 0; j < mGirls.Count; j++)//精灵合击
+                {
+                    if (mGirls[i].mdata.fette.Split(',')[0] == mGirls[j].mdata.ID.ToString())
+                    {
+                        mGirls[i].matk *= 1 + UtilG.ConvertToFloat(mGirls[i].mdata.fette.Split(',')[1]) / 100;
+                    }
+                }
+                #endregion
+                PlayerHps += mGirls[i].mHp;//计算所有队员 的当前HP
+            }
+            mMaxHp = Mathf.CeilToInt(PlayerHps);
+            #endregion
+        }
+    }
+}
