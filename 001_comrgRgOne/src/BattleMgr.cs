@@ -2,12 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using obdelin;
-using rg_proto;
-using IxvoDex.AI;
-using IxvoDex.AssetBundles;
-using IxvoDex.ECS;
 using UnityEngine;
-using ui_canvors_define;
 
 namespace com.rg.RgOne
 {

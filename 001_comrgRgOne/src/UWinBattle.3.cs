@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using rg_battle_layout;
 using obdelin;
-using rg_proto;
 using UnityEngine;
 using Random = System.Random;
 
@@ -394,7 +392,7 @@ namespace com.rg.RgOne
                 }
                 else if (mIsAnLei)
                 {
-                    if (BattleMgr.inst.mBattleForm == FORM_isNormal.boss)
+                    if (BattleMgr.inst.mBattleForm == BattleMgr.BattleForm.Battle)
                     {
                         RgNetwork.SendHttp(mRt, "action", "&key=k14&d=" + _ids);
                     }
@@ -406,7 +404,7 @@ namespace com.rg.RgOne
                 }
                 else
                 {
-                    if (BattleMgr.inst.mBattleForm == FORM_isNormal.boss)
+                    if (BattleMgr.inst.mBattleForm == BattleMgr.BattleForm.Battle)
                     {
                         RgNetwork.SendHttp(mRt, "action", "&key=k1&b=" + MazeMgr.inst.mNowEventGrid.mCoordinate.x + "," + MazeMgr.inst.mNowEventGrid.mCoordinate.y + "&d=" + _ids);
                     }

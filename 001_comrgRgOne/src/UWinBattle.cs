@@ -8,6 +8,280 @@ namespace com.rg.RgOne
 {
     public partial class UWinBattle : UWin
     {
+        #region 字段 常量 与缺少的方法
+        // The rest of the class: its fields and constants, and the methods that the three parts call.
+        public const int CAN_UPGIRL_NUM = 5;//上阵魔女数(五种组合颜色)
+        public const int MAX_UPITEM_NUM = 20;//携带道具总数
+        public const int MAX_ITEM_TYPE = 9;//携带道具种类(选中道具 3x3)
+        private UMain mRt;
+
+        // Team screen: the girl list (mGirls in mGirlsCont) and the team slots (mSelectedGirls), the item
+        // list (mItems in mItemsCont) and the chosen items (mSelectItems), the team totals.
+        public RgContainer mTeamCont;
+        public RgContainer mGirlsCont;
+        private RgSprite mGirlsBg;
+        public RgContainer mItemsCont;
+        private RgSprite mItemsBg;
+        private List<MagicGirlForBattle> mGirls = new List<MagicGirlForBattle>();
+        private MagicGirlForBattle[] mSelectedGirls;
+        private int mNowHadMagicGirlNum;
+        private bool mShuoldCheckFetteShow;
+        private int mBattleHeadType;
+        private Dictionary<int, ItemForBattle> mItems = new Dictionary<int, ItemForBattle>();
+        private Dictionary<int, ItemForBattle> mSelectItems = new Dictionary<int, ItemForBattle>();
+        public List<FightItem> mSelectItemsList = new List<FightItem>();
+        private List<RgSprite> mItemPluses = new List<RgSprite>();
+        private int mNowHadItemNum;
+        private int mNowHasItemType;
+        private RgLabel tMaxItems, tMaxAtk, tMaxHp, tDropPNum;
+        private List<RgSprite> tDropStars = new List<RgSprite>();
+        private int mBreadNum;
+        public int mResBid;//面包店的建筑id
+        private RgSprite mShowMonster;
+        private int mMonsterActorID;
+        private ITask[] mMonsterEyeTask;
+        private ITask mMonsterFloatTask, mPowerTimeCount;
+
+        // Upgrade materials of the item at mCurExpendShow (Dt.inst.dMake.ts).
+        private RgSprite tBgDown, tItemHdBg, tExItemHd;
+        private RgLabel tExItemName, tExItemDesc;
+        private RgContainer tExNeedCont;
+        private int mCurExpendShow;
+        private bool mCanExpend;
+        private List<obdelin.CONFIG_ITEM> mExpendDatas = new List<obdelin.CONFIG_ITEM>();
+
+        // Maze HUD, bag and log.
+        private RgLabel tMazeBreadNum, tSearchNum, tGotNum, tVolume, tMiddleBag;
+        private List<RgLabel> mBagKeyList = new List<RgLabel>();
+        private int tNowBagHadNum, tNowSelectNum;
+        private Dictionary<string, FightItem> mBagItems;
+        public RgContainer mBagItemMask;
+        public UIScrollView mBagShowScrollView;
+        private RgSprite mLogBg, mLeaderActor, mActorMouth, mActorEye, mMazeActorFeelIcon;
+        private List<LogTextItem> mLogText = new List<LogTextItem>();
+        private ITask[] mLeaderWinTasks;
+        private obdelin.CONFIG_FIELD mFieldData, mActFieldData;
+
+        // Events and battles.
+        public RgContainer mWinCont;
+        private RgContainer mEventCont, mResultCont;
+        public obdelin.CONFIG_ENTRUST mNowE;
+        public List<MagicGirlsForFight> mMagicGirlsList = new List<MagicGirlsForFight>();
+        public List<FightMonster> mSendMonsters = new List<FightMonster>();
+        public int mMaxHp, mMaxEHp;
+        public bool isBattleOver = true;//没有进行中的战斗
+        public bool mIsAnLei;
+        private bool mHasSkip, isShowingItem, isShowingTeam;
+        private RgTexture tSceneeBg;
+        public RgTexture tBattleBg;
+        public RgContainer mTeamMsgCont;
+        public MagicGirlForMsg[] mTeamGirls;
+        public MagicGirlForMsg mTempGirl;
+        private ITask[] mWinkTasks;
+        private ITask mSoundTask, mGetBreadTask;
+        private ISubscriber mBattleEndSub, mChooseEndSub;
+        private Effect eForResult;
+        public RgSprite mItemBg;
+        public int mCurShowingItemID = -1;
+
+        // Loot (house drops, victory): the finds (mEventItems) and a working copy of the bag (mEventBagItems).
+        private RgContainer mDropCont;
+        private bool mGetSilver, mGetGold;
+        private Dictionary<string, ItemsForMaze> mEventItems, mEventBagItems;
+        public RgContainer mHouseEventMask, mHouseBagMask, mVicMask, mBagMask;
+        public UIScrollView mHouseEventScroll, mHouseBagScroll, mVicScrol, mBagScrol;
+        private RgLabel tBattleEndBagNum;
+
+        public override void Init(UMain _rt)
+        {
+            base.Init(_rt);
+            mRt = _rt;
+        }
+
+        /// <summary>
+        /// Hides the upgrade-materials panel, which shares the team screen with the girls and items panels.
+        /// </summary>
+        public void CloseMake()
+        {
+            if (tBgDown != null)
+            {
+                tItemHdBg.active = false;
+                tBgDown.active = false;
+            }
+        }
+
+        /// <summary>
+        /// The town's camera: here the home board, shown or hidden.
+        /// </summary>
+        public void SetSceneCam(bool on)
+        {
+            UMain.mr.newBoard.active = on;
+        }
+
+        /// <summary>
+        /// The maze map's camera (the map comes with the maze round; nothing to switch yet).
+        /// </summary>
+        public void SetMazeCam(bool on)
+        {
+        }
+
+        public obdelin.CONFIG_ITEM GetItemDataByID(int id)
+        {
+            return TableMgr.inst.GetItemData(id);
+        }
+
+        /// <summary>
+        /// The item row of an upgradable item (Dt.inst.dMake.ts[i].i).
+        /// </summary>
+        public obdelin.CONFIG_ITEM GetMakeDataByID(int id)
+        {
+            return TableMgr.inst.GetItemData(id);
+        }
+
+        /// <summary>
+        /// The enemies' counterpart of ReFreshGirlsAtk: finals from the bases, the leader's (index 0)
+        /// team-wide skill (mdata.leaderid, leadernum percent) on the others, the enemy defence, dodge and
+        /// hit as the leader's plus 10% of each other's, and mMaxEHp as the health summed and rounded up.
+        /// A monster row has no leadera, so there are no single-nature skills.
+        /// </summary>
+        public void RefreshMonstersAtk(List<FightMonster> monsters)
+        {
+            float tLeaderNum = 1 + UtilG.ConvertToFloat(monsters[0].mdata.leadernum) / 100;
+            float tHps = 0;
+            for (int i = 0; i < monsters.Count; i++)
+            {
+                FightMonster m = monsters[i];
+                m.matk = m.mBaseAtk;
+                m.mHp = m.mBaseHp;
+                m.mSpd = m.mBaseSpd;
+                m.mBaoji = m.mBaseBaoji;
+                m.mShanbi = m.mBaseShanbi;
+                m.mMingzhong = m.mBaseMingzhong;
+                m.mFangyu = m.mBaseFangyu;
+                if (i == 0)
+                {
+                    BattleMgr.inst.mEFangyu = m.mFangyu;
+                    BattleMgr.inst.mEShanbi = m.mShanbi;
+                    BattleMgr.inst.mEMingzhong = m.mMingzhong;
+                }
+                else
+                {
+                    switch (monsters[0].mdata.leaderid)
+                    {
+                        case "2001": m.matk *= tLeaderNum; break;
+                        case "2002": m.mSpd *= tLeaderNum; break;
+                        case "2003": m.mHp *= tLeaderNum; break;
+                        case "2016": m.mFangyu *= tLeaderNum; break;
+                        case "2017": m.mBaoji *= tLeaderNum; break;
+                        case "2018": m.mShanbi *= tLeaderNum; break;
+                        case "2019": m.mMingzhong *= tLeaderNum; break;
+                    }
+                    BattleMgr.inst.mEFangyu += m.mFangyu * 0.1f;
+                    BattleMgr.inst.mEShanbi += m.mShanbi * 0.1f;
+                    BattleMgr.inst.mEMingzhong += m.mMingzhong * 0.1f;
+                }
+                tHps += m.mHp;
+            }
+            mMaxEHp = Mathf.CeilToInt(tHps);
+        }
+
+        /// <summary>
+        /// A found item's tile (parameter: its key) moves one into the working bag, while the bag has room.
+        /// </summary>
+        public void PutEventItemInBag(GameObject go)
+        {
+            string key = (string)RgView.GetListener(go).parameter;
+            ItemsForMaze tFound = mEventItems[key];
+            RefreshNowSelectNum();
+            if (tNowSelectNum >= Dt.inst.dChoose.n)
+            {
+                UWinTool.ShowTextPrompt(UMain.mr, "背包已满");
+                return;
+            }
+            tFound.mBattleData.mNum--;
+            ShowItemNum(tFound);
+            if (mEventBagItems.ContainsKey(key))
+            {
+                mEventBagItems[key].mBattleData.mNum++;
+                ShowItemNum(mEventBagItems[key]);
+            }
+            else
+            {
+                mEventBagItems.Add(key, new ItemsForMaze(mEventBagItems.Count, this, new FightItem(tFound.mBattleData.mid, 1, tFound.mBattleData.mIsItem), false, tFound.mIsBattleEnd, key));
+            }
+            RefreshWhenChoosing();
+        }
+
+        /// <summary>
+        /// A bag tile (parameter: its key) gives one back to the finds, to make room.
+        /// </summary>
+        public void GetBagItemToEvent(GameObject go)
+        {
+            string key = (string)RgView.GetListener(go).parameter;
+            ItemsForMaze tBag = mEventBagItems[key];
+            tBag.mBattleData.mNum--;
+            ShowItemNum(tBag);
+            if (mEventItems.ContainsKey(key))
+            {
+                mEventItems[key].mBattleData.mNum++;
+                ShowItemNum(mEventItems[key]);
+            }
+            else if (tBag.mIsBattleEnd)
+            {
+                mEventItems.Add(key, new ItemsForMaze(mEventItems.Count, this, tBag.mBattleData.mid, 1, tBag.mBattleData.mIsItem, key));
+            }
+            else
+            {
+                RDRewards.Ks tKs = new RDRewards.Ks();
+                tKs.i = tBag.mBattleData.mid;
+                tKs.n = 1;
+                tKs.t = tBag.mBattleData.mIsItem ? 0 : 1;
+                mEventItems.Add(key, new ItemsForMaze(mEventItems.Count, this, tKs, key));
+            }
+            RefreshWhenChoosing();
+        }
+
+        // A loot tile shows its count and is hidden at 0.
+        private static void ShowItemNum(ItemsForMaze item)
+        {
+            item.mNum_Txt.Text = item.mBattleData.mNum.ToString();
+            item.tCont.active = item.mBattleData.mNum > 0;
+        }
+
+        /// <summary>
+        /// "全部收取": every find goes into the bag and the house is left; when the bag fills up first,
+        /// the prompt says so and the house stays open.
+        /// </summary>
+        public void GetAll()
+        {
+            RefreshNowSelectNum();
+            foreach (ItemsForMaze tFound in mEventItems.Values)
+            {
+                while (tFound.mBattleData.mNum > 0)
+                {
+                    if (tNowSelectNum >= Dt.inst.dChoose.n)
+                    {
+                        UWinTool.ShowTextPrompt(UMain.mr, "背包已满");
+                        return;
+                    }
+                    PutEventItemInBag(tFound.uClick.gameObject);
+                }
+            }
+            EmptyLeave();
+        }
+
+        /// <summary>
+        /// Leaves the house with the bag as it now is (the working bag shares the bag's entries, so what was
+        /// moved stays moved); the finds left behind are lost.
+        /// </summary>
+        public void EmptyLeave()
+        {
+            PutEventBagItemsToBag();
+            KeyNumInfo();
+            RefreshMazeMsg();
+            UpdateDropItem();
+        }
+        #endregion
         #region 刷新 强化 材料
         /// <summary>
         /// Rebuilds the upgrade-material strip for the item at mCurExpendShow. The container is

@@ -1,0 +1,7 @@
+namespace com.rg.RgOne
+{
+    public class MDele
+    {
+        public delegate void MCallback();
+    }
+}

@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using obdelin;
+using UnityEngine;
+
+namespace com.rg.RgOne
+{
+    /// <summary>
+    /// The home board: one clickable sprite per built building (Dt.inst.dBuilds); a click asks the server for the
+    /// building (bdata) and UMain opens its window from the answer.
+    /// </summary>
+    public class NewBoard : UWin
+    {
+        public Dictionary<int, Build> mDicHadBuild = new Dictionary<int, Build>();
+        private bool mCanInput = true;
+
+        public override void Init(UMain _rt)
+        {
+            base.Init(_rt);
+            for (int i = 0; i < Dt.inst.dBuilds.Count; i++)
+            {
+                Build tBuild = new Build(Dt.inst.dBuilds[i]);
+                string skin = string.IsNullOrEmpty(tBuild.mData.buildskin) ? "build_" + tBuild.mId : tBuild.mData.buildskin.Split(';')[tBuild.mLevel - 1];
+                tBuild.mSprite = RgCreator.CreateSprite(this, "externalNGUI/Atlas/Build/Build", skin, -300 + i * 200, 0, 1);
+                RgCreator.CreateText(tBuild.mSprite.tf, MultiLanguage.inst.Format(tBuild.mData.name), 0, -90, 2, 22);
+                UIEventListener lis = tBuild.mSprite.GetEventLis(true, false, true);
+                lis.parameter = tBuild;
+                lis.onClick += OnClickBuild;
+                mDicHadBuild.Add(tBuild.mId, tBuild);
+            }
+        }
+
+        private void OnClickBuild(GameObject _go)
+        {
+            if (!mCanInput)
+                return;
+            Build tBuild = (Build)RgView.GetListener(_go).parameter;
+            RgNetwork.SendHttp(UMain.mr, "bdata", "&a=" + tBuild.mId);
+        }
+
+        /// <summary>
+        /// Board clicks are ignored while a window is open; CanInputForUI gives them back.
+        /// </summary>
+        public void CantInputForUI()
+        {
+            mCanInput = false;
+        }
+
+        public void CanInputForUI()
+        {
+            mCanInput = true;
+        }
+    }
+
+    /// <summary>
+    /// A built building: mId is the server's building id, mData its CONFIG_BUILD row.
+    /// </summary>
+    public class Build
+    {
+        public CONFIG_BUILD mData;
+        public int mId;
+        public int mLevel;
+        public RgSprite mSprite;
+
+        public Build(RDBuild _net)
+        {
+            mId = _net.b;
+            mLevel = _net.l;
+            foreach (CONFIG_BUILD row in TableMgr.inst.BuildArray.items)
+            {
+                if (row.id == _net.i)
+                    mData = row;
+            }
+        }
+
+        public void RandomAnAnime()
+        {
+            mSprite.SetScale(UnityEngine.Random.Range(1.05f, 1.2f));
+            mSprite.SetTweenTowardScale(1f, 0.4f, UITweener.Style.Once, UITweener.Method.BounceOut);
+        }
+    }
+
+    /// <summary>
+    /// A building as the server sends it: b building id, i CONFIG_BUILD id, l level.
+    /// </summary>
+    public class RDBuild
+    {
+        public int b;
+        public int i;
+        public int l;
+    }
+
+    /// <summary>
+    /// The home's info: IsAskFriend while the player fights for a friend.
+    /// </summary>
+    public class UHomeInfo
+    {
+        public bool IsAskFriend;
+    }
+}

@@ -1,0 +1,139 @@
+using System.Collections;
+using UnityEngine;
+
+namespace com.rg.RgOne
+{
+    /// <summary>
+    /// The UI root: loads the tables and the language, logs in, then opens the first play or the home board.
+    /// Drives the tasks, the window updates and the battle every frame, and opens what the server's answers call for.
+    /// </summary>
+    public class UMain : MonoBehaviour
+    {
+        public static UMain mr;
+        public NewBoard newBoard;
+        public UHomeInfo uHomeInfo;
+        public UWinBattle uWinBattle;
+        public UWinCoffee uWinCoffee;
+        public UWinDormitory uWinDormitory;
+        public UWinFirstPlay uWinFirstPlay;
+        public UWinFriendHome uWinFriendHome;
+
+        void Start()
+        {
+            mr = this;
+            _ = TableMgr.inst;
+            _ = MultiLanguage.inst;
+            RgNetwork.SendHttp(this, "login", "");
+        }
+
+        void Update()
+        {
+            TaskManager.inst.Update();
+            RgMono.UpdateAll();
+            BattleMgr.inst.Tick();
+        }
+
+        /// <summary>
+        /// The server's answer, already copied into Dt.inst.
+        /// </summary>
+        public void OnHttp(string act, string key, int tag)
+        {
+            if (act == "login")
+            {
+                if (PlayerPrefs.GetInt("FIRSTPLAY_KEY", 0) == 0)
+                {
+                    uWinFirstPlay = new UWinFirstPlay();
+                    uWinFirstPlay.Init(this);
+                }
+                else
+                    ShowHome();
+            }
+            else if (act == "bdata")
+                OpenBuild(newBoard.mDicHadBuild[Dt.inst.dBuild.b]);
+        }
+
+        public void ShowHome()
+        {
+            newBoard = new NewBoard();
+            newBoard.Init(this);
+        }
+
+        /// <summary>
+        /// Opens the window of a building (bdata answer); the bakery only reports the bread the server added.
+        /// </summary>
+        private void OpenBuild(Build _build)
+        {
+            switch (_build.mData.id)
+            {
+                case 200001:
+                    uWinCoffee = new UWinCoffee();
+                    uWinCoffee.Init(this);
+                    break;
+                case 200002:
+                    uWinDormitory = new UWinDormitory();
+                    uWinDormitory.Init(this);
+                    break;
+                case 300001:
+                    uWinBattle = new UWinBattle();
+                    uWinBattle.Init(this);// the team screen (maze round)
+                    break;
+                case 300004:
+                    UWinTool.ShowTextPrompt(this, "面包 +" + Dt.inst.dRewards.ks[0].n);
+                    return;
+            }
+            newBoard.CantInputForUI();
+        }
+
+        public void RemoveWinBattle()
+        {
+            uWinBattle = null;
+            newBoard.CanInputForUI();
+        }
+
+        public void RemoveWinCoffee()
+        {
+            uWinCoffee = null;
+            newBoard.CanInputForUI();
+        }
+
+        public void RemoveWinDormitory()
+        {
+            uWinDormitory = null;
+            newBoard.CanInputForUI();
+        }
+
+        /// <summary>
+        /// Shakes the UI root for t seconds.
+        /// </summary>
+        public void SharkCam(float t)
+        {
+            TaskManager.inst.RunSimpleTask(Shake(t));
+        }
+
+        private IEnumerator Shake(float t)
+        {
+            for (; t > 0; t -= Time.deltaTime)
+            {
+                transform.localPosition = new Vector3(UnityEngine.Random.Range(-8f, 8f), UnityEngine.Random.Range(-8f, 8f));
+                yield return null;
+            }
+            transform.localPosition = new Vector3(0, 0);
+        }
+
+        /// <summary>
+        /// The dormitory's staff: its girl list.
+        /// </summary>
+        public void UpdateWinDormStaff()
+        {
+            uWinDormitory.GetInDorm();
+        }
+
+        /// <summary>
+        /// The room girl's intensify: her bonus panel.
+        /// </summary>
+        public void UpdateWinDormIntensify()
+        {
+            uWinDormitory.ShowHeart();
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using com.rg.RgOne;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in and the game's singletons are static: the game tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace RgOne.Tests
+{
+    /// <summary>
+    /// Runs the game as the host does: the server stand-in in-process (player.json), UIRoot with UMain, frames, clicks.
+    /// </summary>
+    public sealed class GameHost : IDisposable
+    {
+        public const float FRAME = 1 / 30f;
+        private const BindingFlags STATIC = BindingFlags.NonPublic | BindingFlags.Static;
+        // RgNetwork reads RG_SERVER once, so every host of this process serves on the same port.
+        private static int sPort;
+        private GameServer.Server mServer;
+
+        public GameHost(int firstPlay)
+        {
+            mServer = new GameServer.Server(Path.Combine(AppContext.BaseDirectory, "player.json"));
+            sPort = mServer.Start(sPort);
+            Environment.SetEnvironmentVariable("RG_SERVER", "http://127.0.0.1:" + sPort + "/");
+            Environment.SetEnvironmentVariable("RG_PREFS", Path.Combine(Path.GetTempPath(), "rgone-tests-prefs.txt"));
+            Environment.SetEnvironmentVariable("RG_QUIET", "1");
+            Engine.Reset();
+            // A new game: no singleton, no registered window update, no event subscriber of the last test.
+            foreach (Type t in typeof(UMain).Assembly.GetTypes())
+                t.GetField("mInstance", STATIC)?.SetValue(null, null);
+            ((IList)typeof(RgMono).GetField("mUpdates", STATIC).GetValue(null)).Clear();
+            ((IDictionary)typeof(EventManager).GetField("mSubs", STATIC).GetValue(null)).Clear();
+            PlayerPrefs.DeleteAll();
+            PlayerPrefs.SetInt("FIRSTPLAY_KEY", firstPlay);
+            new GameObject("UIRoot").AddComponent<UMain>();
+            Run(FRAME);
+        }
+
+        public void Run(float seconds)
+        {
+            for (float t = seconds; t > 0; t -= FRAME)
+                Engine.Frame(FRAME);
+        }
+
+        /// <summary>Clicks the active object of that tree index or name, then runs a frame.</summary>
+        public void Click(string nameOrIndex)
+        {
+            Assert.True(Engine.Click(Engine.Find(nameOrIndex)), "nothing to click: " + nameOrIndex);
+            Run(FRAME);
+        }
+
+        public void Dispose()
+        {
+            mServer.Stop();
+        }
+    }
+}
