@@ -22,6 +22,7 @@ namespace com.rg.RgOne
         public RDMake dMake;
         public RDFhome dFhome;
         public RDMaze dMaze;
+        public List<RDRewards.Ks> dItems;//玩家的道具 (i, n), 迷宫门的 bdata
         public RDCub dCub;
         public RDMgCoffee dMgCoffee;
         public string dMgCoffeers;//"1" 吃饱, "2,x,礼物id" 送礼, 其他 "0"
@@ -75,20 +76,35 @@ namespace com.rg.RgOne
         public class Info
         {
             public int i;//材料id
-            public int n;//需要
-            public int an;//拥有
+            public int n;//拥有
+            public int an;//需要
         }
     }
 
+    /// <summary>好友的家: 好友 id, 好友的建筑 b, 建筑事件的委托 id e</summary>
     public class RDFhome
     {
         public int fid;
+        public RDBuild b;
+        public int e;
     }
 
     public class RDMaze
     {
         public int a;//探索度
         public int d;//获得
+        public int f;//场地 CONFIG_FIELD id (mazestart)
+        public List<Gs> gs;//格子, 第一个是起点 (mazestart)
+
+        /// <summary>迷宫的一格: 坐标, CONFIG_MAZEGRID id i, 委托 id e (0 无), 追加的怪 m</summary>
+        public class Gs
+        {
+            public int x;
+            public int y;
+            public int i;
+            public int e;
+            public string m;
+        }
     }
 
     public class RDCub

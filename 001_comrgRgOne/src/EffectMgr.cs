@@ -55,9 +55,13 @@ namespace com.rg.RgOne
             return effect;
         }
 
+        /// <summary>
+        /// Removes the effect after delay seconds; null is let through (SkillController.Dispose passes unused slots).
+        /// </summary>
         public void DestroyEffect(Effect effect, float delay = 0)
         {
-            Object.Destroy(effect.Go, delay);
+            if (effect != null)
+                Object.Destroy(effect.Go, delay);
         }
     }
 }

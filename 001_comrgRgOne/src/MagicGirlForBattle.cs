@@ -5,8 +5,9 @@ namespace com.rg.RgOne
     /// <summary>
     /// A girl card of the team screen: in the list (isSelected false, mBg in mGirlsCont; a click puts her
     /// up) or in team slot index (isSelected true, mClothTex in mTeamCont; a click takes her down). A slot
-    /// made with netdata null is empty: it has no mClothTex. mFette is the pair mark, on a team slot in the
-    /// slot's colour; mFetteID is the partner's id (first field of fette).
+    /// made with netdata null is empty: it has no mClothTex. mFette is the pair mark: on a team slot always, in the
+    /// slot's colour (or her partner's slot's, UWinBattle.Tick), on a listed girl while her partner is up;
+    /// mFetteID is the partner's id (first field of fette).
     /// </summary>
     public class MagicGirlForBattle
     {
@@ -42,11 +43,11 @@ namespace com.rg.RgOne
             {
                 mBg = RgCreator.CreateSprite(win.mGirlsCont, "internalNGUI/Atlas/Base2/Base2", "battle2_cardbot", -230 + (index % 5) * 115, 60 - (index / 5) * 110, win.mGirlsCont.Depth + 1, UIWidget.Pivot.Center);
                 RgCreator.CreateTexture(mBg.tf, "externalNGUI/Textures/MagicHead/" + tHead, tHead, 0, 0, mBg.Depth + 1, UIWidget.Pivot.Center, false);
-                mFette = RgCreator.CreateSprite(mBg.tf, "internalNGUI/Atlas/Base3/Base3", string.Empty, 40, 40, mBg.Depth + 2);
+                mFette = RgCreator.CreateSprite(mBg.tf, "internalNGUI/Atlas/Base3/Base3", FETTE_SPRITES[0], 40, 40, mBg.Depth + 2);
                 mMsg = RgCreator.CreateText(mBg.tf, string.Empty, 0, -45, mBg.Depth + 2, 18);
                 tCard = mBg;
             }
-            mFette.active = false;
+            mFette.active = isSelected;
             if (canClick)
             {
                 UIEventListener tLis = tCard.GetEventLis(true);

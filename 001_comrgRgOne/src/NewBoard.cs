@@ -6,7 +6,7 @@ namespace com.rg.RgOne
 {
     /// <summary>
     /// The home board: one clickable sprite per built building (Dt.inst.dBuilds); a click asks the server for the
-    /// building (bdata) and UMain opens its window from the answer.
+    /// building (bdata) and UMain opens its window from the answer. The friend button opens the friend's home.
     /// </summary>
     public class NewBoard : UWin
     {
@@ -19,14 +19,23 @@ namespace com.rg.RgOne
             for (int i = 0; i < Dt.inst.dBuilds.Count; i++)
             {
                 Build tBuild = new Build(Dt.inst.dBuilds[i]);
-                string skin = string.IsNullOrEmpty(tBuild.mData.buildskin) ? "build_" + tBuild.mId : tBuild.mData.buildskin.Split(';')[tBuild.mLevel - 1];
-                tBuild.mSprite = RgCreator.CreateSprite(this, "externalNGUI/Atlas/Build/Build", skin, -300 + i * 200, 0, 1);
-                RgCreator.CreateText(tBuild.mSprite.tf, MultiLanguage.inst.Format(tBuild.mData.name), 0, -90, 2, 22);
+                tBuild.CreateSprite(this, -300 + i * 200, 0);
                 UIEventListener lis = tBuild.mSprite.GetEventLis(true, false, true);
                 lis.parameter = tBuild;
                 lis.onClick += OnClickBuild;
                 mDicHadBuild.Add(tBuild.mId, tBuild);
             }
+            RgSprite tFriend = RgCreator.CreateSprite(this, "internalNGUI/Atlas/Base/Base", "btn_friend", 500, -260, 1);
+            RgCreator.CreateText(tFriend.tf, "好友", 0, 0, 2, 25);
+            tFriend.GetEventLis(true, false, true).onClick += OnClickFriend;
+        }
+
+        private void OnClickFriend(GameObject _go)
+        {
+            if (!mCanInput)
+                return;
+            UMain.mr.uWinFriendHome = new UWinFriendHome();
+            UMain.mr.uWinFriendHome.Init(UMain.mr);
         }
 
         private void OnClickBuild(GameObject _go)
@@ -70,6 +79,16 @@ namespace com.rg.RgOne
                 if (row.id == _net.i)
                     mData = row;
             }
+        }
+
+        /// <summary>
+        /// The building's sprite (its skin at its level, else "build_" + mId) with its name under it.
+        /// </summary>
+        public void CreateSprite(RgContainer parent, float x, float y)
+        {
+            string skin = string.IsNullOrEmpty(mData.buildskin) ? "build_" + mId : mData.buildskin.Split(';')[mLevel - 1];
+            mSprite = RgCreator.CreateSprite(parent, "externalNGUI/Atlas/Build/Build", skin, x, y, 1);
+            RgCreator.CreateText(mSprite.tf, MultiLanguage.inst.Format(mData.name), 0, -90, 2, 22);
         }
 
         public void RandomAnAnime()

@@ -50,10 +50,35 @@ namespace com.rg.RgOne
             }
             else if (act == "bdata")
                 OpenBuild(newBoard.mDicHadBuild[Dt.inst.dBuild.b]);
+            else if (key == "j1" || key == "k1" || key == "j14" || key == "k14" || key == "i12")
+                uWinBattle.StartVS(key);
+            else if (key == "j2" || key == "k2" || key == "j15" || key == "k15")
+                uWinBattle.ShowBattleWin();
+            else if (key == "i13")
+                uWinFriendHome.BattleWon();
+            else if (act == "mazehouse")
+                uWinBattle.GetDropItem();
+            else if (act == "mazestart")
+                MazeMgr.inst.StartMaze();
+            else if (act == "mazemove")
+                uWinBattle.RefreshMazeMsg();
+            else if (key == "n5")
+                uWinCoffee.CreatFood();
+            else if (key == "f9")
+                uWinDormitory.ChooseGirl(tag);
+            else if (act == "dormgift")
+            {
+                int tLevel = uWinDormitory.magicGirlList[uWinDormitory.mSwitchIndex].heartLevel;
+                uWinDormitory.UpdateHeartInfo();
+                uWinDormitory.UpdateTalkInfo();
+                if (Dt.inst.dDormReceive.b > tLevel)
+                    uWinDormitory.HeartLevelAddition(Dt.inst.dDormReceive.b);
+            }
         }
 
         public void ShowHome()
         {
+            uHomeInfo = new UHomeInfo();
             newBoard = new NewBoard();
             newBoard.Init(this);
         }
@@ -75,7 +100,8 @@ namespace com.rg.RgOne
                     break;
                 case 300001:
                     uWinBattle = new UWinBattle();
-                    uWinBattle.Init(this);// the team screen (maze round)
+                    uWinBattle.Init(this);
+                    uWinBattle.ShowMakeTeam();
                     break;
                 case 300004:
                     UWinTool.ShowTextPrompt(this, "面包 +" + Dt.inst.dRewards.ks[0].n);
@@ -114,7 +140,7 @@ namespace com.rg.RgOne
         {
             for (; t > 0; t -= Time.deltaTime)
             {
-                transform.localPosition = new Vector3(UnityEngine.Random.Range(-8f, 8f), UnityEngine.Random.Range(-8f, 8f));
+                transform.localPosition = new Vector3(UnityEngine.Random.Range(-8f, 8f), UnityEngine.Random.Range(-8f, 8f)) * transform.localScale.x;// 8 pixels
                 yield return null;
             }
             transform.localPosition = new Vector3(0, 0);

@@ -654,6 +654,7 @@ namespace com.rg.RgOne
             TalkGroup tTalkGroup = TalkMgr.inst.AddTalkGroups(UtilG.ConvertToInt32(mNowE.talk), -1, false);
             // Maze input is not handed back when the talk ends, since the battle follows it.
             tTalkGroup.mShouldReturnMazeInput = false;
+            tTalkGroup.mOnEnd = delegate { GetStartBattle(true); };
             if (!MazeMgr.inst.mIsFriend)
             {
                 // The scene camera is turned off only outside friend mode.

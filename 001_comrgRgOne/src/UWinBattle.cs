@@ -35,7 +35,7 @@ namespace com.rg.RgOne
         private int mNowHasItemType;
         private RgLabel tMaxItems, tMaxAtk, tMaxHp, tDropPNum;
         private List<RgSprite> tDropStars = new List<RgSprite>();
-        private int mBreadNum;
+        private int mBreadNum { get { return MazeMgr.inst.mBreadNum; } set { MazeMgr.inst.mBreadNum = value; } }//携带的面包, 迷宫中随之消耗
         public int mResBid;//面包店的建筑id
         private RgSprite mShowMonster;
         private int mMonsterActorID;
@@ -61,6 +61,8 @@ namespace com.rg.RgOne
         private List<LogTextItem> mLogText = new List<LogTextItem>();
         private ITask[] mLeaderWinTasks;
         private obdelin.CONFIG_FIELD mFieldData, mActFieldData;
+        private RgContainer mMazeCont;//迷宫地图与信息栏
+        public RgSprite mTeamMark;//队伍所在的格子
 
         // Events and battles.
         public RgContainer mWinCont;
@@ -96,6 +98,229 @@ namespace com.rg.RgOne
         {
             base.Init(_rt);
             mRt = _rt;
+            // A lost battle (BattleMgr.End raises Battle:End only on a loss) costs half the bread (none in a friend's
+            // building); back to the maze.
+            mBattleEndSub = EventManager.Subscribe("Battle:End");
+            mBattleEndSub.Handler = delegate (EventArgs e)
+            {
+                if (!MazeMgr.inst.mIsFriend)
+                    BreadDown(0, true);
+                MazeMgr.inst.BattleWinBack(false);
+            };
+        }
+
+        /// <summary>
+        /// The maze gate's team screen (bdata: Dt.inst.dGirls, dItems, dChoose, dMake): on top the team's totals and slots
+        /// (mSelectedGirls; an empty one opens the girls panel), in the middle the chosen items (the pluses open the
+        /// items panel), below the girls panel (open first), the items panel or the upgrade-materials panel; the buttons
+        /// back, upgrade (when something can be upgraded) and start. All bread (3002) goes along (mBreadNum).
+        /// </summary>
+        public void ShowMakeTeam()
+        {
+            mTeamCont = RgCreator.CreateContainer(this, "mTeamCont", 0, 0, 0);
+            mTeamCont.SetPanel().depth = 5;
+            UtilUI.CreateCoverLayer(mTeamCont, 255, 0.5f);
+            RgCreator.CreateText(mTeamCont, "攻击", -440, 300, 2, 25);
+            tMaxAtk = RgCreator.CreateText(mTeamCont, string.Empty, -400, 300, 2, 25, UIWidget.Pivot.Left);
+            RgCreator.CreateText(mTeamCont, "血量", -240, 300, 2, 25);
+            tMaxHp = RgCreator.CreateText(mTeamCont, string.Empty, -200, 300, 2, 25, UIWidget.Pivot.Left);
+            tDropPNum = RgCreator.CreateText(mTeamCont, string.Empty, 40, 300, 2, 25);
+            for (int i = 0; i < CAN_UPGIRL_NUM; i++)
+            {
+                tDropStars.Add(RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base2/Base2", "battle2_stars", 180 + i * 40, 300, 2));
+                RgSprite tSlot = RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base2/Base2", "battle2_cardbot", -300 + i * 150, 180, 1);
+                tSlot.GetEventLis(true).onClick += delegate (GameObject _go) { OpenGirls(); };
+            }
+            mSelectedGirls = new MagicGirlForBattle[CAN_UPGIRL_NUM];
+            for (int i = 0; i < CAN_UPGIRL_NUM; i++)
+            {
+                mSelectedGirls[i] = new MagicGirlForBattle(i, this, true, null, false, false);
+            }
+            for (int i = 0; i < MAX_ITEM_TYPE; i++)
+            {
+                RgSprite tPlus = RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base2/Base2", "battle2_plus", -65 + (i % 3) * 65, 110 - (i / 3) * 70, 1);
+                tPlus.GetEventLis(true).onClick += delegate (GameObject _go) { GetItemDown(null); };
+                mItemPluses.Add(tPlus);
+            }
+            tMaxItems = RgCreator.CreateText(mTeamCont, string.Empty, 160, 110, 2, 22);
+            mGirlsBg = RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base2/Base2", "battle2_msgbot", 0, -190, 1);
+            mGirlsBg.SetStyle(UIBasicSprite.Type.Sliced);
+            mGirlsBg.SetWH(700, 240);
+            mGirlsCont = RgCreator.CreateContainer(mTeamCont, "mGirlsCont", 0, -190, 2);
+            mItemsBg = RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base2/Base2", "battle2_msgbot", 0, -190, 1);
+            mItemsBg.SetStyle(UIBasicSprite.Type.Sliced);
+            mItemsBg.SetWH(700, 240);
+            mItemsCont = RgCreator.CreateContainer(mTeamCont, "mItemsCont", 0, -190, 2);
+            CloseGirls();
+            CloseItems();
+            tBgDown = RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base2/Base2", "battle2_msgbot", 50, -190, 1);
+            tBgDown.SetStyle(UIBasicSprite.Type.Sliced);
+            tBgDown.SetWH(900, 240);
+            tExItemName = RgCreator.CreateText(tBgDown.tf, string.Empty, -330, 95, tBgDown.Depth + 1, 25);
+            tExItemDesc = RgCreator.CreateText(tBgDown.tf, string.Empty, 50, 95, tBgDown.Depth + 1, 20);
+            // The item shown; a click shows the next one that can be upgraded.
+            tItemHdBg = RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base5/Base5", "g5_3", -530, -190, 2);
+            tItemHdBg.GetEventLis(true).onClick += delegate (GameObject _go)
+            {
+                mCurExpendShow = (mCurExpendShow + 1) % Dt.inst.dMake.ts.Count;
+                RefreshNeedCont();
+            };
+            CloseMake();
+            foreach (RDChoose.Gs tGs in Dt.inst.dGirls)
+            {
+                mGirls.Add(new MagicGirlForBattle(mGirls.Count, this, false, tGs, true, false));
+            }
+            mBreadNum = 0;
+            foreach (RDRewards.Ks tKs in Dt.inst.dItems)
+            {
+                if (tKs.i == 3002)
+                    mBreadNum = tKs.n;
+                else
+                    mItems.Add(tKs.i, new ItemForBattle(mItems.Count, this, false, tKs.i, tKs.n));
+            }
+            RgCreator.CreateText(mTeamCont, "面包 " + mBreadNum, 520, -190, 2, 25);
+            RgSprite tBack = RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base/Base", "blueBtn_bg", -540, 300, 2);
+            RgCreator.CreateText(tBack.tf, "返 回", 0, 0, 3, 25);
+            tBack.GetEventLis(true).onClick += delegate (GameObject _go) { BackHomeWhenMakeTeam(); };
+            if (Dt.inst.dMake.ts.Count > 0)
+            {
+                RgSprite tMake = RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base/Base", "blueBtn_bg", 520, -110, 2);
+                RgCreator.CreateText(tMake.tf, "强 化", 0, 0, 3, 25);
+                tMake.GetEventLis(true).onClick += delegate (GameObject _go) { OpenMake(); };
+            }
+            RgSprite tStart = RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base2/Base2", "battle2_startbtn", 520, -270, 2);
+            RgCreator.CreateText(tStart.tf, "出 发", 0, 0, 3, 30);
+            tStart.GetEventLis(true).onClick += StartMaze;
+            mWinCont = RgCreator.CreateContainer(this, "mWinCont", 0, 0);
+            RefreshMsg();
+            RefreshHadItemNum();
+            UnitSort();
+            OpenGirls();
+            RegisterUpdate(Tick);
+        }
+
+        /// <summary>
+        /// Every frame while the team screen lives (hidden during the maze): a button's press (MazeMgr.SetClickBtn)
+        /// lasts its frame; after a girl went up (mShuoldCheckFetteShow) the pair marks: she takes the colour of her
+        /// partner's slot when the partner is up, and a listed girl whose partner she is shows her slot's colour.
+        /// </summary>
+        private void Tick()
+        {
+            if (mTeamCont == null)
+            {
+                UnRegisterUpdate(Tick);
+                return;
+            }
+            MazeMgr.inst.SetClickBtn(false);
+            if (!mShuoldCheckFetteShow)
+                return;
+            mShuoldCheckFetteShow = false;
+            int tNewID = mMagicGirlsList[mMagicGirlsList.Count - 1].mid;
+            MagicGirlForBattle tNew = Array.Find(mSelectedGirls, g => g.mClothTex != null && g.mBattleData.mid == tNewID);
+            MagicGirlForBattle tPartner = Array.Find(mSelectedGirls, g => g.mClothTex != null && g.mBattleData.mid == tNew.mFetteID);
+            if (tPartner != null)
+                tNew.mFette.mUISprite.spriteName = tPartner.mFette.mUISprite.spriteName;
+            foreach (MagicGirlForBattle tGirl in mGirls)
+            {
+                if (tGirl.mBg.active && tGirl.mFetteID == tNewID)
+                {
+                    tGirl.mFette.mUISprite.spriteName = tNew.mFette.mUISprite.spriteName;
+                    tGirl.mFette.active = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The upgrade-materials panel in place of the girls or items panel, for the item at mCurExpendShow.
+        /// </summary>
+        private void OpenMake()
+        {
+            CloseGirls();
+            CloseItems();
+            tBgDown.active = true;
+            tItemHdBg.active = true;
+            RefreshNeedCont();
+        }
+
+        /// <summary>
+        /// "出发": with a team and bread, the bag is packed (InitBag) and the server gives the maze (mazestart →
+        /// MazeMgr.StartMaze). Without bread: the way to the bakery when one is built (BackHomeGoBread).
+        /// </summary>
+        private void StartMaze(GameObject _go)
+        {
+            if (mMagicGirlsList.Count == 0)
+            {
+                UWinTool.ShowTextPrompt(mRt, "请选择出战的魔女");
+                return;
+            }
+            if (mBreadNum <= 0)
+            {
+                foreach (KeyValuePair<int, Build> tData in mRt.newBoard.mDicHadBuild)
+                {
+                    if (tData.Value.mData.id == 300004)
+                    {
+                        mResBid = tData.Key;
+                        UWinTool.ConfirmWinNew(mRt, "面包不足", "您没有面包, 无法进入迷宫。(面包可以通过‘西餐店’进行生产)",
+                            BackHomeGoBread, false, "前往生产", string.Empty, string.Empty, "取消");
+                        return;
+                    }
+                }
+                UWinTool.ShowTextPrompt(mRt, "面包不足");
+                return;
+            }
+            InitBag();
+            RgNetwork.SendHttp(mRt, "mazestart", string.Empty);
+        }
+
+        /// <summary>
+        /// The maze (MazeMgr.StartMaze): the team screen and the town hide; the field's map of grids (a click goes to
+        /// MazeMgr.OnClickGrid) with the team's mark (the leader's head) where it stands; the HUD: bread, search %,
+        /// got, bag volume, the keys, the log with the leader, and the way home.
+        /// </summary>
+        public void ShowMaze()
+        {
+            mTeamCont.active = false;
+            SetSceneCam(false);
+            mFieldData = MazeMgr.inst.mFieldData;
+            mMazeCont = RgCreator.CreateContainer(this, "mMazeCont", 0, 0, 0);
+            mMazeCont.SetPanel().depth = 4;
+            RgCreator.CreateTexture(mMazeCont, "externalNGUI/Textures/" + mFieldData.picb, mFieldData.picb, 0, 0, 0, UIWidget.Pivot.Center, false);
+            foreach (MazeGrid tGrid in MazeMgr.inst.mMazeGridDic.Values)
+            {
+                tGrid.mSprite = RgCreator.CreateSprite(mMazeCont, "externalNGUI/Atlas/MazeBuild/MazeBuild", tGrid.mData.icon, -380 + tGrid.mCoordinate.x * 160, 180 - tGrid.mCoordinate.y * 150, 1);
+                UIEventListener tLis = tGrid.mSprite.GetEventLis(true);
+                tLis.parameter = tGrid;
+                tLis.onClick += MazeMgr.inst.OnClickGrid;
+            }
+            RgSprite tNow = MazeMgr.inst.mMazeGridDic[MazeMgr.inst.mNowEventGrid.mCoordinate].mSprite;
+            mTeamMark = RgCreator.CreateSprite(mMazeCont, "externalNGUI/Atlas/SmallHead/SmallHead", mMagicGirlsList[0].mcdata.smallhead, tNow.X, tNow.Y, 3);
+            RgCreator.CreateSprite(mMazeCont, "externalNGUI/Atlas/Item/Item", "bread", -590, -280, 2);
+            tMazeBreadNum = RgCreator.CreateText(mMazeCont, string.Empty, -560, -280, 2, 25, UIWidget.Pivot.Left);
+            RgCreator.CreateText(mMazeCont, "探索", -440, -280, 2, 22);
+            tSearchNum = RgCreator.CreateText(mMazeCont, string.Empty, -400, -280, 2, 22, UIWidget.Pivot.Left);
+            RgCreator.CreateText(mMazeCont, "获得", -280, -280, 2, 22);
+            tGotNum = RgCreator.CreateText(mMazeCont, string.Empty, -240, -280, 2, 22, UIWidget.Pivot.Left);
+            RgCreator.CreateText(mMazeCont, "背包", -120, -280, 2, 22);
+            tVolume = RgCreator.CreateText(mMazeCont, string.Empty, -80, -280, 2, 22, UIWidget.Pivot.Left);
+            for (int i = 0; i < 3; i++)
+            {
+                RgCreator.CreateSprite(mMazeCont, "externalNGUI/Atlas/Item/Item", (1001 + i).ToString(), 60 + i * 100, -280, 2).SetScale(0.5f);
+                mBagKeyList.Add(RgCreator.CreateText(mMazeCont, string.Empty, 90 + i * 100, -280, 2, 22, UIWidget.Pivot.Left));
+            }
+            mLogBg = RgCreator.CreateSprite(mMazeCont, "internalNGUI/Atlas/Base2/Base2", "maze_logbot", 400, -60, 2);
+            mLogBg.SetStyle(UIBasicSprite.Type.Sliced);
+            mLogBg.SetWH(380, 260);
+            int tActer = UtilG.ConvertToInt32(mMagicGirlsList[0].mcdata.acter);
+            mLeaderActor = UWinTool.CreatNpc(mMazeCont, 400, 190, tActer, false, 0.5f, ref mActorMouth, ref mLeaderWinTasks, 3);
+            mActorEye = TalkMgr.inst.mWinkEyes[tActer].mEye;
+            RgSprite tHome = RgCreator.CreateSprite(mMazeCont, "internalNGUI/Atlas/Base/Base", "blueBtn_bg", -540, 300, 2);
+            RgCreator.CreateText(tHome.tf, "返回学园", 0, 0, 3, 25);
+            UIEventListener tHomeLis = tHome.GetEventLis(true);
+            tHomeLis.onPress += BtnPress;
+            tHomeLis.onClick += delegate (GameObject _go) { MazeMgr.inst.CloseMaze(0); };
+            ReFreshBread();
+            KeyNumInfo();
+            InitMazeLog();
         }
 
         /// <summary>
@@ -119,10 +344,12 @@ namespace com.rg.RgOne
         }
 
         /// <summary>
-        /// The maze map's camera (the map comes with the maze round; nothing to switch yet).
+        /// The maze map's camera: the map with its HUD, shown or hidden.
         /// </summary>
         public void SetMazeCam(bool on)
         {
+            if (mMazeCont != null)
+                mMazeCont.active = on;
         }
 
         public obdelin.CONFIG_ITEM GetItemDataByID(int id)
@@ -280,6 +507,61 @@ namespace com.rg.RgOne
             KeyNumInfo();
             RefreshMazeMsg();
             UpdateDropItem();
+        }
+
+        /// <summary>
+        /// The server took the battle (j1/k1, j14/k14, i12): the pre-battle screen goes, an event battle (j1/k1) costs
+        /// its bread (mNowE.cost), then the VS intro and the fight.
+        /// </summary>
+        public void StartVS(string key)
+        {
+            mTeamMsgCont = UtilG.Destory(mTeamMsgCont);
+            if (key == "j1" || key == "k1")
+            {
+                BreadDown(UtilG.ConvertToInt32(mNowE.cost));
+                ShowBreadDown();
+            }
+            BattleMgr.inst.ShowVS(mWinCont, mMagicGirlsList, mSendMonsters, mMaxHp, mMaxEHp, 0, mSelectItemsList);
+        }
+
+        /// <summary>
+        /// The victory loot (answer of j2/k2, j15/k15, i13): the finds (Dt.inst.dRewards) under mVicMask, the working
+        /// bag (InitEventBag(true)) under mBagMask, a click moves one between them within Dt.inst.dChoose.n; "确定" keeps
+        /// the bag as it is (EmptyLeave) and goes back to the maze.
+        /// </summary>
+        public void ShowBattleWin()
+        {
+            mResultCont = RgCreator.CreateContainer(mWinCont, "mResultCont", 0, 0, 0);
+            mResultCont.SetPanel().depth = 20;
+            UtilUI.CreateCoverLayer(mResultCont, 0xff, 0.5f);
+            RgTexture tBg = RgCreator.CreateTexture(mResultCont, "externalNGUI/Textures/tc4", "tc4", 0, 0, mResultCont.Depth + 1);
+            RgLabel tTitle = RgCreator.CreateText(tBg.tf, "战斗胜利", 0, 270, tBg.Depth + 1, 35);
+            tTitle.SetColor(0x4381aaff);
+            RgCreator.CreateText(tBg.tf, "战利品", -200, 200, tBg.Depth + 1, 25).SetColor(0xa7805cff);
+            tBattleEndBagNum = RgCreator.CreateText(tBg.tf, string.Empty, 200, 200, tBg.Depth + 1, 25);
+            tBattleEndBagNum.SetColor(0xa7805cff);
+            mVicMask = UtilUI.CreateMask(mResultCont, new Vector3(-200, 0, 0), new Vector4(0, 0, 380, 330), mResultCont.SetPanel().depth + 1);
+            mVicScrol = mVicMask.parent.SetDragScrollView(UIScrollView.Movement.Vertical, UIWidget.Pivot.Top, 5f, true);
+            mBagMask = UtilUI.CreateMask(mResultCont, new Vector3(200, 0, 0), new Vector4(0, 0, 380, 330), mResultCont.SetPanel().depth + 1);
+            mBagScrol = mBagMask.parent.SetDragScrollView(UIScrollView.Movement.Vertical, UIWidget.Pivot.Top, 5f, true);
+            InitEventBag(true);
+            mEventItems = new Dictionary<string, ItemsForMaze>();
+            for (int i = 0; i < Dt.inst.dRewards.ks.Count; i++)
+            {
+                RDRewards.Ks tKs = Dt.inst.dRewards.ks[i];
+                string tKey = tKs.i + (tKs.t == 1 ? "r" : "i");
+                mEventItems.Add(tKey, new ItemsForMaze(i, this, tKs.i, tKs.n, tKs.t != 1, tKey));
+            }
+            RefreshWhenChoosing();
+            RgSprite tOk = RgCreator.CreateSprite(tBg.tf, "internalNGUI/Atlas/Base3/Base3", "maze_btnr", 0, -230, tBg.Depth + 1);
+            tOk.SetStyle(UIBasicSprite.Type.Sliced);
+            tOk.SetWH(180, 67);
+            RgCreator.CreateText(tOk.tf, "确定", 0, 0, tOk.Depth + 1, 25).SetOutline(0xac4451ff, 2, 2);
+            tOk.GetEventLis().onClick += (go) =>
+            {
+                EmptyLeave();
+                MazeMgr.inst.BattleWinBack(true);
+            };
         }
         #endregion
         #region 刷新 强化 材料

@@ -142,6 +142,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		mShakeTask=TalkMgr.inst.NpcShake(mNpc,TalkShake.UpDown,0);
 		ChangeActorFeel(true);
 		Debug.Log(mCurFoodData.id);
+		int tServedID=mCurFoodData.id;// CreatFoodInfo puts the next order into mCurFoodData before she speaks
 		mCurFood=RgCreator.CreateSprite(mBottomBg.tf,"externalNGUI/Atlas/Item/Item"+mCurFoodData.iconteam,mCurFoodData.icon,0,45,mBottomBg.Depth+1);//相应图标
 		mCurFood.SetScale(0.1f);
 		TweenScale cfst= mCurFood.SetTweenTowardScale(1f,0.5f,UITweener.Style.Once);//放大
@@ -156,7 +157,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 					// Only the entry whose key equals the served food id speaks. Ids missing from
 					// the table stay silent.
 					foreach(KeyValuePair<int,string> item in mFoodTxtDic){
-						if(item.Key==mCurFoodData.id){
+						if(item.Key==tServedID){
 							UpdateTalk(MultiLanguage.inst.Format(item.Value));
 						}
 					}
@@ -317,6 +318,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 				if(mGirlList[j].mClothId==Dt.inst.dMgCoffee.fs[i].id){
 					mGirlList[j].mQLevel=Dt.inst.dMgCoffee.fs[i].blvl;
 					mGirlList[j].mCurQ=Dt.inst.dMgCoffee.fs[i].bosom;
+					string[] qarray=mGirlList[j].mCurQ.Split('/');mGirlList[j].mQPercent=float.Parse(qarray[0])/float.Parse(qarray[1]);// UpdateHeart fills the heart with it
 					mGirlList[j].mFullNum=Dt.inst.dMgCoffee.fs[i].fullness;
 					mGirlList[j].flv=Dt.inst.dMgCoffee.fs[i].flv;
 					mGirlList[j].clv=Dt.inst.dMgCoffee.fs[i].clv;
@@ -344,10 +346,10 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 			// date, "2" ends it with a gift, and anything else allows serving again. GotGift reads
 			// the gift item id from the third field.
 			if(Dt.inst.dMgCoffeers.Split(',')[0]=="1"){
-				mLastTalk=true;
+				mLastTalk=true;tNpcTalkBg.active=true;// the dish's line has hidden the bubble
 				UpdateTalk(MultiLanguage.inst.Format("15873"),OverFull);
 			}else if(Dt.inst.dMgCoffeers.Split(',')[0]=="2"){
-				mLastTalk=true;
+				mLastTalk=true;tNpcTalkBg.active=true;// the dish's line has hidden the bubble
 				UpdateTalk(MultiLanguage.inst.Format("15874"),GoodFull);
 			}else{
 				// No end state, so clearing mHasFood lets the serve button work again.
@@ -647,6 +649,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	#endregion
 	public override void CloseWin(GameObject go){
 		base.CloseWin(go);
+		Dispose();
 		// The main container is destroyed here, and then the window is detached from UMain.
 		mCont=UtilG.Destory(mCont);
 		// Only the first built building with data id 200001 gets a new random animation.

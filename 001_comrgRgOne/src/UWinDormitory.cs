@@ -443,9 +443,10 @@ namespace com.rg.RgOne
             }
         }
 
-        private void OnClickRoomMenu()
+        private void OnClickRoomMenu(GameObject go)
         {
-            int mRoomBtnType = 1;
+            int mRoomBtnType = (int)RgView.GetListener(go).parameter;
+            AddRoomMenu(mRoomBtnType);
         }
 
         private void AddDormStaff()
@@ -559,6 +560,7 @@ namespace com.rg.RgOne
                     tDormBg = UtilG.Destory(tDormBg);
                 });
             }
+            tRoomBg = UtilG.Destory(tRoomBg);// a room button comes back here: one room background at a time
             tRoomBg = RgCreator.CreateTexture(mMainCont, "externalNGUI/Textures/" + mRoomName, mRoomName, 0, 0, 0, UIWidget.Pivot.Center, false);
             tRoomBg.SetAlpha(0.01f);
             TweenColor clr1 = tRoomBg.SetTweenTowardAlpha(1f, 0.6f, UITweener.Style.Once);
@@ -589,6 +591,20 @@ namespace com.rg.RgOne
             //亲密度数值
             mHeartValue = RgCreator.CreateText(heartBg.tf, Dt.inst.dDorm.ts[mSwitchIndex].q, 10, 5, heartBg.Depth + 2, 25);
             mHeartValue.SetOutline(0xc84967ff, 1, 1);
+            // The room's buttons: interaction (mTalkBg), clothes, intensify, exit; a click comes back here with its type.
+            if (mRoomBtnListCont == null)
+            {
+                mRoomBtnListCont = RgCreator.CreateContainer(mMainCont, "mRoomBtnListCont", 0, 0, 0, 0);
+                for (int i = 0; i < 4; ++i)
+                {
+                    RgSprite tRoomBtn = RgCreator.CreateSprite(mRoomBtnListCont, "internalNGUI/Atlas/Base4/Base4", "dorm_0" + (i + 5), 540, 190 - i * 130, 3);
+                    UIEventListener tRoomBtnLis = tRoomBtn.GetEventLis(true, true, true);
+                    tRoomBtnLis.parameter = i;
+                    tRoomBtnLis.onClick += OnClickRoomMenu;
+                    if (i == 0)
+                        mTalkBg = tRoomBtn;
+                }
+            }
             switch (type)
             {
                 case 0://互动
@@ -604,6 +620,7 @@ namespace com.rg.RgOne
                     // On exit, the actor slides out to x = -1000 and is destroyed only after that
                     // tween ends, while the dorm background fades back in.
                     mHeartCont = UtilG.Destory(mHeartCont);
+                    mRoomBtnListCont = UtilG.Destory(mRoomBtnListCont);
                     var tween = mNpcCont.SetTweenTowardPos(-1000, -60, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
                     EventDelegate.Add(tween.onFinished, () => {
                         mNpcCont = UtilG.Destory(mNpcCont);
@@ -1151,7 +1168,7 @@ namespace com.rg.RgOne
             }
             if (float.Parse(speedStr[level]) > float.Parse(speedStr[level - 1]))
             {
-                txt2 = " 速度+" + (float.Parse(speedStr[level]) - float.Parse(speedStr[level - 1]));
+                txt2 = " 速度+" + (float.Parse(speedStr[level]) - float.Parse(speedStr[level - 1])).ToString("G7");// 7 digits as on Unity's runtime
                 totalStr += txt2;
             }
             if (float.Parse(atkStr[level]) > float.Parse(atkStr[level - 1]))

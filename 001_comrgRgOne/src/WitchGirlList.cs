@@ -1,8 +1,11 @@
+using UnityEngine;
+
 namespace com.rg.RgOne
 {
     /// <summary>
-    /// The dormitory's girl list (type button "enter"): a card per UWinDormitory.magicGirlList entry; a
-    /// click (parameter: the index) goes to her room through UWinDormitory.OnClickNpc.
+    /// The dormitory's girl list (type button "enter"), in place of the type buttons: the first girl standing (blinking:
+    /// mEyeTask, mActorDefaultID) and a head per UWinDormitory.magicGirlList entry; a click on a head (parameter: the index)
+    /// goes to her room through UWinDormitory.OnClickNpc. The back button hides the list and brings the type buttons back.
     /// </summary>
     public class WitchGirlList
     {
@@ -13,17 +16,27 @@ namespace com.rg.RgOne
         public WitchGirlList()
         {
             UWinDormitory tDorm = UMain.mr.uWinDormitory;
+            tDorm.mTypeBtnCont = UtilG.Destory(tDorm.mTypeBtnCont);
             mCont = RgCreator.CreateContainer(tDorm.mMainCont, "mWitchGirlList", -1280, 0, 4, 0);
+            mActorDefaultID = UtilG.ConvertToInt32(TableMgr.inst.GetClothesData(tDorm.magicGirlList[0].clothesID).acter);
+            UtilUI.CreateStaticActor(mCont.tf, 420, -80, mCont.Depth + 1, null, ref mEyeTask, mActorDefaultID, 0).SetScale(0.6f);
             for (int i = 0; i < tDorm.magicGirlList.Count; i++)
             {
                 string tHead = TableMgr.inst.GetClothesData(tDorm.magicGirlList[i].clothesID).head;
-                RgSprite tCard = RgCreator.CreateSprite(mCont, "internalNGUI/Atlas/Base2/Base2", "battle2_cardbot", -400 + (i % 5) * 200, 150 - (i / 5) * 220, mCont.Depth + 1);
-                RgCreator.CreateTexture(tCard.tf, "externalNGUI/Textures/MagicHead/" + tHead, tHead, 0, 10, tCard.Depth + 1);
-                RgCreator.CreateText(tCard.tf, tDorm.magicGirlList[i].magicGirlName, 0, -70, tCard.Depth + 2, 22);
-                UIEventListener tLis = tCard.GetEventLis(true);
+                RgTexture tHeadTex = RgCreator.CreateTexture(mCont, "externalNGUI/Textures/MagicHead/" + tHead, tHead, -500 + (i % 4) * 180, 150 - (i / 4) * 220, mCont.Depth + 1);
+                RgCreator.CreateText(tHeadTex.tf, tDorm.magicGirlList[i].magicGirlName, 0, -80, mCont.Depth + 2, 22);
+                UIEventListener tLis = tHeadTex.GetEventLis(true);
                 tLis.parameter = i;
                 tLis.onClick += tDorm.OnClickNpc;
             }
+            RgSprite tBack = RgCreator.CreateSprite(mCont, "internalNGUI/Atlas/Base4/Base4", "maintip_close", -580, 300, mCont.Depth + 2);
+            tBack.GetEventLis(true).onClick += (_go) =>
+            {
+                TalkMgr.inst.StopWinkTask(mEyeTask);
+                TalkMgr.inst.mWinkEyes.Remove(mActorDefaultID);
+                SetTween(false, () => { mCont = UtilG.Destory(mCont); });
+                tDorm.AddTypeBtn();
+            };
             SetTween(true);
         }
 

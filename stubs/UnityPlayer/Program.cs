@@ -12,7 +12,9 @@ namespace UnityPlayer
 
         public static void Main()
         {
-            new GameObject("UIRoot").AddComponent<com.rg.RgOne.UMain>();
+            GameObject root = new GameObject("UIRoot");
+            root.transform.localScale = Vector3.one * (2f / 640);// as NGUI's UIRoot: a 640-pixel-high screen is 2 world units
+            root.AddComponent<com.rg.RgOne.UMain>();
             Engine.Frame(FRAME);
             string line;
             while ((line = Console.ReadLine()) != null)
