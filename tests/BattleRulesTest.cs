@@ -33,8 +33,9 @@ namespace RgOne.Tests
             {
                 BattleMgr bm = BattleMgr.inst;
                 Fighter hero = bm.mFighters[0], boss = bm.mEnemys[0];
-                // A crit is x1.5, truncated toward zero: 15 takes 22.
+                // A crit is x1.5, truncated toward zero: 15 takes 22 (with the boss's defence set aside).
                 hero.baoji = 100;
+                bm.mEFangyu = 0;
                 int hp = bm.mEnemysHp;
                 Damage(hero, boss, SkillType.Damage, 15);
                 Assert.Equal(hp - 22, bm.mEnemysHp);

@@ -119,8 +119,8 @@ namespace com.rg.RgOne
         }
 
         /// <summary>
-        /// Leaves the maze for home: 0 plain, 1 to blend the missing key (the maze gate's team screen with its
-        /// upgrade panel opens again), 4 to the bakery that the bread prompt found (UWinBattle.mResBid), whose
+        /// Leaves the maze for home: 0 plain, 1 to blend the missing key (the maze gate's team screen, where items
+        /// are upgraded, opens again), 4 to the bakery that the bread prompt found (UWinBattle.mResBid), whose
         /// production is asked for.
         /// </summary>
         public void CloseMaze(int i)

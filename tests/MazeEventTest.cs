@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using com.rg.RgOne;
+using UnityEngine;
+using Xunit;
+
+namespace RgOne.Tests
+{
+    /// <summary>Issues 8 and 9: the maze's battle, ambush and house events, from the maze gate on.</summary>
+    public class MazeEventTest
+    {
+        private static UWinBattle Win { get { return UMain.mr.uWinBattle; } }
+
+        private static GameHost Host()
+        {
+            Environment.SetEnvironmentVariable("RG_SEED", "7");
+            GameHost host = new GameHost(1);
+            Environment.SetEnvironmentVariable("RG_SEED", null);
+            return host;
+        }
+
+        /// <summary>The maze gate's team screen: the girls of these level labels, n clicks on the item of that icon, "出 发".</summary>
+        private static void Team(GameHost host, string[] girls, string item = null, int n = 0)
+        {
+            host.Click("mazegate_1");
+            host.Run(1);
+            foreach (string g in girls)
+                host.ClickText(g);
+            if (item != null)
+            {
+                host.Click("battle2_plus");
+                host.Run(1);
+                for (int i = 0; i < n; i++)
+                    Up(host, item);
+            }
+            host.ClickText("出 发");
+        }
+
+        private static GameHost Maze(params string[] girls)
+        {
+            GameHost host = Host();
+            Team(host, girls);
+            return host;
+        }
+
+        /// <summary>A click on the map's grid at x,y.</summary>
+        private static void Go(GameHost host, int x, int y)
+        {
+            Assert.True(Engine.Click(MazeMgr.inst.mMazeGridDic[new MazeCoord { x = x, y = y }].mSprite.go));
+            host.Run(GameHost.FRAME);
+        }
+
+        /// <summary>A click on the nearest clickable parent of the active object of that name.</summary>
+        private static void Up(GameHost host, string name)
+        {
+            for (Transform t = Engine.Find(name).transform; !Engine.Click(t.gameObject); t = t.parent) { }
+            host.Run(GameHost.FRAME);
+        }
+
+        /// <summary>A click on the loot tile with that icon under the mask (finds or bag side).</summary>
+        private static void Tile(GameHost host, RgContainer mask, string icon)
+        {
+            UISprite s = Array.Find(mask.go.GetComponentsInChildren<UISprite>(), x => x.spriteName == icon);
+            Assert.True(Engine.Click(s.transform.parent.parent.gameObject), icon);
+            host.Run(GameHost.FRAME);
+        }
+
+        private static bool Has(string text)
+        {
+            return Engine.Active().Exists(o => o.GetComponent<UILabel>()?.text == text);
+        }
+
+        private static Dictionary<string, FightItem> Bag()
+        {
+            return (Dictionary<string, FightItem>)typeof(UWinBattle).GetField("mBagItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Win);
+        }
+
+        /// <summary>Issue 8: a battle grid's popup, the talk, the pre-battle screen, the fight to its win, a find taken, back to the maze.</summary>
+        [Fact]
+        public void EventBattleRunsToItsWinAndTheLootIsTaken()
+        {
+            using (GameHost host = Maze("Lv.4", "Lv.3", "Lv.2"))
+            {
+                Go(host, 1, 0);
+                Assert.True(Has("Goblin camp"));
+                host.ClickText("进入");
+                Assert.True(Has("Rouge: Turn back, this camp is ours."));
+                Assert.Equal(801, MazeMgr.inst.mMazeGridDic[new MazeCoord { x = 1, y = 0 }].mData.id);
+                host.Click("talk_bg");
+                host.Run(1);
+                Assert.True(Has("[2eabed]队长技能:[-][5fb15d]All members HP +10%[-]"));
+                Assert.True(Has("×1"));
+                host.ClickText("开始战斗");
+                Assert.Equal(8, MazeMgr.inst.mBreadNum);
+                Assert.NotNull(Engine.Find("battle2_bluebot"));
+                Assert.True(host.RunUntil(() => Engine.Find("mResultCont") != null, 120));
+                Assert.True(Has("8/20"));
+                Tile(host, Win.mVicMask, "mat_4001");
+                Assert.True(Has("9/20"));
+                host.ClickText("确定");
+                Assert.Null(Engine.Find("mResultCont"));
+                Assert.NotNull(Engine.Find("mMazeCont"));
+                Assert.Equal(1, Bag()["4001i"].mNum);
+                Assert.Equal(1, Dt.inst.dMaze.d);
+                Go(host, 1, 1);
+                Assert.Equal(1, MazeMgr.inst.mNowEventGrid.mCoordinate.y);
+            }
+        }
+
+        /// <summary>Issue 9: the house's finds through the server, one taken, "全部收取" takes the rest and leaves; it is empty then.</summary>
+        [Fact]
+        public void HouseGivesItsFindsOnce()
+        {
+            using (GameHost host = Maze("Lv.4", "Lv.3"))
+            {
+                Go(host, 1, 0);
+                host.Click("maintip_close");
+                Go(host, 2, 0);
+                Assert.True(Has("废弃小屋"));
+                Assert.True(Has("背包 8/20"));
+                Tile(host, Win.mHouseEventMask, "mat_4001");
+                Assert.True(Has("背包 9/20"));
+                host.ClickText("全部收取");
+                Assert.Null(Engine.Find("mDropCont"));
+                Assert.Equal(2, Bag()["4001i"].mNum);
+                Assert.Equal(1, Bag()["2003i"].mNum);
+                Assert.True(Has("11/20"));
+                Go(host, 1, 0);
+                host.Click("maintip_close");
+                Go(host, 2, 0);
+                Assert.True(Has("这间房屋已经什么都没有了"));
+                Assert.Null(Engine.Find("mDropCont"));
+                Go(host, 1, 0);
+                Assert.Equal(1, MazeMgr.inst.mNowEventGrid.mCoordinate.x);
+            }
+        }
+
+        /// <summary>Issue 9: an ambush goes to its fight without a bread cost and wins its loot; closing the window goes home.</summary>
+        [Fact]
+        public void AmbushWinsWithoutBreadThenTheWindowCloses()
+        {
+            using (GameHost host = Maze("Lv.4", "Lv.3", "Lv.2"))
+            {
+                Go(host, 0, 1);
+                Assert.True(Has("Rouge: Surprise! You walked right into my trap."));
+                host.ClickText("跳过");
+                Assert.False(Engine.Active().Exists(o => o.name == "mbd"));
+                host.ClickText("开始战斗");
+                Assert.Equal(9, MazeMgr.inst.mBreadNum);
+                Assert.True(host.RunUntil(() => Engine.Find("mResultCont") != null, 120));
+                Assert.True(Has("mat_4003") || Engine.Find("mat_4003") != null);
+                host.ClickText("确定");
+                Assert.False(Win.mIsAnLei);
+                Assert.Equal(801, MazeMgr.inst.mMazeGridDic[new MazeCoord { x = 0, y = 1 }].mData.id);
+                host.ClickText("返回学园");
+                Assert.Null(UMain.mr.uWinBattle);
+                Assert.False(MazeMgr.inst.mIsMazeStart);
+                host.Run(3.5f);
+                Assert.StartsWith("bgm_", Engine.Find("Sound").GetComponent<AudioSource>().clip.name);
+                Assert.NotEqual("bgm_pvp_page", Engine.Find("Sound").GetComponent<AudioSource>().clip.name);
+                host.Click("coffee_1");
+                Assert.NotNull(UMain.mr.uWinCoffee);
+            }
+        }
+
+        /// <summary>Team hit, dodge and defence on the pre-battle screen, each with its leader skill once that girl leads.</summary>
+        [Fact]
+        public void TeamRatesFollowTheLeader()
+        {
+            using (GameHost host = Host())
+            {
+                foreach (obdelin.CONFIG_CLOTHES c in TableMgr.inst.ClothesArray.items)
+                {
+                    c.mingzhong = "100";
+                    c.shanbi = "40";
+                    c.fangyu = "50";
+                }
+                TableMgr.inst.ClothesArray.items.Find(c => c.id == 11002).leaderid = "2019";
+                TableMgr.inst.ClothesArray.items.Find(c => c.id == 11003).leaderid = "2018";
+                foreach (obdelin.CONFIG_CLOTHES c in TableMgr.inst.ClothesArray.items)
+                    c.leadernum = c.id == 11004 ? "20" : "50";
+                foreach (obdelin.CONFIG_MONSTER m in TableMgr.inst.MonsterArray.items)
+                    m.shanbi = "100";
+                Team(host, new[] { "Lv.4", "Lv.3", "Lv.2", "Lv.1" });
+                Go(host, 1, 0);
+                host.ClickText("进入");
+                host.ClickText("跳过");
+                host.Run(1);
+                // Leader Aqua (HP skill): hit 130 / (130 + 110), dodge 100 - 93.5 / (93.5 + 52), defence 50 + 15.
+                Assert.True(Has("[2eabed]团队命中:[-][5fb15d]54%[-]"));
+                Assert.True(Has("[2eabed]团队闪避:[-][5fb15d]36%[-]"));
+                Assert.True(Has("[2eabed]团队防御:[-][5fb15d]+65[-]"));
+                Up(host, "head_11002");// Blaze leads: the others' hit +50 %
+                Assert.True(Has("[2eabed]团队命中:[-][5fb15d]56%[-]"));
+                Assert.True(Has("[2eabed]队长技能:[-][5fb15d]All members ATK +10%[-]"));
+                Up(host, "head_11003");// Gale: dodge +50 %
+                Assert.True(Has("[2eabed]团队闪避:[-][5fb15d]39%[-]"));
+                Assert.True(Has("[2eabed]团队命中:[-][5fb15d]54%[-]"));
+                Up(host, "head_11004");// Terra: defence +20 %
+                Assert.True(Has("[2eabed]团队防御:[-][5fb15d]+68[-]"));
+                Assert.Equal(11004, Win.mTeamGirls[0].mbattledata.cid);
+            }
+        }
+
+        /// <summary>No bread at the popup: the bakery way; a locked grid without its key: back to blend; with it: the key is used;
+        /// the start button short of bread refuses.</summary>
+        [Fact]
+        public void KeyAndBreadChecks()
+        {
+            using (GameHost host = Maze("Lv.4", "Lv.3"))
+            {
+                Win.BreadDown(9);
+                Go(host, 1, 0);
+                Assert.Equal(0, MazeMgr.inst.mBreadNum);
+                host.ClickText("进入");
+                Assert.True(Has("面包不足"));
+                host.ClickText("前往生产");
+                Assert.Null(UMain.mr.uWinBattle);
+                Assert.True(Has("面包 +10"));
+
+                Team(host, new[] { "Lv.4", "Lv.3" });
+                Go(host, 1, 0);
+                host.Click("maintip_close");
+                Go(host, 1, 1);
+                Go(host, 2, 1);
+                host.ClickText("进入");
+                Assert.True(Has("缺少钥匙"));
+                host.ClickText("返回合成");
+                Assert.False(MazeMgr.inst.mIsMazeStart);
+                Assert.NotNull(Engine.Find("mTeamCont"));
+                UMain.mr.uWinBattle.CloseWin(null);
+
+                Team(host, new[] { "Lv.4", "Lv.3" }, "1001", 1);
+                Assert.Equal(1, Bag()["1001i"].mNum);
+                Go(host, 1, 0);
+                host.Click("maintip_close");
+                Go(host, 1, 1);
+                Go(host, 2, 1);
+                host.ClickText("进入");
+                Assert.False(Bag().ContainsKey("1001i"));
+                host.ClickText("跳过");
+                host.Run(1);
+                Win.BreadDown(MazeMgr.inst.mBreadNum);
+                host.ClickText("开始战斗");
+                Assert.True(Has("面包不足，请返回学园生产"));
+                Assert.Null(Engine.Find("battle2_bluebot"));
+            }
+        }
+
+        /// <summary>Loot moves stop at the bag's capacity, "全部收取" takes only what fits and stays; leaving commits the bag
+        /// (edited counts, nothing at 0, the bread); a lost fight halves the bread.</summary>
+        [Fact]
+        public void LootKeepsToTheBagAndCommits()
+        {
+            using (GameHost host = Host())
+            {
+                Team(host, new[] { "Lv.4", "Lv.3" }, "gift_5002", 11);
+                Go(host, 1, 0);
+                host.Click("maintip_close");
+                Go(host, 2, 0);
+                Assert.True(Has("背包 19/20"));
+                Tile(host, Win.mHouseEventMask, "mat_4001");
+                Tile(host, Win.mHouseEventMask, "mat_4001");
+                Assert.True(Has("背包已满"));
+                Assert.True(Has("背包 20/20"));
+                Tile(host, Win.mHouseBagMask, "gift_5002");
+                Tile(host, Win.mHouseBagMask, "bread");
+                Assert.True(Has("背包 18/20"));
+                host.ClickText("全部收取");
+                Assert.True(Has("背包 20/20"));
+                Assert.NotNull(Engine.Find("mDropCont"));
+                Tile(host, Win.mHouseBagMask, "food_2003");
+                host.Click("maintip_close");
+                Assert.Null(Engine.Find("mDropCont"));
+                Assert.Equal(7, MazeMgr.inst.mBreadNum);
+                Assert.Equal(7, Bag()["3002i"].mNum);
+                Assert.Equal(10, Bag()["5002i"].mNum);
+                Assert.Equal(2, Bag()["4001i"].mNum);
+                Assert.False(Bag().ContainsKey("2003i"));
+                Assert.True(Has("19/20"));
+
+                Go(host, 1, 0);
+                host.ClickText("进入");
+                host.ClickText("跳过");
+                host.Run(1);
+                host.ClickText("开始战斗");
+                Assert.Equal(5, MazeMgr.inst.mBreadNum);
+                Assert.True(host.RunUntil(() => BattleMgr.inst.mIsStartBattle, 3));
+                BattleMgr.inst.GetOutFromButtle();
+                Assert.True(host.RunUntil(() => Engine.Find("mMazeCont") != null, 3));
+                Assert.Equal(3, MazeMgr.inst.mBreadNum);
+                Assert.Null(Engine.Find("BattleCont"));
+            }
+        }
+    }
+}
