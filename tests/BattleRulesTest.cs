@@ -72,9 +72,11 @@ namespace RgOne.Tests
                 host.Run(0.6f);
                 Assert.Empty(bm.mFighters);
                 Assert.NotNull(Engine.Find("battle2_bluebot"));
-                Assert.True(host.RunUntil(() => bm.mIsStartBattle, 2));
+                Assert.True(host.RunUntil(() => BattleMgr.inst.mIsStartBattle, 2));
+                bm = BattleMgr.inst;
                 Assert.Equal(bm.mMaxEnemysHp, bm.mEnemysHp);
                 Assert.Equal(bm.mMaxFightersHp, bm.mFightersHp);
+                Assert.Equal(0, bm.mEShieldValue + bm.mCurseValue);
                 Assert.NotNull(UMain.mr.uWinFirstPlay);
                 Assert.Null(UMain.mr.newBoard);
                 Assert.Equal(0, PlayerPrefs.GetInt("FIRSTPLAY_KEY", 0));
@@ -171,6 +173,47 @@ namespace RgOne.Tests
                 Assert.True(host.RunUntil(() => bm.mEnemyEnegy == 0, 3));
                 Assert.NotNull(Engine.Find("tBiShaCont"));
                 Assert.True(hero.isEnegyFight);
+            }
+        }
+
+        [Fact]
+        public void AfterTheFirstPlayTheCountdownAndTheLeaveButtonEndABattleAsALoss()
+        {
+            using (GameHost host = new GameHost(1))
+            {
+                List<bool> ends = new List<bool>();
+                EventManager.Subscribe("Battle:End").Handler = a => ends.Add(((BattleEndEvent)a).mResult);
+                foreach (string guide in new[] { "0,0,25,0,0", "0,0,26,0,0" })
+                {
+                    // A maze battle of entrust 100103 (60 s), as UWinBattle readies it.
+                    Dt.inst.mguide = guide;
+                    UWinBattle win = UMain.mr.uWinBattle = new UWinBattle();
+                    win.mNowE = win.GetEntrustDataByID(100103);
+                    List<MagicGirlsForFight> girls = Dt.inst.dGirls.Select(g => new MagicGirlsForFight(g)).ToList();
+                    List<FightMonster> monsters = new List<FightMonster> { new FightMonster(3104, win.mNowE, 0, 0) };
+                    win.ReFreshGirlsAtk(girls);
+                    win.RefreshMonstersAtk(monsters);
+                    BattleMgr.inst.ShowVS(win, girls, monsters, win.mMaxHp, win.mMaxEHp, 0);
+                    Assert.True(host.RunUntil(() => BattleMgr.inst.mIsStartBattle, 2));
+                    foreach (Fighter f in BattleMgr.inst.mFighters.Concat(BattleMgr.inst.mEnemys))
+                        f.mIsStun = true;
+                    Assert.Equal("01:00", BattleMgr.inst.tTimeLabel.Text);
+                    // The leave button shows from guide step 26 on; without it the battle lasts until the countdown ends.
+                    bool leave = guide == "0,0,26,0,0";
+                    Assert.Equal(leave, Engine.Find("blueBtn_bg") != null);
+                    if (leave)
+                        host.Click("blueBtn_bg");
+                    else
+                    {
+                        host.Run(59.5f);
+                        Assert.True(BattleMgr.inst.mIsStartBattle);
+                        host.Run(1);
+                    }
+                    Assert.False(BattleMgr.inst.mIsStartBattle);
+                    host.Run(0.6f);
+                    UnityEngine.Object.Destroy(win.go);
+                }
+                Assert.Equal(new[] { false, false }, ends);
             }
         }
 

@@ -54,7 +54,7 @@ namespace RgOne.Tests
         /// <summary>A click on the nearest clickable parent of the active object of that name.</summary>
         private static void Up(GameHost host, string name)
         {
-            for (Transform t = Engine.Find(name).transform; !Engine.Click(t.gameObject); t = t.parent) { }
+            for (Transform t = Engine.Active().Find(o => o.name == name).transform; !Engine.Click(t.gameObject); t = t.parent) { }
             host.Run(GameHost.FRAME);
         }
 
@@ -145,11 +145,12 @@ namespace RgOne.Tests
                 Go(host, 0, 1);
                 Assert.True(Has("Rouge: Surprise! You walked right into my trap."));
                 host.ClickText("跳过");
-                Assert.False(Engine.Active().Exists(o => o.name == "mbd"));
+                host.Run(1);
+                Assert.Null(Engine.Find("mbd"));
                 host.ClickText("开始战斗");
                 Assert.Equal(9, MazeMgr.inst.mBreadNum);
                 Assert.True(host.RunUntil(() => Engine.Find("mResultCont") != null, 120));
-                Assert.True(Has("mat_4003") || Engine.Find("mat_4003") != null);
+                Assert.NotNull(Engine.Find("mat_4003"));
                 host.ClickText("确定");
                 Assert.False(Win.mIsAnLei);
                 Assert.Equal(801, MazeMgr.inst.mMazeGridDic[new MazeCoord { x = 0, y = 1 }].mData.id);
@@ -229,7 +230,7 @@ namespace RgOne.Tests
                 host.ClickText("返回合成");
                 Assert.False(MazeMgr.inst.mIsMazeStart);
                 Assert.NotNull(Engine.Find("mTeamCont"));
-                UMain.mr.uWinBattle.CloseWin(null);
+                host.ClickText("返 回");
 
                 Team(host, new[] { "Lv.4", "Lv.3" }, "1001", 1);
                 Assert.Equal(1, Bag()["1001i"].mNum);

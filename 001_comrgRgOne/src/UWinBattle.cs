@@ -125,15 +125,12 @@ namespace com.rg.RgOne
             RgCreator.CreateText(mTeamCont, "血量", -240, 300, 2, 25);
             tMaxHp = RgCreator.CreateText(mTeamCont, string.Empty, -200, 300, 2, 25, UIWidget.Pivot.Left);
             tDropPNum = RgCreator.CreateText(mTeamCont, string.Empty, 40, 300, 2, 25);
+            mSelectedGirls = new MagicGirlForBattle[CAN_UPGIRL_NUM];
             for (int i = 0; i < CAN_UPGIRL_NUM; i++)
             {
                 tDropStars.Add(RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base2/Base2", "battle2_stars", 180 + i * 40, 300, 2));
                 RgSprite tSlot = RgCreator.CreateSprite(mTeamCont, "internalNGUI/Atlas/Base2/Base2", "battle2_cardbot", -300 + i * 150, 180, 1);
                 tSlot.GetEventLis(true).onClick += delegate (GameObject _go) { OpenGirls(); };
-            }
-            mSelectedGirls = new MagicGirlForBattle[CAN_UPGIRL_NUM];
-            for (int i = 0; i < CAN_UPGIRL_NUM; i++)
-            {
                 mSelectedGirls[i] = new MagicGirlForBattle(i, this, true, null, false, false);
             }
             for (int i = 0; i < MAX_ITEM_TYPE; i++)

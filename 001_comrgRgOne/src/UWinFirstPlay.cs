@@ -6,7 +6,8 @@ namespace com.rg.RgOne
 {
     /// <summary>
     /// The first-play battle, opened on the first start (FIRSTPLAY_KEY 0): the player's girls against the
-    /// first-play entrust; a loss starts it again, the win opens the home board.
+    /// first-play entrust; a loss starts it again, the win opens the home board. After either the battle manager
+    /// is dropped: End leaves the side values of the buffs still running (shield, curse ...) to the next battle.
     /// </summary>
     public class UWinFirstPlay : UWin
     {
@@ -20,6 +21,7 @@ namespace com.rg.RgOne
             mBattleEndSub.Handler = delegate (EventArgs args)
             {
                 BattleMgr.inst.mWinCont = UtilG.Destory(BattleMgr.inst.mWinCont);
+                BattleMgr.inst = null;
                 StartFight();
             };
             StartFight();
@@ -48,6 +50,7 @@ namespace com.rg.RgOne
         public void Win()
         {
             mBattleEndSub.Unsubscribe();
+            BattleMgr.inst = null;
             PlayerPrefs.SetInt("FIRSTPLAY_KEY", 1);
             CloseWin(null);
             UMain.mr.uWinFirstPlay = null;
