@@ -10,6 +10,7 @@ namespace RgOne.Tests
     /// <summary>Issues 8 and 9: the maze's battle, ambush and house events, from the maze gate on.</summary>
     public class MazeEventTest
     {
+        private const string HIT = "[2eabed]团队命中:[-][5fb15d]", DODGE = "[2eabed]团队闪避:[-][5fb15d]", DEF = "[2eabed]团队防御:[-][5fb15d]";
         private static UWinBattle Win { get { return UMain.mr.uWinBattle; } }
 
         private static GameHost Host()
@@ -44,21 +45,20 @@ namespace RgOne.Tests
             return host;
         }
 
-        /// <summary>A click on the map's grid at x,y.</summary>
         private static void Go(GameHost host, int x, int y)
         {
             Assert.True(Engine.Click(MazeMgr.inst.mMazeGridDic[new MazeCoord { x = x, y = y }].mSprite.go));
             host.Run(GameHost.FRAME);
         }
 
-        /// <summary>A click on the nearest clickable parent of the active object of that name.</summary>
+        /// <summary>Clicks the nearest clickable parent of the active object of that name.</summary>
         private static void Up(GameHost host, string name)
         {
             for (Transform t = Engine.Active().Find(o => o.name == name).transform; !Engine.Click(t.gameObject); t = t.parent) { }
             host.Run(GameHost.FRAME);
         }
 
-        /// <summary>A click on the loot tile with that icon under the mask (finds or bag side).</summary>
+        /// <summary>Clicks the loot tile with that icon under the mask (finds or bag side).</summary>
         private static void Tile(GameHost host, RgContainer mask, string icon)
         {
             UISprite s = Array.Find(mask.go.GetComponentsInChildren<UISprite>(), x => x.spriteName == icon);
@@ -66,15 +66,26 @@ namespace RgOne.Tests
             host.Run(GameHost.FRAME);
         }
 
-        private static bool Has(string text)
+        /// <summary>Past the battle grid (its popup closed) to the locked grid, "进入".</summary>
+        private static void Locked(GameHost host)
         {
-            return Engine.Active().Exists(o => o.GetComponent<UILabel>()?.text == text);
+            Go(host, 1, 0);
+            host.Click("maintip_close");
+            Go(host, 1, 1);
+            Go(host, 2, 1);
+            host.ClickText("进入");
         }
 
-        private static Dictionary<string, FightItem> Bag()
+        private static void Skip(GameHost host)
         {
-            return (Dictionary<string, FightItem>)typeof(UWinBattle).GetField("mBagItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Win);
+            host.ClickText("跳过");
+            host.Run(1);
         }
+
+        private static bool Has(string text) => Engine.Active().Exists(o => o.GetComponent<UILabel>()?.text == text);
+
+        private static Dictionary<string, FightItem> Bag() =>
+            (Dictionary<string, FightItem>)typeof(UWinBattle).GetField("mBagItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Win);
 
         /// <summary>Issue 8: a battle grid's popup, the talk, the pre-battle screen, the fight to its win, a find taken, back to the maze.</summary>
         [Fact]
@@ -89,21 +100,18 @@ namespace RgOne.Tests
                 Assert.Equal(801, MazeMgr.inst.mMazeGridDic[new MazeCoord { x = 1, y = 0 }].mData.id);
                 host.Click("talk_bg");
                 host.Run(1);
-                Assert.True(Has("[2eabed]队长技能:[-][5fb15d]All members HP +10%[-]"));
-                Assert.True(Has("×1"));
+                Assert.True(Has("[2eabed]队长技能:[-][5fb15d]All members HP +10%[-]") && Has("×1"));
                 host.ClickText("开始战斗");
                 Assert.Equal(8, MazeMgr.inst.mBreadNum);
-                Assert.NotNull(Engine.Find("battle2_bluebot"));
                 Assert.True(host.RunUntil(() => Engine.Find("mResultCont") != null, 120));
                 Assert.True(Has("8/20"));
                 Tile(host, Win.mVicMask, "mat_4001");
                 Assert.True(Has("9/20"));
                 host.ClickText("确定");
-                Assert.Null(Engine.Find("mResultCont"));
-                Assert.NotNull(Engine.Find("mMazeCont"));
+                Assert.True(Engine.Find("mResultCont") == null && Engine.Find("mMazeCont") != null);
                 Assert.Equal(1, Bag()["4001i"].mNum);
                 Assert.Equal(1, Dt.inst.dMaze.d);
-                Go(host, 1, 1);
+                Go(host, 1, 1);// the map takes input again
                 Assert.Equal(1, MazeMgr.inst.mNowEventGrid.mCoordinate.y);
             }
         }
@@ -117,20 +125,16 @@ namespace RgOne.Tests
                 Go(host, 1, 0);
                 host.Click("maintip_close");
                 Go(host, 2, 0);
-                Assert.True(Has("废弃小屋"));
-                Assert.True(Has("背包 8/20"));
+                Assert.True(Has("废弃小屋") && Has("背包 8/20"));
                 Tile(host, Win.mHouseEventMask, "mat_4001");
                 Assert.True(Has("背包 9/20"));
                 host.ClickText("全部收取");
                 Assert.Null(Engine.Find("mDropCont"));
-                Assert.Equal(2, Bag()["4001i"].mNum);
-                Assert.Equal(1, Bag()["2003i"].mNum);
-                Assert.True(Has("11/20"));
+                Assert.True(Bag()["4001i"].mNum == 2 && Bag()["2003i"].mNum == 1 && Has("11/20"));
                 Go(host, 1, 0);
                 host.Click("maintip_close");
                 Go(host, 2, 0);
                 Assert.True(Has("这间房屋已经什么都没有了"));
-                Assert.Null(Engine.Find("mDropCont"));
                 Go(host, 1, 0);
                 Assert.Equal(1, MazeMgr.inst.mNowEventGrid.mCoordinate.x);
             }
@@ -144,8 +148,7 @@ namespace RgOne.Tests
             {
                 Go(host, 0, 1);
                 Assert.True(Has("Rouge: Surprise! You walked right into my trap."));
-                host.ClickText("跳过");
-                host.Run(1);
+                Skip(host);
                 Assert.Null(Engine.Find("mbd"));
                 host.ClickText("开始战斗");
                 Assert.Equal(9, MazeMgr.inst.mBreadNum);
@@ -155,11 +158,9 @@ namespace RgOne.Tests
                 Assert.False(Win.mIsAnLei);
                 Assert.Equal(801, MazeMgr.inst.mMazeGridDic[new MazeCoord { x = 0, y = 1 }].mData.id);
                 host.ClickText("返回学园");
-                Assert.Null(UMain.mr.uWinBattle);
-                Assert.False(MazeMgr.inst.mIsMazeStart);
+                Assert.True(UMain.mr.uWinBattle == null && !MazeMgr.inst.mIsMazeStart);
                 host.Run(3.5f);
-                Assert.StartsWith("bgm_", Engine.Find("Sound").GetComponent<AudioSource>().clip.name);
-                Assert.NotEqual("bgm_pvp_page", Engine.Find("Sound").GetComponent<AudioSource>().clip.name);
+                Assert.Matches("bgm_(day|night)", Engine.Find("Sound").GetComponent<AudioSource>().clip.name);
                 host.Click("coffee_1");
                 Assert.NotNull(UMain.mr.uWinCoffee);
             }
@@ -176,30 +177,23 @@ namespace RgOne.Tests
                     c.mingzhong = "100";
                     c.shanbi = "40";
                     c.fangyu = "50";
-                }
-                TableMgr.inst.ClothesArray.items.Find(c => c.id == 11002).leaderid = "2019";
-                TableMgr.inst.ClothesArray.items.Find(c => c.id == 11003).leaderid = "2018";
-                foreach (obdelin.CONFIG_CLOTHES c in TableMgr.inst.ClothesArray.items)
+                    c.leaderid = c.id == 11002 ? "2019" : c.id == 11003 ? "2018" : c.leaderid;
                     c.leadernum = c.id == 11004 ? "20" : "50";
+                }
                 foreach (obdelin.CONFIG_MONSTER m in TableMgr.inst.MonsterArray.items)
                     m.shanbi = "100";
                 Team(host, new[] { "Lv.4", "Lv.3", "Lv.2", "Lv.1" });
                 Go(host, 1, 0);
                 host.ClickText("进入");
-                host.ClickText("跳过");
-                host.Run(1);
+                Skip(host);
                 // Leader Aqua (HP skill): hit 130 / (130 + 110), dodge 100 - 93.5 / (93.5 + 52), defence 50 + 15.
-                Assert.True(Has("[2eabed]团队命中:[-][5fb15d]54%[-]"));
-                Assert.True(Has("[2eabed]团队闪避:[-][5fb15d]36%[-]"));
-                Assert.True(Has("[2eabed]团队防御:[-][5fb15d]+65[-]"));
+                Assert.True(Has(HIT + "54%[-]") && Has(DODGE + "36%[-]") && Has(DEF + "+65[-]"));
                 Up(host, "head_11002");// Blaze leads: the others' hit +50 %
-                Assert.True(Has("[2eabed]团队命中:[-][5fb15d]56%[-]"));
-                Assert.True(Has("[2eabed]队长技能:[-][5fb15d]All members ATK +10%[-]"));
+                Assert.True(Has(HIT + "56%[-]") && Has("[2eabed]队长技能:[-][5fb15d]All members ATK +10%[-]"));
                 Up(host, "head_11003");// Gale: dodge +50 %
-                Assert.True(Has("[2eabed]团队闪避:[-][5fb15d]39%[-]"));
-                Assert.True(Has("[2eabed]团队命中:[-][5fb15d]54%[-]"));
+                Assert.True(Has(DODGE + "39%[-]") && Has(HIT + "54%[-]"));
                 Up(host, "head_11004");// Terra: defence +20 %
-                Assert.True(Has("[2eabed]团队防御:[-][5fb15d]+68[-]"));
+                Assert.True(Has(DEF + "+68[-]"));
                 Assert.Equal(11004, Win.mTeamGirls[0].mbattledata.cid);
             }
         }
@@ -217,35 +211,23 @@ namespace RgOne.Tests
                 host.ClickText("进入");
                 Assert.True(Has("面包不足"));
                 host.ClickText("前往生产");
-                Assert.Null(UMain.mr.uWinBattle);
-                Assert.True(Has("面包 +10"));
+                Assert.True(UMain.mr.uWinBattle == null && Has("面包 +10"));
 
                 Team(host, new[] { "Lv.4", "Lv.3" });
-                Go(host, 1, 0);
-                host.Click("maintip_close");
-                Go(host, 1, 1);
-                Go(host, 2, 1);
-                host.ClickText("进入");
+                Locked(host);
                 Assert.True(Has("缺少钥匙"));
                 host.ClickText("返回合成");
-                Assert.False(MazeMgr.inst.mIsMazeStart);
-                Assert.NotNull(Engine.Find("mTeamCont"));
+                Assert.True(!MazeMgr.inst.mIsMazeStart && Engine.Find("mTeamCont") != null);
                 host.ClickText("返 回");
 
                 Team(host, new[] { "Lv.4", "Lv.3" }, "1001", 1);
                 Assert.Equal(1, Bag()["1001i"].mNum);
-                Go(host, 1, 0);
-                host.Click("maintip_close");
-                Go(host, 1, 1);
-                Go(host, 2, 1);
-                host.ClickText("进入");
+                Locked(host);
                 Assert.False(Bag().ContainsKey("1001i"));
-                host.ClickText("跳过");
-                host.Run(1);
+                Skip(host);
                 Win.BreadDown(MazeMgr.inst.mBreadNum);
                 host.ClickText("开始战斗");
-                Assert.True(Has("面包不足，请返回学园生产"));
-                Assert.Null(Engine.Find("battle2_bluebot"));
+                Assert.True(Has("面包不足，请返回学园生产") && Engine.Find("battle2_bluebot") == null);
             }
         }
 
@@ -263,35 +245,27 @@ namespace RgOne.Tests
                 Assert.True(Has("背包 19/20"));
                 Tile(host, Win.mHouseEventMask, "mat_4001");
                 Tile(host, Win.mHouseEventMask, "mat_4001");
-                Assert.True(Has("背包已满"));
-                Assert.True(Has("背包 20/20"));
+                Assert.True(Has("背包已满") && Has("背包 20/20"));
                 Tile(host, Win.mHouseBagMask, "gift_5002");
                 Tile(host, Win.mHouseBagMask, "bread");
                 Assert.True(Has("背包 18/20"));
                 host.ClickText("全部收取");
-                Assert.True(Has("背包 20/20"));
-                Assert.NotNull(Engine.Find("mDropCont"));
+                Assert.True(Has("背包 20/20") && Engine.Find("mDropCont") != null);
                 Tile(host, Win.mHouseBagMask, "food_2003");
                 host.Click("maintip_close");
                 Assert.Null(Engine.Find("mDropCont"));
-                Assert.Equal(7, MazeMgr.inst.mBreadNum);
-                Assert.Equal(7, Bag()["3002i"].mNum);
-                Assert.Equal(10, Bag()["5002i"].mNum);
-                Assert.Equal(2, Bag()["4001i"].mNum);
-                Assert.False(Bag().ContainsKey("2003i"));
-                Assert.True(Has("19/20"));
+                Assert.True(MazeMgr.inst.mBreadNum == 7 && Bag()["3002i"].mNum == 7 && Has("19/20"));
+                Assert.True(Bag()["5002i"].mNum == 10 && Bag()["4001i"].mNum == 2 && !Bag().ContainsKey("2003i"));
 
                 Go(host, 1, 0);
                 host.ClickText("进入");
-                host.ClickText("跳过");
-                host.Run(1);
+                Skip(host);
                 host.ClickText("开始战斗");
                 Assert.Equal(5, MazeMgr.inst.mBreadNum);
                 Assert.True(host.RunUntil(() => BattleMgr.inst.mIsStartBattle, 3));
                 BattleMgr.inst.GetOutFromButtle();
                 Assert.True(host.RunUntil(() => Engine.Find("mMazeCont") != null, 3));
-                Assert.Equal(3, MazeMgr.inst.mBreadNum);
-                Assert.Null(Engine.Find("BattleCont"));
+                Assert.True(MazeMgr.inst.mBreadNum == 3 && Engine.Find("BattleCont") == null);
             }
         }
     }

@@ -109,7 +109,7 @@ namespace com.rg.RgOne
     }
 
     /// <summary>
-    /// The home's info: IsAskFriend while the player fights for a friend.
+    /// The home's info: IsAskFriend while the player helps a friend (the friend's home is open).
     /// </summary>
     public class UHomeInfo
     {

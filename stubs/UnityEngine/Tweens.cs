@@ -46,7 +46,7 @@ public abstract class UITweener : MonoBehaviour
 	public float delay;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	bool mStarted;
+	bool mBegun;
 	float mStartTime, mFactor, mDir = 1f;
 	List<EventDelegate> mTemp;
 
@@ -54,7 +54,7 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		if (!mStarted) { mStarted = true; mStartTime = Time.time + delay; }
+		if (!mBegun) { mBegun = true; mStartTime = Time.time + delay; }
 		if (Time.time < mStartTime) return;
 		mFactor += (duration > 0f ? 1f / duration : 1000f) * mDir * Time.deltaTime;
 		if (style == Style.Loop && mFactor > 1f) mFactor -= Mathf.FloorToInt(mFactor);
@@ -77,12 +77,12 @@ public abstract class UITweener : MonoBehaviour
 	public void PlayForward()
 	{
 		mDir = 1f;
-		if (!enabled) { enabled = true; mStarted = false; }
+		if (!enabled) { enabled = true; mBegun = false; }
 	}
 
 	public void ResetToBeginning()
 	{
-		mStarted = false;
+		mBegun = false;
 		mFactor = mDir < 0f ? 1f : 0f;
 		Sample(mFactor);
 	}
@@ -117,7 +117,7 @@ public abstract class UITweener : MonoBehaviour
 	protected static T Begin<T>(GameObject go, float duration) where T : UITweener, new()
 	{
 		T c = go.GetComponent<T>() ?? go.AddComponent<T>();
-		c.mStarted = false;
+		c.mBegun = false;
 		c.mFactor = 0f;
 		c.mDir = 1f;
 		c.duration = duration;
