@@ -93,7 +93,7 @@ namespace com.rg.RgOne
 
             // Only the leader card's text fields are refreshed; they must have been created
             // elsewhere, because this class never assigns them.
-            tMinor.tSkillDesc.Text = "[2eabed]队长技能:[-][5fb15d]" + mbattledata.mcdata.leaderdes + "[-]";
+            tMinor.tSkillDesc.Text = "[2eabed]队长技能:[-][5fb15d]" + tMinor.mbattledata.mcdata.leaderdes + "[-]";
             tMinor.tProDesc.Text = "[2eabed]克制目标:[-][5fb15d]" + ShowProDesc (
                 tMinor.mbattledata.mcdata.type, tMinor.mbattledata.mdata.nature.ToString (), uWinBattle) + "%[-]";
             tMinor.tMingzhong.Text = "[2eabed]团队命中:[-][5fb15d]" + uWinBattle.TeamMingzhong () + "%[-]";

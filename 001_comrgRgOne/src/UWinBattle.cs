@@ -522,7 +522,7 @@ namespace com.rg.RgOne
         }
 
         /// <summary>
-        /// The victory loot (answer of j2/k2, j15/k15, i13): the finds (Dt.inst.dRewards) under mVicMask, the working
+        /// The victory loot (answer of j2/k2, j15/k15): the finds (Dt.inst.dRewards) under mVicMask, the working
         /// bag (InitEventBag(true)) under mBagMask, a click moves one between them within Dt.inst.dChoose.n; "确定" keeps
         /// the bag as it is (EmptyLeave) and goes back to the maze.
         /// </summary>
@@ -532,8 +532,7 @@ namespace com.rg.RgOne
             mResultCont.SetPanel().depth = 20;
             UtilUI.CreateCoverLayer(mResultCont, 0xff, 0.5f);
             RgTexture tBg = RgCreator.CreateTexture(mResultCont, "externalNGUI/Textures/tc4", "tc4", 0, 0, mResultCont.Depth + 1);
-            RgLabel tTitle = RgCreator.CreateText(tBg.tf, "战斗胜利", 0, 270, tBg.Depth + 1, 35);
-            tTitle.SetColor(0x4381aaff);
+            RgCreator.CreateText(tBg.tf, "战斗胜利", 0, 270, tBg.Depth + 1, 35).SetColor(0x4381aaff);
             RgCreator.CreateText(tBg.tf, "战利品", -200, 200, tBg.Depth + 1, 25).SetColor(0xa7805cff);
             tBattleEndBagNum = RgCreator.CreateText(tBg.tf, string.Empty, 200, 200, tBg.Depth + 1, 25);
             tBattleEndBagNum.SetColor(0xa7805cff);
