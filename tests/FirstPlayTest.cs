@@ -1,4 +1,3 @@
-using System;
 using com.rg.RgOne;
 using UnityEngine;
 using Xunit;
@@ -14,10 +13,8 @@ namespace RgOne.Tests
         [Fact]
         public void FirstPlayBattleRunsToItsWinThenHome()
         {
-            Environment.SetEnvironmentVariable("RG_SEED", "4");
-            using (GameHost host = new GameHost(0))
+            using (GameHost host = new GameHost(0, "4"))
             {
-                Environment.SetEnvironmentVariable("RG_SEED", null);
                 BattleMgr bm = BattleMgr.inst;
                 Assert.NotNull(Engine.Find("battle2_bluebot"));
                 Assert.NotNull(Engine.Find("name_1005"));

@@ -1,7 +1,7 @@
-using System;
 using com.rg.RgOne;
 using UnityEngine;
 using Xunit;
+using static RgOne.Tests.GameHost;
 
 namespace RgOne.Tests
 {
@@ -28,11 +28,6 @@ namespace RgOne.Tests
             return t != null && (t.name == parent || Under(t.parent, parent));
         }
 
-        private static void Shows(string text)
-        {
-            Assert.Contains("\"" + text + "\"", Engine.Tree());
-        }
-
         private static string Item(int id)
         {
             return MultiLanguage.inst.Format(TableMgr.inst.GetItemData(id).name);
@@ -45,10 +40,8 @@ namespace RgOne.Tests
         [Fact]
         public void FriendBuildingBattleFromTheBoard()
         {
-            Environment.SetEnvironmentVariable("RG_SEED", "4");
-            using (GameHost host = new GameHost(1))
+            using (GameHost host = new GameHost(1, "4"))
             {
-                Environment.SetEnvironmentVariable("RG_SEED", null);
                 UMain rt = UMain.mr;
                 host.Click("btn_friend");
                 Assert.False(rt.newBoard.active);
@@ -97,10 +90,8 @@ namespace RgOne.Tests
         [Fact]
         public void FriendHomeRules()
         {
-            Environment.SetEnvironmentVariable("RG_SEED", "4");
-            using (GameHost host = new GameHost(1))
+            using (GameHost host = new GameHost(1, "4"))
             {
-                Environment.SetEnvironmentVariable("RG_SEED", null);
                 UMain rt = UMain.mr;
                 host.Click("btn_friend");
                 host.Click("fhome_event");

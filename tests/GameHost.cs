@@ -22,7 +22,8 @@ namespace RgOne.Tests
         private static int sPort;
         private GameServer.Server mServer;
 
-        public GameHost(int firstPlay)
+        /// <summary>A first start; seed (RG_SEED) makes its random draws repeatable.</summary>
+        public GameHost(int firstPlay, string seed = null)
         {
             mServer = new GameServer.Server(Path.Combine(AppContext.BaseDirectory, "player.json"));
             sPort = mServer.Start(sPort);
@@ -31,7 +32,9 @@ namespace RgOne.Tests
             Environment.SetEnvironmentVariable("RG_QUIET", "1");
             PlayerPrefs.DeleteAll();
             PlayerPrefs.SetInt("FIRSTPLAY_KEY", firstPlay);
+            Environment.SetEnvironmentVariable("RG_SEED", seed);
             Restart();
+            Environment.SetEnvironmentVariable("RG_SEED", null);
         }
 
         /// <summary>A new start of the game with the player's PlayerPrefs kept.</summary>
@@ -82,6 +85,12 @@ namespace RgOne.Tests
             for (Transform t = label.transform; !Engine.Click(t.gameObject); t = t.parent)
                 Assert.True(t.parent != null, "nothing to click: " + text);
             Run(FRAME);
+        }
+
+        /// <summary>Asserts that a label on screen reads text.</summary>
+        public static void Shows(string text)
+        {
+            Assert.Contains("\"" + text + "\"", Engine.Tree());
         }
 
         public void Dispose()

@@ -13,14 +13,6 @@ namespace RgOne.Tests
         private const string HIT = "[2eabed]团队命中:[-][5fb15d]", DODGE = "[2eabed]团队闪避:[-][5fb15d]", DEF = "[2eabed]团队防御:[-][5fb15d]";
         private static UWinBattle Win { get { return UMain.mr.uWinBattle; } }
 
-        private static GameHost Host()
-        {
-            Environment.SetEnvironmentVariable("RG_SEED", "7");
-            GameHost host = new GameHost(1);
-            Environment.SetEnvironmentVariable("RG_SEED", null);
-            return host;
-        }
-
         /// <summary>The maze gate's team screen: the girls of these level labels, n clicks on the item of that icon, "出 发".</summary>
         private static void Team(GameHost host, string[] girls, string item = null, int n = 0)
         {
@@ -40,7 +32,7 @@ namespace RgOne.Tests
 
         private static GameHost Maze(params string[] girls)
         {
-            GameHost host = Host();
+            GameHost host = new GameHost(1, "7");
             Team(host, girls);
             return host;
         }
@@ -170,7 +162,7 @@ namespace RgOne.Tests
         [Fact]
         public void TeamRatesFollowTheLeader()
         {
-            using (GameHost host = Host())
+            using (GameHost host = new GameHost(1, "7"))
             {
                 foreach (obdelin.CONFIG_CLOTHES c in TableMgr.inst.ClothesArray.items)
                 {
@@ -236,7 +228,7 @@ namespace RgOne.Tests
         [Fact]
         public void LootKeepsToTheBagAndCommits()
         {
-            using (GameHost host = Host())
+            using (GameHost host = new GameHost(1, "7"))
             {
                 Team(host, new[] { "Lv.4", "Lv.3" }, "gift_5002", 11);
                 Go(host, 1, 0);

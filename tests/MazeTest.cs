@@ -2,6 +2,7 @@ using System;
 using com.rg.RgOne;
 using UnityEngine;
 using Xunit;
+using static RgOne.Tests.GameHost;
 
 namespace RgOne.Tests
 {
@@ -29,11 +30,6 @@ namespace RgOne.Tests
         private static void Grid(GameHost host, int x, int y)
         {
             ClickOn<MazeGrid>(host, g => g.mCoordinate.x == x && g.mCoordinate.y == y);
-        }
-
-        private static void Shows(string text)
-        {
-            Assert.Contains("\"" + text + "\"", Engine.Tree());
         }
 
         private static MagicGirlsForFight Fighter(int index)

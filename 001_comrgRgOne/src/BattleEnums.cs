@@ -14,18 +14,8 @@ namespace com.rg.RgOne
     /// </summary>
     public enum BuffType
     {
-        DotDamage = 1,
-        Stun = 2,
-        Decrease = 3,
-        Shield = 4,
         Dedication = 5,
         Fighting = 6,
-        SpeedUp = 7,
-        Inspire = 8,
-        HotDamage = 9,
-        Ill = 10,
-        Curse = 11,
-        Clean = 12,
     }
 
     /// <summary>

@@ -22,8 +22,7 @@ namespace com.rg.RgOne
         private class Subscriber : ISubscriber
         {
             public string mEvt;
-            public Action<EventArgs> mHandler;
-            public Action<EventArgs> Handler { set { mHandler = value; } }
+            public Action<EventArgs> Handler { get; set; }
 
             public void Unsubscribe()
             {
@@ -48,8 +47,8 @@ namespace com.rg.RgOne
                 return;
             foreach (Subscriber s in mSubs[evt].ToArray())
             {
-                if (s.mHandler != null)
-                    s.mHandler(args);
+                if (s.Handler != null)
+                    s.Handler(args);
             }
         }
     }

@@ -1,5 +1,4 @@
 using obdelin;
-using UnityEngine;
 
 namespace com.rg.RgOne
 {

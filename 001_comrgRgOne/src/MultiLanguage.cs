@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 namespace com.rg.RgOne
@@ -35,12 +33,11 @@ namespace com.rg.RgOne
         }
 
         /// <summary>
-        /// The text of key with param filled into {0}; an array param fills {0}, {1}... with its elements.
+        /// The text of key with param filled into {0}.
         /// </summary>
         public string Format(string key, object param)
         {
-            object[] args = param is Array ? ((Array)param).Cast<object>().ToArray() : new object[] { param };
-            return string.Format(Format(key), args);
+            return string.Format(Format(key), param);
         }
     }
 }

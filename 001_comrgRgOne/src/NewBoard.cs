@@ -74,11 +74,7 @@ namespace com.rg.RgOne
         {
             mId = _net.b;
             mLevel = _net.l;
-            foreach (CONFIG_BUILD row in TableMgr.inst.BuildArray.items)
-            {
-                if (row.id == _net.i)
-                    mData = row;
-            }
+            mData = TableMgr.inst.BuildArray.items.Find(r => r.id == _net.i);
         }
 
         /// <summary>

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace com.rg.RgOne
 {
     /// <summary>
-    /// The answering side of a request (UMain.OnHttp); NetType tags the battle submits.
+    /// NetType tags the battle submits (the tag that SendHttp hands back to UMain.OnHttp).
     /// </summary>
     public class HttpView
     {

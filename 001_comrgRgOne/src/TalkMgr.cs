@@ -38,12 +38,7 @@ namespace com.rg.RgOne
 
         public CONFIG_BROW GetBrowData(int id)
         {
-            foreach (CONFIG_BROW brow in TableMgr.inst.BrowArray.items)
-            {
-                if (brow.id == id)
-                    return brow;
-            }
-            return null;
+            return TableMgr.inst.BrowArray.items.Find(d => d.id == id);
         }
 
         internal static string TalkPath(string route)

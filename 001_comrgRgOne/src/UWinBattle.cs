@@ -8,8 +8,7 @@ namespace com.rg.RgOne
 {
     public partial class UWinBattle : UWin
     {
-        #region 字段 常量 与缺少的方法
-        // The rest of the class: its fields and constants, and the methods that the three parts call.
+        #region 字段 常量 队伍 迷宫 战斗
         public const int CAN_UPGIRL_NUM = 5;//上阵魔女数(五种组合颜色)
         public const int MAX_UPITEM_NUM = 20;//携带道具总数
         public const int MAX_ITEM_TYPE = 9;//携带道具种类(选中道具 3x3)

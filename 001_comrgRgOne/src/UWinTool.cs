@@ -109,7 +109,7 @@ namespace com.rg.RgOne
             RgLabel num = RgCreator.CreateText(cont.tf, text, 0, 0, depth, 36);
             num.SetColor(type == NumType.HpNum ? 0x3cd25affu : 0xff4b3cffu);
             num.SetOutline(Color.white, 2, 2);
-            Object.Destroy(cont.go, 1f);// a damage number shows for a second
+            Object.Destroy(cont.go, 1f);
             return cont;
         }
     }

@@ -37,8 +37,7 @@ namespace com.rg.RgOne
         /// </summary>
         public static RgSprite CreateStaticActor(Transform parent, float x, float y, int depth, object o, int actorId, int type)
         {
-            RgSprite mouth;
-            RgSprite npc = TalkMgr.inst.CreateActor(parent, x, y, depth, actorId, out mouth);
+            RgSprite npc = TalkMgr.inst.CreateActor(parent, x, y, depth, actorId, out _);
             CONFIG_ACTER actor = TalkMgr.inst.GetTalkActorData(actorId);
             CONFIG_BROW brow = TalkMgr.inst.FirstBrow(actor);
             TalkMgr.inst.GetFace(npc, TalkMgr.TalkPath(actor.route), brow.eye, brow.flipe, brow.positione);
@@ -50,8 +49,7 @@ namespace com.rg.RgOne
         /// </summary>
         public static RgSprite CreateStaticActor(Transform parent, float x, float y, int depth, object o, ref ITask[] winkTasks, int actorId, int type)
         {
-            RgSprite mouth;
-            RgSprite npc = TalkMgr.inst.CreateActor(parent, x, y, depth, actorId, out mouth);
+            RgSprite npc = TalkMgr.inst.CreateActor(parent, x, y, depth, actorId, out _);
             CONFIG_ACTER actor = TalkMgr.inst.GetTalkActorData(actorId);
             winkTasks = TalkMgr.inst.StartWink(npc, actor.open, actor.close, actorId, 0, false);
             return npc;

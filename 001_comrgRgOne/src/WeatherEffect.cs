@@ -24,9 +24,7 @@ namespace com.rg.RgOne
 
         public void StopSoundTask()
         {
-            if (mSoundTask != null)
-                TaskManager.inst.StopTask(mSoundTask);
-            mSoundTask = null;
+            TaskManager.inst.StopTask(mSoundTask);
         }
     }
 }

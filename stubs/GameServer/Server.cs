@@ -103,7 +103,6 @@ namespace GameServer
         {
             JsonNode build = Find("dBuilds", "b", b);
             JsonObject a = new JsonObject { ["dBuild"] = build.DeepClone() };
-            JsonArray girls = (JsonArray)mState["dGirls"];
             switch ((int)build["i"])
             {
                 case 200001://café
@@ -114,7 +113,7 @@ namespace GameServer
                     a["dDormClothes"] = DormClothes();
                     break;
                 case 300001://maze gate: the team screen
-                    a["dGirls"] = girls.DeepClone();
+                    a["dGirls"] = mState["dGirls"].DeepClone();
                     a["dChoose"] = mState["dChoose"].DeepClone();
                     a["dMake"] = mState["dMake"].DeepClone();
                     a["dItems"] = mState["items"].DeepClone();
@@ -152,9 +151,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The order served to girl cid (action n5): its price in silver, fullness +25 (full at 100), affection +30 (at its max
-        /// the level rises and the rest carries over). dMgCoffeers: "2,fullness,gift item" on a level up, else "1,fullness"
-        /// when she is full (hungry again on her next date), else "0,fullness".
+        /// The order served to girl cid (action n5): its price in silver, fullness +25 (full at 100), affection. dMgCoffeers:
+        /// "2,fullness,gift item" on a level up, else "1,fullness" when she is full (hungry again on her next date), else "0,fullness".
         /// </summary>
         private JsonObject CafeServe(int cid)
         {
@@ -163,16 +161,9 @@ namespace GameServer
             mState["dCub"]["s"] = (int)mState["dCub"]["s"] - Price(cnt);
             mState["cafe"]["cnt"] = cnt + 1;
             int full = Math.Min(100, (int)girl["f"] + 25);
-            string[] q = ((string)girl["q"]).Split('/');
-            int cur = int.Parse(q[0]) + 30, max = int.Parse(q[1]);
             string rs = (full == 100 ? "1," : "0,") + full;
-            if (cur >= max)
-            {
-                cur -= max;
-                girl["b"] = (int)girl["b"] + 1;
+            if (Affection(girl))
                 rs = "2," + full + "," + (5001 + (int)girl["b"] % 3);
-            }
-            girl["q"] = cur + "/" + max;
             girl["f"] = full;
             JsonObject a = Cafe(new JsonObject { ["dMgCoffeers"] = rs });
             if (full == 100)
@@ -204,8 +195,7 @@ namespace GameServer
 
         /// <summary>
         /// An interaction or gift in the room of clothes z (dormgift): while talks are left (dormTalks) one is used and the
-        /// girl's affection rises by 30 (at its max the level rises and the rest carries over). dDormReceive: t talks left,
-        /// b level, q affection; with the girls as they are now.
+        /// girl's affection rises. dDormReceive: t talks left, b level, q affection; with the girls as they are now.
         /// </summary>
         private JsonObject DormGift(int z)
         {
@@ -214,16 +204,21 @@ namespace GameServer
             if (t > 0)
             {
                 mState["dormTalks"] = --t;
-                string[] q = ((string)girl["q"]).Split('/');
-                int cur = int.Parse(q[0]) + 30, max = int.Parse(q[1]);
-                if (cur >= max)
-                {
-                    cur -= max;
-                    girl["b"] = (int)girl["b"] + 1;
-                }
-                girl["q"] = cur + "/" + max;
+                Affection(girl);
             }
             return new JsonObject { ["dDormReceive"] = new JsonObject { ["t"] = t, ["b"] = (int)girl["b"], ["q"] = (string)girl["q"] }, ["dDorm"] = Dorm() };
+        }
+
+        /// <summary>The girl's affection q ("current/max") + 30; at its max her level b rises and the rest carries over. True on a level up.</summary>
+        private static bool Affection(JsonNode girl)
+        {
+            string[] q = ((string)girl["q"]).Split('/');
+            int cur = int.Parse(q[0]) + 30, max = int.Parse(q[1]);
+            bool up = cur >= max;
+            if (up)
+                girl["b"] = (int)girl["b"] + 1;
+            girl["q"] = (up ? cur - max : cur) + "/" + max;
+            return up;
         }
 
         /// <summary>

@@ -10,7 +10,6 @@ namespace UnityEngine
 			if (Environment.GetEnvironmentVariable("RG_QUIET") != "1") Console.Error.WriteLine(message);
 		}
 
-		public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
 		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 	}
 }

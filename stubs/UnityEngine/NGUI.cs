@@ -48,7 +48,7 @@ public class UILabel : UIWidget
 	public int overflowWidth;
 	public Effect effectStyle;
 	public Color effectColor = Color.black;
-	public Vector2 effectDistance = Vector2.one;
+	public Vector2 effectDistance;
 }
 
 public class UIDrawCall
@@ -73,9 +73,6 @@ public class UIScrollView : MonoBehaviour
 	public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
 
 	public Movement movement;
-
-	/// <summary>Nothing is dragged here, so the view never leaves its start: nothing to reset.</summary>
-	public void ResetPosition() { }
 }
 
 public class UIDragScrollView : MonoBehaviour

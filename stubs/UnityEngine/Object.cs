@@ -35,15 +35,12 @@ namespace UnityEngine
 		public Transform transform { get; }
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-
-		/// <summary>inScene false: a blank prefab from Resources, outside the tree.</summary>
-		internal GameObject(string name, bool inScene)
+		public GameObject(string name)
 		{
 			this.name = name;
 			transform = new Transform { gameObject = this };
 			mComps.Add(transform);
-			if (inScene) Engine.mObjects.Add(this);
+			Engine.mObjects.Add(this);
 		}
 
 		public bool activeSelf => mActive;

@@ -13,6 +13,5 @@ namespace UnityEngine
 		/// <summary>min inclusive, max exclusive.</summary>
 		public static int Range(int min, int max) => max > min ? mRnd.Next(min, max) : min;
 		public static float Range(float min, float max) => min + (max - min) * (float)mRnd.NextDouble();
-		public static float value => (float)mRnd.NextDouble();
 	}
 }

@@ -24,17 +24,7 @@ namespace UnityEngine
 			p?.mChildren.Add(this);
 		}
 
-		public int childCount => mChildren.Count;
 		public Transform GetChild(int i) => mChildren[i];
-
-		/// <summary>A child by name, or by a path of names separated by '/'.</summary>
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (var part in name.Split('/'))
-				if ((t = t.mChildren.Find(c => c.name == part)) is null) return null;
-			return t;
-		}
 
 		public Vector3 lossyScale => mParent is null ? localScale : Vector3.Mul(mParent.lossyScale, localScale);
 
@@ -52,7 +42,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
 		/// <summary>A Transform goes only with its GameObject.</summary>
 		internal override void Kill() { }

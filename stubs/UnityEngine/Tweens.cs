@@ -37,28 +37,21 @@ public class EventDelegate
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
-	public enum Style { Once, Loop, PingPong }
+	public enum Method { Linear, EaseIn, EaseOut, BounceOut }
+	public enum Style { Once, PingPong }
 
 	public Method method;
 	public Style style;
 	public float duration = 1f;
-	public float delay;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
-	bool mBegun;
-	float mStartTime, mFactor, mDir = 1f;
+	float mFactor, mDir = 1f;
 	List<EventDelegate> mTemp;
-
-	public float tweenFactor { get => mFactor; set => mFactor = Mathf.Clamp01(value); }
 
 	void Update()
 	{
-		if (!mBegun) { mBegun = true; mStartTime = Time.time + delay; }
-		if (Time.time < mStartTime) return;
 		mFactor += (duration > 0f ? 1f / duration : 1000f) * mDir * Time.deltaTime;
-		if (style == Style.Loop && mFactor > 1f) mFactor -= Mathf.FloorToInt(mFactor);
-		else if (style == Style.PingPong && mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.FloorToInt(mFactor)); mDir = -mDir; }
+		if (style == Style.PingPong && mFactor > 1f) { mFactor = 1f - (mFactor - Mathf.FloorToInt(mFactor)); mDir = -mDir; }
 		else if (style == Style.PingPong && mFactor < 0f) { mFactor = -mFactor; mFactor -= Mathf.FloorToInt(mFactor); mDir = -mDir; }
 
 		if (style != Style.Once || (duration != 0f && mFactor >= 0f && mFactor <= 1f)) { Sample(mFactor); return; }
@@ -73,20 +66,6 @@ public abstract class UITweener : MonoBehaviour
 		mTemp = null;
 	}
 
-	/// <summary>Plays forward from where it is.</summary>
-	public void PlayForward()
-	{
-		mDir = 1f;
-		if (!enabled) { enabled = true; mBegun = false; }
-	}
-
-	public void ResetToBeginning()
-	{
-		mBegun = false;
-		mFactor = mDir < 0f ? 1f : 0f;
-		Sample(mFactor);
-	}
-
 	/// <summary>Applies the eased factor (NGUI's curves).</summary>
 	protected void Sample(float factor)
 	{
@@ -95,8 +74,6 @@ public abstract class UITweener : MonoBehaviour
 		{
 			case Method.EaseIn: v = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - v)); break;
 			case Method.EaseOut: v = Mathf.Sin(0.5f * Mathf.PI * v); break;
-			case Method.EaseInOut: v -= Mathf.Sin(v * 2f * Mathf.PI) / (2f * Mathf.PI); break;
-			case Method.BounceIn: v = Bounce(v); break;
 			case Method.BounceOut: v = 1f - Bounce(1f - v); break;
 		}
 		OnUpdate(v);
@@ -117,11 +94,9 @@ public abstract class UITweener : MonoBehaviour
 	protected static T Begin<T>(GameObject go, float duration) where T : UITweener, new()
 	{
 		T c = go.GetComponent<T>() ?? go.AddComponent<T>();
-		c.mBegun = false;
 		c.mFactor = 0f;
 		c.mDir = 1f;
 		c.duration = duration;
-		c.delay = 0f;
 		c.style = Style.Once;
 		c.onFinished.Clear();
 		c.mTemp?.Clear();

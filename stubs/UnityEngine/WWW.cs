@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		static readonly HttpClient mClient = new HttpClient();
 
-		public bool isDone { get; }
 		/// <summary>Null on success, else the status ("404 Not Found") or the failure's message.</summary>
 		public string error { get; }
 		public byte[] bytes { get; } = Array.Empty<byte>();
@@ -27,7 +26,6 @@ namespace UnityEngine
 			{
 				error = e.Message;
 			}
-			isDone = true;
-		}
+			}
 	}
 }
