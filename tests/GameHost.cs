@@ -18,7 +18,7 @@ namespace RgOne.Tests
     {
         public const float FRAME = 1 / 30f;
         private const BindingFlags STATIC = BindingFlags.NonPublic | BindingFlags.Static;
-        // RgNetwork reads RG_SERVER once, so every host of this process serves on the same port.
+        // The first host takes a free loopback port; the later ones of this process serve on the same one.
         private static int sPort;
         private GameServer.Server mServer;
 
