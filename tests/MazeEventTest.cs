@@ -190,7 +190,7 @@ namespace RgOne.Tests
             }
         }
 
-        /// <summary>No bread at the popup: the bakery way; a locked grid without its key: back to blend; with it: the key is used;
+        /// <summary>No bread at the popup: the bakery way; a locked grid without its key (left in a house): back to blend; with it: the key is used;
         /// the start button short of bread refuses.</summary>
         [Fact]
         public void KeyAndBreadChecks()
@@ -205,8 +205,14 @@ namespace RgOne.Tests
                 host.ClickText("前往生产");
                 Assert.True(UMain.mr.uWinBattle == null && Has("面包 +10"));
 
-                Team(host, new[] { "Lv.4", "Lv.3" });
-                Locked(host);
+                Team(host, new[] { "Lv.4", "Lv.3" }, "1001", 1);
+                Go(host, 1, 0);
+                host.Click("maintip_close");
+                Go(host, 2, 0);
+                Tile(host, Win.mHouseBagMask, "1001");// the key left in the house: its bag entry goes at 0
+                host.Click("maintip_close");
+                Go(host, 2, 1);
+                host.ClickText("进入");
                 Assert.True(Has("缺少钥匙"));
                 host.ClickText("返回合成");
                 Assert.True(!MazeMgr.inst.mIsMazeStart && Engine.Find("mTeamCont") != null);

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using com.rg.RgOne;
 using UnityEngine;
 using Xunit;
@@ -162,6 +164,7 @@ namespace RgOne.Tests
                 win.BreadDown(1);
                 Assert.Equal(0, MazeMgr.inst.mBreadNum);
                 Shows("0/20");// nothing left in the bag
+                Assert.False(((Dictionary<string, FightItem>)typeof(UWinBattle).GetField("mBagItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(win)).ContainsKey("3002i"));
                 win.BreadDown(1);// no entry: nothing taken
                 Assert.Equal(0, MazeMgr.inst.mBreadNum);
                 Grid(host, 0, 1);
