@@ -265,7 +265,7 @@ namespace com.rg.RgOne
                 return;
             }
             InitBag();
-            RgNetwork.SendHttp(mRt, "mazestart", string.Empty);
+            RgNetwork.SendHttp(mRt, "mazestart", "n=" + mMagicGirlsList.Count);
         }
 
         /// <summary>

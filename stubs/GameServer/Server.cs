@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -80,7 +81,7 @@ namespace GameServer
                 case "mazehouse":
                     return House(q["b"]);
                 case "mazestart":
-                    return MazeStart();
+                    return MazeStart(int.Parse(q["n"]));
                 case "mazemove":
                     return MazeMove(q["b"]);
                 case "action" when q["key"] == "f9":
@@ -247,13 +248,17 @@ namespace GameServer
         private HashSet<string> mVisited = new HashSet<string>();
 
         /// <summary>A maze round: the state's "maze" (field f, grids gs; the team stands on the first), searched at its start.</summary>
-        private JsonObject MazeStart()
+        private JsonObject MazeStart(int team)
         {
             JsonNode maze = mState["maze"], start = maze["gs"][0];
             mVisited.Clear();
             JsonObject a = MazeMove((int)start["x"] + "," + (int)start["y"]);
             a["dMaze"]["f"] = maze["f"].DeepClone();
-            a["dMaze"]["gs"] = maze["gs"].DeepClone();
+            JsonArray gs = (JsonArray)maze["gs"].DeepClone();
+            // An event's own entrust brings one monster; its extra monsters join as far as the team of n girls can face them.
+            foreach (JsonNode g in gs)
+                g["m"] = string.Join(",", ((string)g["m"]).Split(',', StringSplitOptions.RemoveEmptyEntries).Take(team - 1));
+            a["dMaze"]["gs"] = gs;
             return a;
         }
 
