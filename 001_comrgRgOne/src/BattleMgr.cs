@@ -628,7 +628,7 @@ namespace com.rg.RgOne
 					s = "HP:" + (int)battleData.mHp;
 				}
 				if (monData != null) {
-					s = "HP:" + monData.mHp;
+					s = "HP:" + monData.mHp.ToString("G7");
 				}
 				RgLabel hpText = RgCreator.CreateText (tTextCont, s, -500, -225, 1, 40, UIWidget.Pivot.Left);
 				hpText.SetOutline(0xC54A21FF,1,1);
@@ -638,7 +638,7 @@ namespace com.rg.RgOne
 					s2 = "ATK:" + (int)battleData.matk;
 				}
 				if (monData != null) {
-					s2 = "ATK:" + monData.matk;
+					s2 = "ATK:" + monData.matk.ToString("G7");
 				}
 				RgLabel atkText =                                                                                   
 					RgCreator.CreateText (tTextCont, s2, -300, -225, 1, 40,                               
@@ -648,11 +648,11 @@ namespace com.rg.RgOne
 				string s3 = string.Empty;
 				string bisha = string.Empty;
 				if (monData == null) {
-					s3 = "SPD:" + battleData.mSpd;
+					s3 = "SPD:" + battleData.mSpd.ToString("G7");
 					bisha = battleData.mdata.nameicon;
 				}
 				if (monData != null) {
-					s3 = "SPD:" + monData.mSpd;
+					s3 = "SPD:" + monData.mSpd.ToString("G7");
 					bisha = monData.mgirldata.nameicon;
 				}
 				RgLabel spdText = RgCreator.CreateText (tTextCont, s3, -100, -225, 1, 40, UIWidget.Pivot.Left);

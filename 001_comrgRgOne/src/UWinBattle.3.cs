@@ -60,7 +60,7 @@ namespace com.rg.RgOne
 
                     var numBot3 = RgCreator.CreateSprite(tMsgBotBg.tf, "internalNGUI/Atlas/Base2/Base2", "battle2_numbot", 225, -65, tMsgBotBg.Depth + 1);
                     float spd = mSendMonsters[0].mSpd;
-                    var tSpd = RgCreator.CreateText(numBot3.tf, "SPD : " + spd, 0, 0, numBot1.Depth + 1, 25, UIWidget.Pivot.Center);
+                    var tSpd = RgCreator.CreateText(numBot3.tf, "SPD : " + spd.ToString("G7"), 0, 0, numBot1.Depth + 1, 25, UIWidget.Pivot.Center);
                     tSpd.SetColor(0xfb4146ff);
                     tSpd.SetOutline(Color.white, 2, 2);
 
