@@ -124,14 +124,28 @@ namespace RgOne.Tests
                 host.Run(GameHost.FRAME);
                 Assert.Equal(80, bm.mShieldValue);
 
-                // Clean ends the stuns on its side.
+                // Clean ends the stuns on its side, two side by side in one go.
+                TableMgr.inst.BuffArray.items.Add(new obdelin.CONFIG_BUFF { id = 7021, type = 2, target = "1", time = 2 });
                 bm.AddBuff(702, 1500, boss);
+                bm.AddBuff(7021, 1500, boss);
                 host.Run(GameHost.FRAME);
                 Assert.True(hero.mIsStun);
                 bm.AddBuff(712, 0, hero);
                 host.Run(GameHost.FRAME);
                 Assert.False(hero.mIsStun);
-                Assert.DoesNotContain(bm.mFighterBuffs, b => b.mID == 702);
+                Assert.DoesNotContain(bm.mFighterBuffs, b => b.mBuffData.type == 2);
+
+                // A dedication or fighting bonus that no heal or hit used ends with its buff; an enemy's buff of target "0"
+                // (neither side named: it sits in the caster's list) leaves that list.
+                TableMgr.inst.BuffArray.items.Add(new obdelin.CONFIG_BUFF { id = 705, type = 5, target = "0", time = 1 });
+                TableMgr.inst.BuffArray.items.Add(new obdelin.CONFIG_BUFF { id = 706, type = 6, target = "2", time = 1 });
+                bm.AddBuff(705, 30, boss);
+                bm.AddBuff(706, 20, hero);
+                host.Run(GameHost.FRAME);
+                Assert.True(bm.mEDedicationValue == 30 && bm.mFightingValue == 20);
+                host.Run(1);
+                Assert.True(bm.mEDedicationValue == 0 && bm.mFightingValue == 0);
+                Assert.Empty(bm.mEnemyBuffs);
             }
         }
 
@@ -166,13 +180,19 @@ namespace RgOne.Tests
                 host.Run(3.5f);
                 Assert.False(boss.isEnegyFight);
 
-                // The enemies' special fires when a hit fills their bar.
+                // The enemies' special fires when a hit fills their bar; at half their HP or less their healer casts it.
                 bm.mEnemyEnegy = 95;
+                bm.mEnemysHp = bm.mMaxEnemysHp / 2;
+                bm.mFightersHp = bm.mMaxFightersHp / 3;// the rule after it would pick the boss
+                List<Fighter> attackers = new List<Fighter>();
+                EventManager.Subscribe("Battle:OnDamage").Handler = a => attackers.Add(((BattleOnDamageEvent)a).mAttacker);
                 hero.mTime = 10.5f;
                 bm.DoAction(hero, boss);
                 Assert.True(host.RunUntil(() => bm.mEnemyEnegy == 0, 3));
                 Assert.NotNull(Engine.Find("tBiShaCont"));
                 Assert.True(hero.isEnegyFight);
+                Assert.True(host.RunUntil(() => attackers.Contains(bm.mEnemys[1]), 3));
+                Assert.DoesNotContain(boss, attackers);
             }
         }
 
@@ -239,6 +259,16 @@ namespace RgOne.Tests
                 host.Run(2);
                 Assert.True(bm.mEnemysHp < hp);
                 Assert.Contains(bm.mFighterBuffs, b => b.mID == 709);
+
+                // Blaze's skill hits in three parts, each a third, the last the rest.
+                Fighter blaze = bm.mFighters.Find(f => f.mGirlID == 1002);
+                List<int> parts = new List<int>();
+                EventManager.Subscribe("Battle:OnDamage").Handler = a => { if (((BattleOnDamageEvent)a).mAttacker == blaze) parts.Add(((BattleOnDamageEvent)a).mDamage); };
+                blaze.mTime = 10.5f;
+                bm.DoAction(blaze, boss);
+                host.Run(1);
+                Assert.Equal(3, parts.Count);
+                Assert.True(parts[0] == parts[1] && parts[2] - parts[0] >= 0 && parts[2] - parts[0] < 3);
             }
         }
     }

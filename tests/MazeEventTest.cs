@@ -95,7 +95,11 @@ namespace RgOne.Tests
                 Assert.True(Has("[2eabed]队长技能:[-][5fb15d]All members HP +10%[-]") && Has("×1"));
                 host.ClickText("开始战斗");
                 Assert.Equal(8, MazeMgr.inst.mBreadNum);
-                Assert.True(host.RunUntil(() => Engine.Find("mResultCont") != null, 120));
+                Assert.True(host.RunUntil(() => BattleMgr.inst.mIsStartBattle, 3));
+                Assert.True(host.RunUntil(() => !BattleMgr.inst.mIsStartBattle, 120));
+                BattleMgr.inst.GetOutFromButtle();// the countdown's end while the enemy fades: the win stands
+                Assert.True(host.RunUntil(() => Engine.Find("mResultCont") != null, 3));
+                Assert.Equal(8, MazeMgr.inst.mBreadNum);
                 Assert.True(Has("8/20"));
                 Tile(host, Win.mVicMask, "mat_4001");
                 Assert.True(Has("9/20"));
@@ -181,6 +185,7 @@ namespace RgOne.Tests
                 // Leader Aqua (HP skill): hit 130 / (130 + 110), dodge 100 - 93.5 / (93.5 + 52), defence 50 + 15.
                 Assert.True(Has(HIT + "54%[-]") && Has(DODGE + "36%[-]") && Has(DEF + "+65[-]"));
                 Up(host, "head_11002");// Blaze leads: the others' hit +50 %
+                Assert.All(Win.mTeamGirls, g => Assert.True(g.mHd.Depth > g.mBg.Depth));// the swapped heads above their cards
                 Assert.True(Has(HIT + "56%[-]") && Has("[2eabed]队长技能:[-][5fb15d]All members ATK +10%[-]"));
                 Up(host, "head_11003");// Gale: dodge +50 %
                 Assert.True(Has(DODGE + "39%[-]") && Has(HIT + "54%[-]"));

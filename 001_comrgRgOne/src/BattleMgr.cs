@@ -136,7 +136,7 @@ namespace com.rg.RgOne
 		public RgSprite mFighterEye;
 		public RgSprite mFighterMouth;
 		private ITask mReviveFaceTask;
-		private ITask mEnegySkillTask;
+		public ITask mEnegySkillTask;
 		private Effect mProtal;
 
 		public RgContainer mVSCont;
@@ -976,7 +976,7 @@ namespace com.rg.RgOne
 						}
 						int i = UnityEngine.Random.Range (0, 2);
 						int emiId = 1005;
-						if ((float)mEnemysHp / (float)mMaxEnemysHp > 0.5f) {
+						if ((float)mFightersHp / (float)mMaxFightersHp > 0.5f) {
 							if (i == 0) {
 								emiId = 1003;
 							} else {
@@ -989,7 +989,7 @@ namespace com.rg.RgOne
 								emiId = 1004;
 							}
 						}
-						mFighters [0].ChangeFaceIcon (1005, mLeaderTexture, mFighterEye, TalkDirection.Left);
+						mFighters [0].ChangeFaceIcon (emiId, mLeaderTexture, mFighterEye, TalkDirection.Left);
 					}
 					Vector2 flyDir = new Vector2 (600, 600);
 					Vector2 spawnPos = Vector2.zero;
@@ -1303,9 +1303,9 @@ namespace com.rg.RgOne
 		private void OnBuffEnd (EventArgs args)
 		{
 			BattleOnBuffEnd d = args as BattleOnBuffEnd;
-			// The removal side follows the config target value only. A target "1" buff is always
-			// taken from the enemy list, whichever side cast it.
-			if (d.mBuff.mBuffData.target == "1") {
+			// The removal side follows AddBuff: a target "1" buff sits in the list opposite to its
+			// caster, any other in the caster's own list.
+			if ((d.mBuff.mBuffData.target == "1") == (d.mBuff.mFighter.mType == FighterType.MagicGirl)) {
 				mEnemyBuffs.Remove (d.mBuff);
 			} else {
 				mFighterBuffs.Remove (d.mBuff);
@@ -1440,7 +1440,7 @@ namespace com.rg.RgOne
 				target = mFighters [0];
 
 			}
-			TaskManager.inst.RunSimpleTask (EnegySkillDelay (fighter, target, true));
+			mEnegySkillTask = TaskManager.inst.RunSimpleTask (EnegySkillDelay (fighter, target, true));
 		}
 
 		public IEnumerator EnegySkillDelay (Fighter fighter, Fighter target, bool isEnegySkill)
@@ -1513,11 +1513,14 @@ namespace com.rg.RgOne
 
 		public void BattleEnd (bool result)
 		{
+			if (!mIsStartBattle) {
+				return;
+			}
 			mIsStartBattle = false;
 			RemoveFightGirlsEffect();
 			if (result) {
 				// The result can only fire once because BattleEnd clears mIsStartBattle first, and
-				// OnDamage and Tick return early while it is false. End runs only after the
+				// it, OnDamage and Tick return early while it is false. End runs only after the
 				// half-second fade of the losing actor finishes.
 				TweenColor toward = mEnemys [0].mMonster.SetTweenTowardAlpha (0, 0.5f, UITweener.Style.Once);
 				EventDelegate.Add (toward.onFinished, delegate() {

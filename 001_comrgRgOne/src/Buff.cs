@@ -196,6 +196,34 @@ namespace com.rg.RgOne
                     }
                     break;
 
+                case 5:
+                    switch (mFighter.mType)
+                    {
+                        case FighterType.MagicGirl:
+                            BattleMgr.inst.mDedicationValue = 0;
+                            break;
+                        case FighterType.Enemy:
+                            BattleMgr.inst.mEDedicationValue = 0;
+                            break;
+                        default:
+                            break;
+                    }
+                    break;
+
+                case 6:
+                    switch (mFighter.mType)
+                    {
+                        case FighterType.MagicGirl:
+                            BattleMgr.inst.mFightingValue = 0;
+                            break;
+                        case FighterType.Enemy:
+                            BattleMgr.inst.mEFightingValue = 0;
+                            break;
+                        default:
+                            break;
+                    }
+                    break;
+
                 case 7:
                     switch (mFighter.mType)
                     {
@@ -425,7 +453,8 @@ namespace com.rg.RgOne
         }
 
         /// <summary>
-        /// Cleansing ends every stun buff on the caster's side.
+        /// Cleansing ends every stun buff on the caster's side. BuffEnd takes the buff out of the
+        /// list, so the loops run from the end.
         /// </summary>
         private void Clean()
         {
@@ -433,12 +462,12 @@ namespace com.rg.RgOne
             {
                 case FighterType.MagicGirl:
 
-                    for (int i = 0; i < BattleMgr.inst.mFighterBuffs.Count; i++)
+                    for (int i = BattleMgr.inst.mFighterBuffs.Count - 1; i >= 0; i--)
                         if (BattleMgr.inst.mFighterBuffs[i].mBuffData.type == 2)
                             BattleMgr.inst.mFighterBuffs[i].BuffEnd();
                     break;
                 case FighterType.Enemy:
-                    for (int i = 0; i < BattleMgr.inst.mEnemyBuffs.Count; i++)
+                    for (int i = BattleMgr.inst.mEnemyBuffs.Count - 1; i >= 0; i--)
                         if (BattleMgr.inst.mEnemyBuffs[i].mBuffData.type == 2)
                             BattleMgr.inst.mEnemyBuffs[i].BuffEnd();
                     break;

@@ -33,14 +33,15 @@ namespace com.rg.RgOne
 
             mDescBg.active = false;
             UIEventListener tClick = mBtnItemBg.GetEventLis (false);//点击事件
-            // mCurShowingItemID is -1 when no bubble is open. Clicking another item sets the new
-            // id but never hides the bubble that was open before.
+            // mCurShowingItemID is -1 when no bubble is open. Clicking another item hides the
+            // bubble that was open before and shows its own.
             tClick.onClick += delegate(GameObject go)
             {
                 if (uWinBattle.mCurShowingItemID == -1)            //没有出现过
                 {
                     uWinBattle.mCurShowingItemID = id;                   //出现过
                     mDescBg.active = true;
+                    uWinBattle.mCurShowingDesc = mDescBg;
                 }
                 else if (uWinBattle.mCurShowingItemID == id)          //出现过,点击的是同一个
                 {
@@ -49,8 +50,10 @@ namespace com.rg.RgOne
                 }
                 else
                 {
+                    uWinBattle.mCurShowingDesc.active = false;
                     mDescBg.active = true;                         //出现过
                     uWinBattle.mCurShowingItemID = id;
+                    uWinBattle.mCurShowingDesc = mDescBg;
                 }
             };
         }

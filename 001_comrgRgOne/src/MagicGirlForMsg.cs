@@ -77,7 +77,7 @@ namespace com.rg.RgOne
             // instances, so each stat is recomputed from the tables.
             mbattledata = new MagicGirlsForFight (uWinBattle.mTeamGirls [0].mbattledata.mNetData);
             mHd = UtilG.Destory (mHd);
-            mHd = RgCreator.CreateTexture (mCont, "externalNGUI/Textures/MagicHead/" + mbattledata.mcdata.head, mbattledata.mcdata.head, 0, 0, uWinBattle.tBattleBg.Depth + 1, UIWidget.Pivot.Center);
+            mHd = RgCreator.CreateTexture (mCont, "externalNGUI/Textures/MagicHead/" + mbattledata.mcdata.head, mbattledata.mcdata.head, 0, 0, mBg.Depth + 1, UIWidget.Pivot.Center);
             tPro = UtilG.Destory (tPro);
             // On a swapped card the new element icon sits at (95, 0) under mBg, while the
             // constructor put it at (100, 15) under mCont.
@@ -86,7 +86,7 @@ namespace com.rg.RgOne
 
             tMinor.mbattledata = new MagicGirlsForFight (uWinBattle.mTempGirl.mbattledata.mNetData);
             tMinor.mHd = UtilG.Destory (tMinor.mHd);
-            tMinor.mHd = RgCreator.CreateTexture (tMinor.mCont, "externalNGUI/Textures/MagicHead/" + tMinor.mbattledata.mcdata.head, tMinor.mbattledata.mcdata.head, 0, 0, uWinBattle.tBattleBg.Depth + 1, UIWidget.Pivot.Center);
+            tMinor.mHd = RgCreator.CreateTexture (tMinor.mCont, "externalNGUI/Textures/MagicHead/" + tMinor.mbattledata.mcdata.head, tMinor.mbattledata.mcdata.head, 0, 0, tMinor.mBg.Depth + 1, UIWidget.Pivot.Center);
             tMinor.tPro = UtilG.Destory (tMinor.tPro);
             tMinor.tPro = BattleMgr.inst.CreateProSprite (tMinor.mCont.tf, tMinor.mbattledata.mcdata.id, 95, 0, tMinor.mHd.Depth + 1);
             tMinor.tPro.SetScale (0.7f);
@@ -148,8 +148,8 @@ namespace com.rg.RgOne
             {
                 tNum += (UtilG.ConvertToFloat (tNatureData.numbg) - 1);
             }
-            // CeilToInt rounds a float sum such as 0.30000001 up to 31.
-            return Mathf.CeilToInt (tNum * 100);
+            // Rounded, since a float sum such as 0.30000001 is a whole percent.
+            return Mathf.RoundToInt (tNum * 100);
         }
 
         /// <summary>

@@ -46,9 +46,9 @@ namespace com.rg.RgOne
             // those assignments.
             GetMagicGilDataByID ();
             GetClothDataByID ();
-            GetSkillDataByID ();
-            // This check comes after GetSkillDataByID has already read mcdata, so a missing
-            // clothes entry throws there first.
+            // A clothes id with no row leaves mcdata null: no skill and no clothes stats.
+            if (mcdata != null)
+                GetSkillDataByID ();
             if (netdata != null && mcdata != null)
             {
                 mBaseAtk = UtilG.ConvertToFloat (BattleMgr.inst.GetLvBattleData (netdata.l, mcdata.atks));

@@ -148,11 +148,11 @@ namespace com.rg.RgOne
 				{
 					List<Fighter> mTempList = new List<Fighter>();
 					// When the enemy meter fills, the ultimate caster is picked from type1==2
-					// enemies first, then from the other enemies if the fighters' HP is at or
-					// under a third. Each list is sorted by mAllAtk from highest, so the top one
-					// is used. If no list applies, a random enemy is used. This HP check compares
-					// against the energy maximum, not an HP maximum.
-					if (BattleMgr.inst.mEnemysHp <= BattleMgr.inst.mMaxEnemyEnegy / 2)
+					// enemies first if the enemies' HP is at or under half, then from the other
+					// enemies if the fighters' HP is at or under a third. Each list is sorted by
+					// mAllAtk from highest, so the top one is used. If no list applies, a random
+					// enemy is used.
+					if (BattleMgr.inst.mEnemysHp <= BattleMgr.inst.mMaxEnemysHp / 2)
 					{
 						for (int j = 0; j < BattleMgr.inst.mEnemys.Count; j++)
 						{
@@ -194,7 +194,7 @@ namespace com.rg.RgOne
 					else{
 						Etarget = BattleMgr.inst.mFighters[0];
 					}
-					TaskManager.inst.RunSimpleTask(BattleMgr.inst.EnegySkillDelay(mF, Etarget, true), 0u);
+					BattleMgr.inst.mEnegySkillTask = TaskManager.inst.RunSimpleTask(BattleMgr.inst.EnegySkillDelay(mF, Etarget, true), 0u);
 					// The meter is reset right after the ultimate is queued, so a full meter
 					// starts only one ultimate.
 					BattleMgr.inst.mEnemyEnegy = 0;
@@ -343,20 +343,19 @@ namespace com.rg.RgOne
 						// least one is expected.
 						if (index < times.Length - 1)
 						{
-							// Each non-final part takes index/count of the full damage, so the
-							// first part (index 0) deals nothing. With 3 parts and 90 total: part
-							// 0 deals 0 and part 1 deals (int)(90*1/3)=30.
-							this.mSkillDamage1 = (int)(this.mSkillDamage1 * ((float)index / (float)times.Length));
+							// Each non-final part takes 1/count of the full damage. With 3 parts
+							// and 90 total: parts 0 and 1 deal (int)(90*1/3)=30.
+							this.mSkillDamage1 = (int)(this.mSkillDamage1 * (1f / (float)times.Length));
 							damage1.Add(this.mSkillDamage1);
 							
-							this.mSkillDamage2 = (int)(this.mSkillDamage2 * ((float)index / (float)times.Length));
+							this.mSkillDamage2 = (int)(this.mSkillDamage2 * (1f / (float)times.Length));
 							damage2.Add(this.mSkillDamage2);
 						}
 						else if (index == times.Length - 1)
 						{
 							// The last part deals the full amount minus what earlier parts dealt,
 							// so the parts add up to the full damage. In the 3-part example the
-							// last part deals 90-0-30=60.
+							// last part deals 90-30-30=30.
 							int sumDmg1 = 0;
 							foreach (int dmg in damage1)
 							{

@@ -83,9 +83,9 @@ namespace com.rg.RgOne
                 tLogText.SetMaxWidth(330);
                 // The stored line count is the cumulative total up to and including this entry.
                 // AddMazeLog relies on that total when it shifts every label up by the height of a
-                // new entry.
+                // new entry. Each older entry goes in front, so index 0 is the oldest, as in AddMazeLog.
                 LogTextItem logText = new LogTextItem(tLogText, tLinesNum);
-                mLogText.Add(logText);
+                mLogText.Insert(0, logText);
             }
         }
 
@@ -509,12 +509,12 @@ namespace com.rg.RgOne
         private void BackHomeWhenMakeTeam()
         {
             CloseMakeTeam(null);
-            CloseWin(new GameObject());
+            CloseWin(null);
         }
         private void BackHomeGoBread()
         {
             CloseMakeTeam(null);
-            CloseWin(new GameObject());
+            CloseWin(null);
             // Requests bread production from the bakery building found earlier, whose key was
             // stored in mResBid.
             RgNetwork.SendHttp(UMain.mr, "bdata", "&a=" + mResBid, 0);

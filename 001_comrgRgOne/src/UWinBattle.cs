@@ -84,6 +84,7 @@ namespace com.rg.RgOne
         private Effect eForResult;
         public RgSprite mItemBg;
         public int mCurShowingItemID = -1;
+        public RgSprite mCurShowingDesc;// the item description bubble that is open
 
         // Loot (house drops, victory): the finds (mEventItems) and a working copy of the bag (mEventBagItems).
         private RgContainer mDropCont;

@@ -282,10 +282,9 @@ namespace com.rg.RgOne
             string[] talk = mRandomNpcData.talk.Split(',');
             if (mDefultNpcTalkBg != null)
             {
-                // Integer Random.Range excludes its upper bound, and the bound here is already
-                // Length - 1. With four talk ids the index runs from 0 to 2. With a single id the
-                // bound is 0, so the index is 0.
-                RgLabel lb = RgCreator.CreateText(mDefultNpcTalkBg.tf, MultiLanguage.inst.Format(talk[UnityEngine.Random.Range(0, talk.Length - 1)])
+                // Integer Random.Range excludes its upper bound, so with four talk ids the index
+                // runs from 0 to 3.
+                RgLabel lb = RgCreator.CreateText(mDefultNpcTalkBg.tf, MultiLanguage.inst.Format(talk[UnityEngine.Random.Range(0, talk.Length)])
                 , -260, 20, mDefultNpcTalkBg.Depth + 1, 24, UIWidget.Pivot.TopLeft);
                 lb.SetColor(0x4e4d4bff);
                 lb.SetMaxWidth(520);
