@@ -7,7 +7,7 @@ using Xunit;
 namespace RgOne.Tests
 {
     /// <summary>
-    /// Issue 4: the battle rules the battles rest on, in the first-play battle (Aqua leads the team, Noir the enemies).
+    /// The battle rules the battles rest on, in the first-play battle (Aqua leads the team, Noir the enemies).
     /// </summary>
     public class BattleRulesTest
     {

@@ -9,7 +9,7 @@ namespace RgOne.Tests
     public class CafeTest
     {
         /// <summary>
-        /// Issue 5: the café from the home board. The picker, sorted by level, refuses a girl below level 5 and invites one of
+        /// The café from the home board. The picker, sorted by level, refuses a girl below level 5 and invites one of
         /// level 5 or more, who greets; serving is refused while she greets, then takes the silver, plays the dish and her
         /// line about it, fills the fullness bar and the heart; on the third dish her level rises (level panel) and she ends
         /// the date with a gift; leaving closes the café and gives the board back.

@@ -9,7 +9,7 @@ namespace RgOne.Tests
     public class DormTest
     {
         /// <summary>
-        /// Issue 6: the dormitory from the home board. The greeting girl slides in and talks; "enter" puts the girl list in
+        /// The dormitory from the home board. The greeting girl slides in and talks; "enter" puts the girl list in
         /// place of the type buttons; Gale (n == 1) goes through f9 into her room with the heart panel and the room buttons;
         /// interaction raises her affection past its max (level panel and the gains prompt); exit brings the list back, its
         /// back button the type buttons, and the last type button closes the window.

@@ -7,7 +7,7 @@ namespace RgOne.Tests
     public class FirstPlayTest
     {
         /// <summary>
-        /// Issue 4: a first start plays the first-play battle (VS intro, the fight, a hero card's special on the full bar)
+        /// A first start plays the first-play battle (VS intro, the fight, a hero card's special on the full bar)
         /// to its win, which opens the home board; the next start goes home at once.
         /// </summary>
         [Fact]

@@ -5,7 +5,7 @@ using static RgOne.Tests.GameHost;
 
 namespace RgOne.Tests
 {
-    /// <summary>Issue 10: the friend's home and its building's battle (friend mode of the maze event path).</summary>
+    /// <summary>The friend's home and its building's battle (friend mode of the maze event path).</summary>
     public class FriendTest
     {
         private static void PickGirl(GameHost host, int id)

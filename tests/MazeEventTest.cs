@@ -7,7 +7,7 @@ using Xunit;
 
 namespace RgOne.Tests
 {
-    /// <summary>Issues 8 and 9: the maze's battle, ambush and house events, from the maze gate on.</summary>
+    /// <summary>The maze's battle, ambush and house events, from the maze gate on.</summary>
     public class MazeEventTest
     {
         private const string HIT = "[2eabed]团队命中:[-][5fb15d]", DODGE = "[2eabed]团队闪避:[-][5fb15d]", DEF = "[2eabed]团队防御:[-][5fb15d]";
@@ -79,7 +79,7 @@ namespace RgOne.Tests
         private static Dictionary<string, FightItem> Bag() =>
             (Dictionary<string, FightItem>)typeof(UWinBattle).GetField("mBagItems", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Win);
 
-        /// <summary>Issue 8: a battle grid's popup, the talk, the pre-battle screen, the fight to its win, a find taken, back to the maze.</summary>
+        /// <summary>A battle grid's popup, the talk, the pre-battle screen, the fight to its win, a find taken, back to the maze.</summary>
         [Fact]
         public void EventBattleRunsToItsWinAndTheLootIsTaken()
         {
@@ -112,7 +112,7 @@ namespace RgOne.Tests
             }
         }
 
-        /// <summary>Issue 9: the house's finds through the server, one taken, "全部收取" takes the rest and leaves; it is empty then.</summary>
+        /// <summary>The house's finds through the server, one taken, "全部收取" takes the rest and leaves; it is empty then.</summary>
         [Fact]
         public void HouseGivesItsFindsOnce()
         {
@@ -136,7 +136,7 @@ namespace RgOne.Tests
             }
         }
 
-        /// <summary>Issue 9: an ambush goes to its fight without a bread cost and wins its loot; closing the window goes home.</summary>
+        /// <summary>An ambush goes to its fight without a bread cost and wins its loot; closing the window goes home.</summary>
         [Fact]
         public void AmbushWinsWithoutBreadThenTheWindowCloses()
         {

@@ -8,7 +8,7 @@ using static RgOne.Tests.GameHost;
 
 namespace RgOne.Tests
 {
-    /// <summary>Issue 7: the maze gate's team screen, the maze map with its HUD, moving.</summary>
+    /// <summary>The maze gate's team screen, the maze map with its HUD, moving.</summary>
     public class MazeTest
     {
         /// <summary>Clicks the card or grid whose listener parameter (a T) matches, then runs a frame.</summary>

@@ -6,7 +6,7 @@ namespace RgOne.Tests
 {
     public class StartTest
     {
-        /// <summary>Issue 3: UMain logs in; a known player gets the home board (café click opens the café), a new one the first play.</summary>
+        /// <summary>UMain logs in; a known player gets the home board (café click opens the café), a new one the first play.</summary>
         [Fact]
         public void StartOpensHomeBoardOrFirstPlay()
         {

@@ -5,7 +5,7 @@ namespace RgOne.Tests
 {
     public class TablesTest
     {
-        /// <summary>Issue 2: the shipped tables load through TableMgr, and the training bonus spends its tiers in order.</summary>
+        /// <summary>The shipped tables load through TableMgr, and the training bonus spends its tiers in order.</summary>
         [Fact]
         public void ShippedTablesLoadAndTrainingBonusSpendsTiersInOrder()
         {
