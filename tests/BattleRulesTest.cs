@@ -159,38 +159,38 @@ namespace RgOne.Tests
                 // An action gives its side 10, its hit gives the side hit 5.
                 hero.mTime = 10.5f;
                 bm.DoAction(hero, boss);
-                Assert.Equal(10, bm.mFighterEnegy);
-                Assert.Equal(0, bm.mEnemyEnegy);
-                Assert.True(host.RunUntil(() => bm.mEnemyEnegy == 5, 3));
+                Assert.Equal(10, bm.mFighterEnergy);
+                Assert.Equal(0, bm.mEnemyEnergy);
+                Assert.True(host.RunUntil(() => bm.mEnemyEnergy == 5, 3));
                 boss.mTime = 10.5f;
                 bm.DoAction(boss, hero, true);
-                Assert.Equal(15, bm.mEnemyEnegy);
-                Assert.True(host.RunUntil(() => bm.mFighterEnegy == 15, 3));
+                Assert.Equal(15, bm.mEnemyEnergy);
+                Assert.True(host.RunUntil(() => bm.mFighterEnergy == 15, 3));
 
                 // A hero card fires the special only on a full bar.
-                bm.mFighterEnegy = 90;
+                bm.mFighterEnergy = 90;
                 host.Click("small_11002");
-                Assert.Equal(90, bm.mFighterEnegy);
+                Assert.Equal(90, bm.mFighterEnergy);
                 Assert.Null(Engine.Find("tBiShaCont"));
-                bm.mFighterEnegy = 100;
+                bm.mFighterEnergy = 100;
                 host.Click("small_11002");
-                Assert.Equal(0, bm.mFighterEnegy);
+                Assert.Equal(0, bm.mFighterEnergy);
                 Assert.NotNull(Engine.Find("tBiShaCont"));
-                Assert.True(boss.isEnegyFight);
+                Assert.True(boss.isEnergyFight);
                 host.Run(3.5f);
-                Assert.False(boss.isEnegyFight);
+                Assert.False(boss.isEnergyFight);
 
                 // The enemies' special fires when a hit fills their bar; at half their HP or less their healer casts it.
-                bm.mEnemyEnegy = 95;
+                bm.mEnemyEnergy = 95;
                 bm.mEnemysHp = bm.mMaxEnemysHp / 2;
                 bm.mFightersHp = bm.mMaxFightersHp / 3;// the rule after it would pick the boss
                 List<Fighter> attackers = new List<Fighter>();
                 EventManager.Subscribe("Battle:OnDamage").Handler = a => attackers.Add(((BattleOnDamageEvent)a).mAttacker);
                 hero.mTime = 10.5f;
                 bm.DoAction(hero, boss);
-                Assert.True(host.RunUntil(() => bm.mEnemyEnegy == 0, 3));
+                Assert.True(host.RunUntil(() => bm.mEnemyEnergy == 0, 3));
                 Assert.NotNull(Engine.Find("tBiShaCont"));
-                Assert.True(hero.isEnegyFight);
+                Assert.True(hero.isEnergyFight);
                 Assert.True(host.RunUntil(() => attackers.Contains(bm.mEnemys[1]), 3));
                 Assert.DoesNotContain(boss, attackers);
             }

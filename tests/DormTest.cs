@@ -23,7 +23,7 @@ namespace RgOne.Tests
                 UWinDormitory dorm = UMain.mr.uWinDormitory;
                 Assert.NotNull(dorm);
                 host.Run(1);
-                Assert.Equal(-150, dorm.mDefultNpc.X);
+                Assert.Equal(-150, dorm.mDefaultNpc.X);
                 string said = Engine.Find("dorm_13").GetComponentInChildren<UILabel>().text;
                 Assert.Contains(said, Array.ConvertAll(dorm.mRandomNpcData.talk.Split(','), k => MultiLanguage.inst.Format(k)));
                 host.Click("dorm_01");

@@ -27,14 +27,14 @@ namespace RgOne.Tests
                 Assert.Equal(2200 + 360, bm.mMaxEnemysHp);
                 Assert.Equal("2560/2560", Engine.Find("battle2_redblood").transform.GetChild(0).GetComponent<UILabel>().text);
 
-                Assert.True(host.RunUntil(() => bm.mFighterEnegy >= bm.mMaxFighterEnegy, 30));
+                Assert.True(host.RunUntil(() => bm.mFighterEnergy >= bm.mMaxFighterEnergy, 30));
                 Assert.True(bm.mEnemysHp < bm.mMaxEnemysHp);
                 host.Run(GameHost.FRAME);
                 Assert.NotNull(Engine.Find("Icon_out_effect_03"));
                 host.Click("small_11002");
-                Assert.Equal(0, bm.mFighterEnegy);
+                Assert.Equal(0, bm.mFighterEnergy);
                 Assert.NotNull(Engine.Find("blaze_stand"));
-                Assert.True(bm.mFighters[0].isEnegyFight);
+                Assert.True(bm.mFighters[0].isEnergyFight);
                 Assert.True(host.RunUntil(() => Engine.Find("Skill_huo_bigfly") != null, 3));
                 Assert.True(host.RunUntil(() => Engine.Find("Skill_huo_bighit") != null, 2));
 

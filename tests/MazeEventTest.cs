@@ -97,7 +97,7 @@ namespace RgOne.Tests
                 Assert.Equal(8, MazeMgr.inst.mBreadNum);
                 Assert.True(host.RunUntil(() => BattleMgr.inst.mIsStartBattle, 3));
                 Assert.True(host.RunUntil(() => !BattleMgr.inst.mIsStartBattle, 120));
-                BattleMgr.inst.GetOutFromButtle();// the countdown's end while the enemy fades: the win stands
+                BattleMgr.inst.GetOutFromBattle();// the countdown's end while the enemy fades: the win stands
                 Assert.True(host.RunUntil(() => Engine.Find("mResultCont") != null, 3));
                 Assert.Equal(8, MazeMgr.inst.mBreadNum);
                 Assert.True(Has("8/20"));
@@ -266,7 +266,7 @@ namespace RgOne.Tests
                 host.ClickText("开始战斗");
                 Assert.Equal(5, MazeMgr.inst.mBreadNum);
                 Assert.True(host.RunUntil(() => BattleMgr.inst.mIsStartBattle, 3));
-                BattleMgr.inst.GetOutFromButtle();
+                BattleMgr.inst.GetOutFromBattle();
                 Assert.True(host.RunUntil(() => Engine.Find("mMazeCont") != null, 3));
                 Assert.True(MazeMgr.inst.mBreadNum == 3 && Engine.Find("BattleCont") == null);
             }

@@ -28,8 +28,8 @@ namespace com.rg.RgOne
 			ActBattle = 1,
 		}
 
-		public int mMaxFighterEnegy = 100;
-		public int mMaxEnemyEnegy = 100;
+		public int mMaxFighterEnergy = 100;
+		public int mMaxEnemyEnergy = 100;
 		public List<Fighter> mFighters = new List<Fighter> ();
 		public List<Fighter> mEnemys = new List<Fighter> ();
 		public List<Buff> mFighterBuffs = new List<Buff> ();
@@ -38,9 +38,9 @@ namespace com.rg.RgOne
 		public int mEnemysHp;
 		public int mMaxFightersHp;
 		public int mMaxEnemysHp;
-		public int mFighterEnegy;
-		public int mEnemyEnegy;
-		public float mEnegyDelayTime = -1;
+		public int mFighterEnergy;
+		public int mEnemyEnergy;
+		public float mEnergyDelayTime = -1;
 		public bool mIsStartBattle = false;
 
 		public BattleForm mBattleForm;
@@ -131,13 +131,13 @@ namespace com.rg.RgOne
 		private RgLabel mHpText;
 		public RgSprite mLeaderTexture;
 		public Vector3 mLeaderSpawn;
-		public RgSprite mFighterEnegySprite;
-		public RgSprite mEnemyEnegySprite;
+		public RgSprite mFighterEnergySprite;
+		public RgSprite mEnemyEnergySprite;
 		public RgSprite mFighterEye;
 		public RgSprite mFighterMouth;
 		private ITask mReviveFaceTask;
-		public ITask mEnegySkillTask;
-		private Effect mProtal;
+		public ITask mEnergySkillTask;
+		private Effect mPortal;
 
 		public RgContainer mVSCont;
 
@@ -186,10 +186,10 @@ namespace com.rg.RgOne
 
 			mFightersHp = allHp;
 			mEnemysHp = allEHp;
-			mFighterEnegy = 0;
-			mMaxFighterEnegy = 100;
-			mEnemyEnegy = 0;
-			mMaxEnemyEnegy = 100;
+			mFighterEnergy = 0;
+			mMaxFighterEnergy = 100;
+			mEnemyEnergy = 0;
+			mMaxEnemyEnergy = 100;
 			mMaxFightersHp = mFightersHp;
 			mMaxEnemysHp = mEnemysHp;
 			mIsStartBattle = true;
@@ -224,7 +224,7 @@ namespace com.rg.RgOne
 					// When the countdown expires, it ends the battle as a loss.
 					mTimeCountTask = UtilUI.NewCountDown (tTimeLabel, UtilG.ConvertToInt32 (UMain.mr.uWinBattle.mNowE.time), 
 						delegate () {
-							GetOutFromButtle ();
+							GetOutFromBattle ();
 						},null,string.Empty,2
 					);
 				}
@@ -245,7 +245,7 @@ namespace com.rg.RgOne
 				UMain.mr.uWinBattle.isBattleOver = true;
 			}
 			
-			mVSCont = UtilG.Destory<RgContainer> (mVSCont);
+			mVSCont = UtilG.Destroy<RgContainer> (mVSCont);
 			mVSCont = RgCreator.CreateContainer (parent, "mGirlsCont", 0, 0, 10, 0);
 			Sound.instance.PlaySoundOneShotSpecial ("internalSound/se_2050");
 
@@ -320,13 +320,13 @@ namespace com.rg.RgOne
 				TweenScale toward2 = tVs.SetTweenTowardScale (1, 0.2f, UITweener.Style.Once, UITweener.Method.EaseIn);
 				EventDelegate.Add (toward2.onFinished, delegate() {
 					Effect ef=EffectMgr.inst.AddEffect (new Vector3 (0, 0, 1), EffectType.SceneEffect, "Vs_effect");
-					for(int i=0;i<ef.mRenders.Length;i++)
+					for(int i=0;i<ef.mRenderers.Length;i++)
 					{
-						if(ef.mRenders[i].material!=null)
+						if(ef.mRenderers[i].material!=null)
 						{
 							// The render queue is raised so the particle effect draws above the
 							// NGUI panels.
-							ef.mRenders[i].material.renderQueue =3200;
+							ef.mRenderers[i].material.renderQueue =3200;
 						}
 					}
 					
@@ -345,7 +345,7 @@ namespace com.rg.RgOne
 						tVs.SetTweenTowardAlpha(0,0.5f,UITweener.Style.Once);
 						EventDelegate.Add(tWeen2.onFinished,delegate()
 						{
-							mVSCont = UtilG.Destory<RgContainer>(mVSCont);
+							mVSCont = UtilG.Destroy<RgContainer>(mVSCont);
 						},true);
 						
 					}, true);
@@ -423,7 +423,7 @@ namespace com.rg.RgOne
 			hpText.Text = curHp + "/" + maxHp;
 		}
 
-		public void SetEnegyAmount (RgSprite sprite, float value)
+		public void SetEnergyAmount (RgSprite sprite, float value)
 		{
 			sprite.SetFillAmount (value);
 		}
@@ -445,7 +445,7 @@ namespace com.rg.RgOne
 				RgLabel leaveText = RgCreator.CreateText (leaveBg.tf, "退出", 0, 0, leaveBg.Depth + 1, 25);
 				leaveText.SetOutline (0x1B71ABFF, 1, 1);
 				leaveBg.GetEventLis (true).onClick += delegate(GameObject _go) {
-					GetOutFromButtle ();
+					GetOutFromBattle ();
 				};
 			}
 
@@ -487,24 +487,24 @@ namespace com.rg.RgOne
 
 			
 			RgSprite energy = RgCreator.CreateSprite (mWinCont, "internalNGUI/Atlas/Base2/Base2", "battle2_fever4", 0, 165, mWinCont.Depth + 1);
-			mFighterEnegySprite = RgCreator.CreateSprite (energy.tf, "internalNGUI/Atlas/Base2/Base2", "battle2_fever2", 2, -23.5f, energy.Depth + 1, UIWidget.Pivot.BottomRight);
-			mFighterEnegySprite.SetStyle (UIBasicSprite.Type.Filled);
-			mFighterEnegySprite.SetFillAmountDir (UIBasicSprite.FillDirection.Horizontal);
-			mFighterEnegySprite.mUISprite.invert = true; 
-			SetEnegyAmount (mFighterEnegySprite, 0);
+			mFighterEnergySprite = RgCreator.CreateSprite (energy.tf, "internalNGUI/Atlas/Base2/Base2", "battle2_fever2", 2, -23.5f, energy.Depth + 1, UIWidget.Pivot.BottomRight);
+			mFighterEnergySprite.SetStyle (UIBasicSprite.Type.Filled);
+			mFighterEnergySprite.SetFillAmountDir (UIBasicSprite.FillDirection.Horizontal);
+			mFighterEnergySprite.mUISprite.invert = true; 
+			SetEnergyAmount (mFighterEnergySprite, 0);
 
-			mEnemyEnegySprite = RgCreator.CreateSprite (energy.tf, "internalNGUI/Atlas/Base2/Base2", "battle2_fever2", -2, -23.5f, energy.Depth + 1, UIWidget.Pivot.BottomRight);
-			mEnemyEnegySprite.SetStyle (UIBasicSprite.Type.Filled);
-			mEnemyEnegySprite.SetFillAmountDir (UIBasicSprite.FillDirection.Horizontal);
-			mEnemyEnegySprite.mUISprite.invert = true;
+			mEnemyEnergySprite = RgCreator.CreateSprite (energy.tf, "internalNGUI/Atlas/Base2/Base2", "battle2_fever2", -2, -23.5f, energy.Depth + 1, UIWidget.Pivot.BottomRight);
+			mEnemyEnergySprite.SetStyle (UIBasicSprite.Type.Filled);
+			mEnemyEnergySprite.SetFillAmountDir (UIBasicSprite.FillDirection.Horizontal);
+			mEnemyEnergySprite.mUISprite.invert = true;
 			// The enemy energy bar mirrors the player's by using a negative X scale, so it fills
 			// in the opposite direction.
-			mEnemyEnegySprite.tf.localScale = new Vector3 (-1,1,1);
+			mEnemyEnergySprite.tf.localScale = new Vector3 (-1,1,1);
 
-			SetEnegyAmount (mEnemyEnegySprite, 0);
+			SetEnergyAmount (mEnemyEnergySprite, 0);
 
 			RgSprite energyImg = RgCreator.CreateSprite (energy.tf, "internalNGUI/Atlas/Base2/Base2", "battle2_fever3",0 , 0, energy.Depth + 2);
-			RgSprite enegyText = RgCreator.CreateSprite (energy.tf, "internalNGUI/Atlas/Base2/Base2", "battle2_fever", 0, 15, energy.Depth + 3);
+			RgSprite energyText = RgCreator.CreateSprite (energy.tf, "internalNGUI/Atlas/Base2/Base2", "battle2_fever", 0, 15, energy.Depth + 3);
 
 			tBloodBg = RgCreator.CreateSprite (mWinCont, "internalNGUI/Atlas/Base5/Base5", "xc", 0, 250, mWinCont.Depth + 1);
 			RgSprite timeBg = RgCreator.CreateSprite (tBloodBg.tf, "internalNGUI/Atlas/Base5/Base5", "djs", -5, 0, tBloodBg.Depth + 2);
@@ -568,7 +568,7 @@ namespace com.rg.RgOne
 					TweenColor tWeenColor = tParent.SetTweenTowardAlpha (0, 0.2f, UITweener.Style.Once);
 					TweenScale tScole = tParent.SetTweenTowardScale (1.5f, 0.2f, UITweener.Style.Once, UITweener.Method.Linear);
 					EventDelegate.Add (tScole.onFinished, delegate() {
-						tBiShaCont = UtilG.Destory<RgContainer> (tBiShaCont);
+						tBiShaCont = UtilG.Destroy<RgContainer> (tBiShaCont);
 					}, true);
 				}, true);
 
@@ -719,11 +719,11 @@ namespace com.rg.RgOne
 						Effect ef=EffectMgr.inst.AddEffect (new Vector3 (0, 0, -1), EffectType.SceneEffect, bishaName2);
 						ef.Go.transform.parent=tDuangWhite.tf;
 
-						for(int i=0;i<ef.mRenders.Length;i++)
+						for(int i=0;i<ef.mRenderers.Length;i++)
 						{
-							if(ef.mRenders[i].material!=null)
+							if(ef.mRenderers[i].material!=null)
 							{
-								ef.mRenders[i].material.renderQueue =6000;
+								ef.mRenderers[i].material.renderQueue =6000;
 							}
 						}
 
@@ -1256,22 +1256,22 @@ namespace com.rg.RgOne
 				// Eye and mouth are replaced only if they already exist. A missing part stays
 				// missing.
 				if (target.mFighterEye != null) {
-					target.mFighterEye = UtilG.Destory<RgSprite> (target.mFighterEye);
+					target.mFighterEye = UtilG.Destroy<RgSprite> (target.mFighterEye);
 					target.mFighterEye = TalkMgr.inst.GetFace (npc, path, bData.eye, bData.flipe, bData.positione, false);
 				}
 				if (target.mFighterMouth != null) {
-					target.mFighterMouth = UtilG.Destory<RgSprite> (target.mFighterMouth);
+					target.mFighterMouth = UtilG.Destroy<RgSprite> (target.mFighterMouth);
 					target.mFighterMouth = TalkMgr.inst.GetFace (npc, path, bData.mouth, bData.flipm, bData.positionm, false);
 				}
 
 			} else {
 				//自己语气
 				if (mFighterEye != null) {
-					mFighterEye = UtilG.Destory<RgSprite> (mFighterEye);
+					mFighterEye = UtilG.Destroy<RgSprite> (mFighterEye);
 					mFighterEye = TalkMgr.inst.GetFace (npc, path, bData.eye, bData.flipe, bData.positione, false);
 				}
 				if (mFighterMouth != null) {
-					mFighterMouth = UtilG.Destory<RgSprite> (mFighterMouth);
+					mFighterMouth = UtilG.Destroy<RgSprite> (mFighterMouth);
 					mFighterMouth = TalkMgr.inst.GetFace (npc, path, bData.mouth, bData.flipm, bData.positionm, false);
 				}
 			}
@@ -1344,10 +1344,10 @@ namespace com.rg.RgOne
 
 			TickEnemyBuff ();
 			//主角充能满直接可能必杀技
-			if (mFighterEnegy >= mMaxFighterEnegy) {
+			if (mFighterEnergy >= mMaxFighterEnergy) {
 				// The energy value is clamped to the maximum here, but the bar sprite is not
 				// updated at this point.
-				mFighterEnegy = mMaxFighterEnegy;
+				mFighterEnergy = mMaxFighterEnergy;
 				// While the first-play guide is at step "14", the ready effect is held back so the
 				// lesson controls the flow.
 				if(PlayerPrefs.GetInt("FIRSTPLAY_KEY",0)==1&&Dt.inst.mguide.Split (',') [1] == "14")
@@ -1400,24 +1400,24 @@ namespace com.rg.RgOne
 			releaseTime = TIME_LINE_MAX;
 			if (fighter.mIsCanAttack && fighter.mTime >= releaseTime) {
 				fighter.mIsCanAttack = false;
-				bool isEnegyBuff = false;
-				// isEnegyBuff is always false here, so every normal attack grants 10 energy.
-				fighter.RunSkill (fighter, target, isEnegyBuff);
+				bool isEnergyBuff = false;
+				// isEnergyBuff is always false here, so every normal attack grants 10 energy.
+				fighter.RunSkill (fighter, target, isEnergyBuff);
 				
-				if (!isEnegyBuff) {
+				if (!isEnergyBuff) {
 					switch (fighter.mType) {
 					case FighterType.MagicGirl:
 						// Our energy is not capped here. Tick clamps it to the maximum once it
-						// reaches mMaxFighterEnegy, and the enemy branch below clamps right away.
-						mFighterEnegy += 10;
-						SetEnegyAmount (mFighterEnegySprite, (float)mFighterEnegy / (float)mMaxFighterEnegy);
+						// reaches mMaxFighterEnergy, and the enemy branch below clamps right away.
+						mFighterEnergy += 10;
+						SetEnergyAmount (mFighterEnergySprite, (float)mFighterEnergy / (float)mMaxFighterEnergy);
 						break;
 					case FighterType.Enemy:
-						mEnemyEnegy += 10;
-						if (mEnemyEnegy >= mMaxEnemyEnegy) {
-							mEnemyEnegy = mMaxEnemyEnegy;
+						mEnemyEnergy += 10;
+						if (mEnemyEnergy >= mMaxEnemyEnergy) {
+							mEnemyEnergy = mMaxEnemyEnergy;
 						}
-						SetEnegyAmount (mEnemyEnegySprite, (float)mEnemyEnegy / (float)mMaxEnemyEnegy);
+						SetEnergyAmount (mEnemyEnergySprite, (float)mEnemyEnergy / (float)mMaxEnemyEnergy);
 						break;
 					}
 				}
@@ -1429,21 +1429,21 @@ namespace com.rg.RgOne
 			}
 		}
 
-		public void ClickEnegySkill (Fighter fighter)
+		public void ClickEnergySkill (Fighter fighter)
 		{
 			// Energy is spent up front, before the delayed skill runs, so clicking again during
 			// the cutscene starts from zero.
-			mFighterEnegy = 0;
-			SetEnegyAmount (mFighterEnegySprite, 0);
+			mFighterEnergy = 0;
+			SetEnergyAmount (mFighterEnergySprite, 0);
 			Fighter target = mEnemys [0];
 			if (fighter.mSkillController.mSkillData.type1 == 2) {
 				target = mFighters [0];
 
 			}
-			mEnegySkillTask = TaskManager.inst.RunSimpleTask (EnegySkillDelay (fighter, target, true));
+			mEnergySkillTask = TaskManager.inst.RunSimpleTask (EnergySkillDelay (fighter, target, true));
 		}
 
-		public IEnumerator EnegySkillDelay (Fighter fighter, Fighter target, bool isEnegySkill)
+		public IEnumerator EnergySkillDelay (Fighter fighter, Fighter target, bool isEnergySkill)
 		{
 			if (fighter == null || target == null) {
 				yield break;
@@ -1462,7 +1462,7 @@ namespace com.rg.RgOne
 				yield break;
 			}
 
-			fighter.RunSkill (fighter, target, isEnegySkill);
+			fighter.RunSkill (fighter, target, isEnergySkill);
 		}
 
 		public void TimeStop ()
@@ -1472,15 +1472,15 @@ namespace com.rg.RgOne
 				return;
 			}
 			for (int i = 0; i < mFighters.Count; i++) {
-				mFighters [i].isEnegyFight = true;
+				mFighters [i].isEnergyFight = true;
 				// Both flags are set on every fighter on both sides. TimeRun must reset the same
 				// set, or fighters stay frozen.
-				mFighters [i].mSkillController.mIsEnegySkillStop = true;
+				mFighters [i].mSkillController.mIsEnergySkillStop = true;
 			}
 
 			for (int i = 0; i < mEnemys.Count; i++) {
-				mEnemys [i].isEnegyFight = true;
-				mEnemys [i].mSkillController.mIsEnegySkillStop = true;
+				mEnemys [i].isEnergyFight = true;
+				mEnemys [i].mSkillController.mIsEnergySkillStop = true;
 			}
 		}
 
@@ -1490,23 +1490,23 @@ namespace com.rg.RgOne
 				return;
 			}
 			for (int i = 0; i < mFighters.Count; i++) {
-				mFighters [i].isEnegyFight = false;
-				mFighters [i].mSkillController.mIsEnegySkillStop = false;
+				mFighters [i].isEnergyFight = false;
+				mFighters [i].mSkillController.mIsEnergySkillStop = false;
 			}
 
 			for (int i = 0; i < mEnemys.Count; i++) {
-				mEnemys [i].isEnegyFight = false;
-				mEnemys [i].mSkillController.mIsEnegySkillStop = false;
+				mEnemys [i].isEnergyFight = false;
+				mEnemys [i].mSkillController.mIsEnergySkillStop = false;
 			}
 		}
 
 		public void SetFeverMax ()
 		{
-			mFighterEnegy = 100;
-			SetEnegyAmount (mFighterEnegySprite, (float)mFighterEnegy / (float)mMaxFighterEnegy);
+			mFighterEnergy = 100;
+			SetEnergyAmount (mFighterEnergySprite, (float)mFighterEnergy / (float)mMaxFighterEnergy);
 		}
 
-		public void GetOutFromButtle ()
+		public void GetOutFromBattle ()
 		{
 			BattleEnd (false);
 		}
@@ -1549,12 +1549,12 @@ namespace com.rg.RgOne
 
 		public void End (bool result)
 		{
-			if (mProtal != null) {
-				EffectMgr.inst.DestroyEffect (mProtal, 0);
+			if (mPortal != null) {
+				EffectMgr.inst.DestroyEffect (mPortal, 0);
 			}
 
-			if (mEnegySkillTask != null) {
-				TaskManager.inst.StopTask (mEnegySkillTask);
+			if (mEnergySkillTask != null) {
+				TaskManager.inst.StopTask (mEnergySkillTask);
 			}
 			if (mReviveFaceTask != null) {
 				TaskManager.inst.StopTask (mReviveFaceTask);

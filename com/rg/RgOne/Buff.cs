@@ -17,7 +17,7 @@ namespace com.rg.RgOne
         public int mBuffValue;
         private float mTempTime;
         private List<int> mDotDamages;
-        private List<int> mHotDamges;
+        private List<int> mHotDamages;
         private int mSingleDotCount = 1;
         private bool mBuffEnd;
         private Effect mBuffEffect;
@@ -75,7 +75,7 @@ namespace com.rg.RgOne
         {
             if (mBuffIcon != null)
             {
-                mBuffIcon = UtilG.Destory<RgSprite>(mBuffIcon);
+                mBuffIcon = UtilG.Destroy<RgSprite>(mBuffIcon);
             }
         }
         /// <summary>
@@ -84,7 +84,7 @@ namespace com.rg.RgOne
         /// </summary>
         public void Tick()
         {
-            if (mBuffEnd || mTarget.mSkillController.mIsEnegySkillStop)
+            if (mBuffEnd || mTarget.mSkillController.mIsEnergySkillStop)
             {
                 return;
             }
@@ -116,7 +116,7 @@ namespace com.rg.RgOne
                     Inspire();
                     break;
                 case 9:
-                    HotDamge();
+                    HotDamage();
                     break;
                 case 10:
                     Ill();
@@ -298,7 +298,7 @@ namespace com.rg.RgOne
             }
             if (mBuffIcon != null)
             {
-                mBuffIcon = UtilG.Destory<RgSprite>(mBuffIcon);
+                mBuffIcon = UtilG.Destroy<RgSprite>(mBuffIcon);
             }
             BattleOnBuffEnd mEvent = new BattleOnBuffEnd();
             mEvent.mBuff = this;
@@ -360,11 +360,11 @@ namespace com.rg.RgOne
         /// Same tick split as DotDamage, sent as a Revive so the listener heals instead of
         /// damaging.
         /// </summary>
-        private void HotDamge()
+        private void HotDamage()
         {
-            if (mHotDamges == null)
+            if (mHotDamages == null)
             {
-                mHotDamges = new List<int>();
+                mHotDamages = new List<int>();
             }
             if (mTempTime >= mSingleDotCount)
             {
@@ -373,14 +373,14 @@ namespace com.rg.RgOne
                 if (mSingleDotCount < mMaxTime)
                 {
                     mDotEvent.mDamage = (int)(mBuffValue / mMaxTime);
-                    mHotDamges.Add(mDotEvent.mDamage);
+                    mHotDamages.Add(mDotEvent.mDamage);
                 }
                 else
                 {
                     int dotDamage = 0;
-                    for (int i = 0; i < mHotDamges.Count; i++)
+                    for (int i = 0; i < mHotDamages.Count; i++)
                     {
-                        dotDamage += mHotDamges[i];
+                        dotDamage += mHotDamages[i];
                     }
                     mDotEvent.mDamage = mBuffValue - dotDamage;
                 }

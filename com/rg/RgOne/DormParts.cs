@@ -34,7 +34,7 @@ namespace com.rg.RgOne
     /// <summary>
     /// The room's interaction mode; UWinDormitory.TalkUpdate ticks it every frame while it is open.
     /// </summary>
-    public class DormInteration
+    public class DormInteraction
     {
         public void Tick()
         {

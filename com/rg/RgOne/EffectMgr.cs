@@ -13,7 +13,7 @@ namespace com.rg.RgOne
     public class Effect
     {
         public GameObject Go;
-        public Renderer[] mRenders;
+        public Renderer[] mRenderers;
 
         public void RemoveEffect(bool b)
         {
@@ -51,7 +51,7 @@ namespace com.rg.RgOne
             effect.Go.transform.parent = mRoot.transform;
             effect.Go.transform.position = pos;
             Renderer renderer = effect.Go.AddComponent<Renderer>();
-            effect.mRenders = new Renderer[] { renderer };
+            effect.mRenderers = new Renderer[] { renderer };
             return effect;
         }
 

@@ -21,7 +21,7 @@ namespace com.rg.RgOne
             if (isItem)            //1：道具
                 GetItemDataById ();
             else
-                GetReasourceDataByID ();
+                GetResourceDataByID ();
             mNum = num;
             mIsItem = isItem;
         }
@@ -42,7 +42,7 @@ namespace com.rg.RgOne
             }
         }
 
-        public void GetReasourceDataByID ()
+        public void GetResourceDataByID ()
         {
             foreach (obdelin.CONFIG_ITEM data in TableMgr.inst.ItemArray.items)
             {

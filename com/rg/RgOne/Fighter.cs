@@ -46,11 +46,11 @@ namespace com.rg.RgOne
         public RgSprite mFighterEye;
         public RgSprite mFighterMouth;
         public ITask mReviveFaceTask;
-        public bool isEnegyFight;
+        public bool isEnergyFight;
 
         public FightMonster mFm;
         public MagicGirlsForFight mMg;
-        public Effect mReadyEnegyEffect;
+        public Effect mReadyEnergyEffect;
         public RgSprite mFaceIcon;
         private float mFaceIconCD = 1f;
 
@@ -138,7 +138,7 @@ namespace com.rg.RgOne
             mTimeCD.SetFillAmount(0);
             // Must run after mIndex is set, because index 0 overrides the nature-based circle
             // name.
-            AddCustomFight();
+            SetEffectCustomName();
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace com.rg.RgOne
             mTimeCD.SetFillAmountDir(UIBasicSprite.FillDirection.Horizontal);
             mTimeCD.SetFillAmount(0);
             // Enemies always use the big circle effect, whatever their nature.
-            mEffectCostomName = "Shifa_fazhen_big";
+            mEffectCustomName = "Shifa_fazhen_big";
         }
 
         /// <summary>
@@ -272,7 +272,7 @@ namespace com.rg.RgOne
         /// </summary>
         public void Bisha()
         {
-            if (BattleMgr.inst.mFighterEnegy >= BattleMgr.inst.mMaxFighterEnegy)
+            if (BattleMgr.inst.mFighterEnergy >= BattleMgr.inst.mMaxFighterEnergy)
             {
                 BattleMgr.inst.RemoveFightGirlsEffect();
 
@@ -280,7 +280,7 @@ namespace com.rg.RgOne
                 {
                     EffectMgr.inst.DestroyEffect(mEffect, 0);
                 }
-                BattleMgr.inst.ClickEnegySkill(this);
+                BattleMgr.inst.ClickEnergySkill(this);
             }
         }
 
@@ -330,13 +330,13 @@ namespace com.rg.RgOne
                 mFaceIconCD -= Time.deltaTime;
                 if (mFaceIconCD <= 0f)
                 {
-                    mFaceIcon = UtilG.Destory<RgSprite>(mFaceIcon);
+                    mFaceIcon = UtilG.Destroy<RgSprite>(mFaceIcon);
                     mFaceIcon = null;
                     mFaceIconCD = 1f;
                 }
             }
             // Stun or an active special freezes both the action time and the on-card gauge.
-            if (mIsStun || isEnegyFight)
+            if (mIsStun || isEnergyFight)
             {
                 return;
             }
@@ -375,53 +375,53 @@ namespace com.rg.RgOne
         /// and any other value leaves the name unchanged. The leader at index 0 always gets the big
         /// circle.
         /// </summary>
-        private void AddCustomFight()
+        private void SetEffectCustomName()
         {
             switch (mGirlData.nature)
             {
                 case 1:
-                    mEffectCostomName = "Shifa_fazhen_sub_shui";
+                    mEffectCustomName = "Shifa_fazhen_sub_shui";
                     break;
                 case 2:
-                    mEffectCostomName = "Shifa_fazhen_sub_huo";
+                    mEffectCustomName = "Shifa_fazhen_sub_huo";
                     break;
                 case 3:
-                    mEffectCostomName = "Shifa_fazhen_sub_feng";
+                    mEffectCustomName = "Shifa_fazhen_sub_feng";
                     break;
                 case 4:
-                    mEffectCostomName = "Shifa_fazhen_sub_di";
+                    mEffectCustomName = "Shifa_fazhen_sub_di";
                     break;
                 default:
                     break;
             }
             if (mIndex == 0)
             {
-                mEffectCostomName = "Shifa_fazhen_big";
+                mEffectCustomName = "Shifa_fazhen_big";
             }
         }
 
         /// <summary>
         /// Adds the "special ready" glow to a hero card once energy is full. It is never added
-        /// twice while mReadyEnegyEffect is still set, and enemies never get it.
+        /// twice while mReadyEnergyEffect is still set, and enemies never get it.
         /// </summary>
         public void ShowHuo()
         {
             if (mType == FighterType.MagicGirl)
             {
-                if (mReadyEnegyEffect == null)
+                if (mReadyEnergyEffect == null)
                 {
-                    if (BattleMgr.inst.mFighterEnegy >= BattleMgr.inst.mMaxFighterEnegy)
+                    if (BattleMgr.inst.mFighterEnergy >= BattleMgr.inst.mMaxFighterEnergy)
                     {
-                        mReadyEnegyEffect = EffectMgr.inst.AddEffect(Vector3.zero, EffectType.SceneEffect, "Icon_out_effect", 0);
-                        mReadyEnegyEffect.Go.transform.parent = mCard.tf;
+                        mReadyEnergyEffect = EffectMgr.inst.AddEffect(Vector3.zero, EffectType.SceneEffect, "Icon_out_effect", 0);
+                        mReadyEnergyEffect.Go.transform.parent = mCard.tf;
                         // Places the glow at the card's top-left corner in card-local space.
-                        mReadyEnegyEffect.Go.transform.localPosition = new Vector3(-mCard.Width / 2, mCard.Height / 2, 0);
+                        mReadyEnergyEffect.Go.transform.localPosition = new Vector3(-mCard.Width / 2, mCard.Height / 2, 0);
                     }
                 }
             }
 
         }
-        public string mEffectCostomName;
+        public string mEffectCustomName;
         public Effect mEffect;
 
         /// <summary>
@@ -450,9 +450,9 @@ namespace com.rg.RgOne
         {
         }
 
-        public void RunSkill(Fighter fighter, Fighter target, bool isEnegySkill)
+        public void RunSkill(Fighter fighter, Fighter target, bool isEnergySkill)
         {
-            mSkillController.RunSkill(fighter, target, isEnegySkill);
+            mSkillController.RunSkill(fighter, target, isEnergySkill);
         }
 
         /// <summary>

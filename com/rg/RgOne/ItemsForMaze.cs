@@ -123,7 +123,7 @@ namespace com.rg.RgOne
                     starSprite.SetScale (0.8f);
                 }
             }
-            tCont.SetDrag (uWinBattle.mVicScrol);
+            tCont.SetDrag (uWinBattle.mVicScroll);
         }
         /// <summary>
         /// 右边背包的物品
@@ -190,7 +190,7 @@ namespace com.rg.RgOne
                         starSprite.SetScale (0.8f);
                     }
                 }
-                tCont.SetDrag (uWinBattle.mBagScrol);
+                tCont.SetDrag (uWinBattle.mBagScroll);
             }
             else//战斗未结束
             {

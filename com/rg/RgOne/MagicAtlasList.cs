@@ -28,7 +28,7 @@ namespace com.rg.RgOne
             {
                 TalkMgr.inst.StopWinkTask(mEyeTask);
                 TalkMgr.inst.mWinkEyes.Remove(mActorDefaultID);
-                tCont = UtilG.Destory(tCont);
+                tCont = UtilG.Destroy(tCont);
             };
         }
     }

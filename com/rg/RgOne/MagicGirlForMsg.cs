@@ -76,18 +76,18 @@ namespace com.rg.RgOne
             // New MagicGirlsForFight objects are built from the server data instead of reusing the
             // instances, so each stat is recomputed from the tables.
             mbattledata = new MagicGirlsForFight (uWinBattle.mTeamGirls [0].mbattledata.mNetData);
-            mHd = UtilG.Destory (mHd);
+            mHd = UtilG.Destroy (mHd);
             mHd = RgCreator.CreateTexture (mCont, "externalNGUI/Textures/MagicHead/" + mbattledata.mcdata.head, mbattledata.mcdata.head, 0, 0, mBg.Depth + 1, UIWidget.Pivot.Center);
-            tPro = UtilG.Destory (tPro);
+            tPro = UtilG.Destroy (tPro);
             // On a swapped card the new element icon sits at (95, 0) under mBg, while the
             // constructor put it at (100, 15) under mCont.
             tPro = BattleMgr.inst.CreateProSprite (mBg.tf, mbattledata.mcdata.id, 95, 0, mHd.Depth + 1);
             tPro.SetScale (0.7f);
 
             tMinor.mbattledata = new MagicGirlsForFight (uWinBattle.mTempGirl.mbattledata.mNetData);
-            tMinor.mHd = UtilG.Destory (tMinor.mHd);
+            tMinor.mHd = UtilG.Destroy (tMinor.mHd);
             tMinor.mHd = RgCreator.CreateTexture (tMinor.mCont, "externalNGUI/Textures/MagicHead/" + tMinor.mbattledata.mcdata.head, tMinor.mbattledata.mcdata.head, 0, 0, tMinor.mBg.Depth + 1, UIWidget.Pivot.Center);
-            tMinor.tPro = UtilG.Destory (tMinor.tPro);
+            tMinor.tPro = UtilG.Destroy (tMinor.tPro);
             tMinor.tPro = BattleMgr.inst.CreateProSprite (tMinor.mCont.tf, tMinor.mbattledata.mcdata.id, 95, 0, tMinor.mHd.Depth + 1);
             tMinor.tPro.SetScale (0.7f);
 

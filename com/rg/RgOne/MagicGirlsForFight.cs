@@ -44,7 +44,7 @@ namespace com.rg.RgOne
             mNetData = netdata;//存下数据
             // The lookups depend on mid, cid and lv already being set, so they have to stay after
             // those assignments.
-            GetMagicGilDataByID ();
+            GetMagicGirlDataByID ();
             GetClothDataByID ();
             // A clothes id with no row leaves mcdata null: no skill and no clothes stats.
             if (mcdata != null)
@@ -113,7 +113,7 @@ namespace com.rg.RgOne
             }
         }
 
-        public void GetMagicGilDataByID ()
+        public void GetMagicGirlDataByID ()
         {
             foreach (obdelin.CONFIG_MAGICGIRL data in TableMgr.inst.MagicGirlArray.items)
             {

@@ -150,7 +150,7 @@ namespace com.rg.RgOne
         public void BattleWinBack(bool isWin)
         {
             UWinBattle tWin = UMain.mr.uWinBattle;
-            tWin.mWinCont = UtilG.Destory(tWin.mWinCont);
+            tWin.mWinCont = UtilG.Destroy(tWin.mWinCont);
             tWin.mWinCont = RgCreator.CreateContainer(tWin, "mWinCont", 0, 0);
             tWin.SetMazeCam(true);
             tWin.SetBattleIsAnLei(false);

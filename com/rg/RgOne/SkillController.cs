@@ -25,7 +25,7 @@ namespace com.rg.RgOne
 
 		public ITask mSkillTask;
 
-		public bool mIsEnegySkillStop;
+		public bool mIsEnergySkillStop;
 
 		private List<Effect> mFlySkillEffect = new List<Effect>();
 		private List<Effect> mHitSkillEffect = new List<Effect>();
@@ -74,9 +74,9 @@ namespace com.rg.RgOne
 			return null;
 		}
 
-		public void RunSkill(Fighter fighter, Fighter target, bool isEnegySkill)
+		public void RunSkill(Fighter fighter, Fighter target, bool isEnergySkill)
 		{
-			this.InitEffect(fighter, target, isEnegySkill);
+			this.InitEffect(fighter, target, isEnergySkill);
 		}
 
 		/// <summary>
@@ -115,7 +115,7 @@ namespace com.rg.RgOne
 			}
 		}
 
-		private IEnumerator Run(Fighter fighter, Fighter target, bool isEnegySkill)
+		private IEnumerator Run(Fighter fighter, Fighter target, bool isEnergySkill)
 		{
 			float tempTime = 0f;
 			string[] timesStr = this.mSkillData.timenormal.Split(new char[]
@@ -134,17 +134,17 @@ namespace com.rg.RgOne
 			// Energy grows on the side being hit: 5 per skill, capped at the side's maximum.
 			if (target.mType == FighterType.MagicGirl)
 			{
-				BattleMgr.inst.mFighterEnegy += 5;
-				if (BattleMgr.inst.mFighterEnegy >= BattleMgr.inst.mMaxFighterEnegy)
+				BattleMgr.inst.mFighterEnergy += 5;
+				if (BattleMgr.inst.mFighterEnergy >= BattleMgr.inst.mMaxFighterEnergy)
 				{
-					BattleMgr.inst.mFighterEnegy = BattleMgr.inst.mMaxFighterEnegy;
+					BattleMgr.inst.mFighterEnergy = BattleMgr.inst.mMaxFighterEnergy;
 				}
-				BattleMgr.inst.SetEnegyAmount(BattleMgr.inst.mFighterEnegySprite, (float)BattleMgr.inst.mFighterEnegy / (float)BattleMgr.inst.mMaxFighterEnegy);
+				BattleMgr.inst.SetEnergyAmount(BattleMgr.inst.mFighterEnergySprite, (float)BattleMgr.inst.mFighterEnergy / (float)BattleMgr.inst.mMaxFighterEnergy);
 			}
 			else
 			{
-				BattleMgr.inst.mEnemyEnegy += 5;
-				if (BattleMgr.inst.mEnemyEnegy >= BattleMgr.inst.mMaxEnemyEnegy)
+				BattleMgr.inst.mEnemyEnergy += 5;
+				if (BattleMgr.inst.mEnemyEnergy >= BattleMgr.inst.mMaxEnemyEnergy)
 				{
 					List<Fighter> mTempList = new List<Fighter>();
 					// When the enemy meter fills, the ultimate caster is picked from type1==2
@@ -194,12 +194,12 @@ namespace com.rg.RgOne
 					else{
 						Etarget = BattleMgr.inst.mFighters[0];
 					}
-					BattleMgr.inst.mEnegySkillTask = TaskManager.inst.RunSimpleTask(BattleMgr.inst.EnegySkillDelay(mF, Etarget, true), 0u);
+					BattleMgr.inst.mEnergySkillTask = TaskManager.inst.RunSimpleTask(BattleMgr.inst.EnergySkillDelay(mF, Etarget, true), 0u);
 					// The meter is reset right after the ultimate is queued, so a full meter
 					// starts only one ultimate.
-					BattleMgr.inst.mEnemyEnegy = 0;
+					BattleMgr.inst.mEnemyEnergy = 0;
 				}
-				BattleMgr.inst.SetEnegyAmount(BattleMgr.inst.mEnemyEnegySprite, (float)BattleMgr.inst.mEnemyEnegy / (float)BattleMgr.inst.mMaxEnemyEnegy);
+				BattleMgr.inst.SetEnergyAmount(BattleMgr.inst.mEnemyEnergySprite, (float)BattleMgr.inst.mEnemyEnergy / (float)BattleMgr.inst.mMaxEnemyEnergy);
 			}
 			float allAtk = this.mFighter.mAllAtk;
 			if (target.mType == FighterType.Enemy && this.mFighter.mType == FighterType.MagicGirl)
@@ -315,7 +315,7 @@ namespace com.rg.RgOne
 			// The attack is rounded up after the bonuses and only then doubled for an ultimate, so
 			// the doubled value is always even.
 			allAtk = Mathf.CeilToInt(allAtk);
-			if (isEnegySkill)
+			if (isEnergySkill)
 				allAtk *= 2f;
 			while (true)
 			{
@@ -486,11 +486,11 @@ namespace com.rg.RgOne
 			}
 			return null;
 		}
-		private void Hit(Fighter fighter, Fighter target, bool isEnegySkill)
+		private void Hit(Fighter fighter, Fighter target, bool isEnergySkill)
 		{
-			if (isEnegySkill)
+			if (isEnergySkill)
 			{
-				UMain.mr.SharkCam(0.5f);
+				UMain.mr.ShakeCam(0.5f);
 			}
 			if (target == null)
 			{
@@ -538,15 +538,15 @@ namespace com.rg.RgOne
 			{
 				// mSkillTask is overwritten on each hit. An earlier task that is still running is
 				// no longer referenced here.
-				this.mSkillTask = TaskManager.inst.RunSimpleTask(this.Run(fighter, target, isEnegySkill), 0u);
+				this.mSkillTask = TaskManager.inst.RunSimpleTask(this.Run(fighter, target, isEnergySkill), 0u);
 			}
 		}
 
-		public void InitEffect(Fighter fighter, Fighter target, bool isEnegySkill)
+		public void InitEffect(Fighter fighter, Fighter target, bool isEnergySkill)
 		{
 			string flyPath = this.mSkillData.flynormal;
 			string hitPath = this.mSkillData.hitnormal;
-			if (isEnegySkill)
+			if (isEnergySkill)
 			{
 				flyPath = this.mSkillData.flybig;
 				hitPath = this.mSkillData.hitbig;
@@ -565,7 +565,7 @@ namespace com.rg.RgOne
 					{
 						// Enemies outside slot 0 start from a random coordinate row, mirrored on x
 						// and moved by 0.1. The offset is expected as "x,y".
-						CONFIG_COORDINATE data2 = TableMgr.inst.AddCoordiNameArray.items[UnityEngine.Random.Range(0, TableMgr.inst.AddCoordiNameArray.items.Count)];
+						CONFIG_COORDINATE data2 = TableMgr.inst.CoordinateArray.items[UnityEngine.Random.Range(0, TableMgr.inst.CoordinateArray.items.Count)];
 						spawnPos = new Vector3(-float.Parse(data2.offset.Split(new char[]
 						{
 							','
@@ -577,7 +577,7 @@ namespace com.rg.RgOne
 				}
 				else
 				{
-					CONFIG_COORDINATE data3 = GetCoordiNameData(this.mFighter.mIndex);
+					CONFIG_COORDINATE data3 = GetCoordinateData(this.mFighter.mIndex);
 					spawnPos = new Vector3(float.Parse(data3.offset.Split(new char[]
 					{
 						','
@@ -597,7 +597,7 @@ namespace com.rg.RgOne
 				}
 				// An ultimate always starts from a fixed point at the top of the screen, whatever
 				// offset was worked out above.
-				if (isEnegySkill)
+				if (isEnergySkill)
 				{
 					spawnPos = new Vector3(0f, 1.5f, 0f);
 					this.bigFlyEffect = EffectMgr.inst.AddEffect(new Vector3(spawnPos.x, spawnPos.y, -1f), EffectType.SceneEffect, flyPath, 0);
@@ -606,7 +606,7 @@ namespace com.rg.RgOne
 				else if (this.mFighter.mSkillController.mSkillData.type1 != 2)
 				{
 					this.flyEffect = EffectMgr.inst.AddEffect(new Vector3(spawnPos.x, spawnPos.y, -1f), EffectType.SceneEffect, flyPath, 0);
-					portal = EffectMgr.inst.AddEffect(spawnPos,EffectType.SceneEffect,this.mFighter.mEffectCostomName, 0);
+					portal = EffectMgr.inst.AddEffect(spawnPos,EffectType.SceneEffect,this.mFighter.mEffectCustomName, 0);
 					Sound.instance.PlaySoundOneShotSpecial("internalSound/attack");
 					EffectMgr.inst.DestroyEffect(portal,2f);
 					this.mSmallTask = TaskManager.inst.RunSimpleTask(this.SmallFly(fighter, target, spawnPos, hitPath), 0u);
@@ -626,7 +626,7 @@ namespace com.rg.RgOne
 						{
 							castPos = BattleMgr.inst.mLeaderSpawn;
 						}
-						if (isEnegySkill || this.mSkillData.type1 == 2)
+						if (isEnergySkill || this.mSkillData.type1 == 2)
 						{
 							castPos = new Vector3(castPos.x, castPos.y, -1f);
 						}
@@ -680,7 +680,7 @@ namespace com.rg.RgOne
 				// destroys every entry without checking.
 				this.mFlySkillEffect.Add(this.flyEffect);
 				this.mFlySkillEffect.Add(this.bigFlyEffect);
-				if (isEnegySkill)
+				if (isEnergySkill)
 				{
 					if (target.mType == FighterType.MagicGirl)
 					{
@@ -746,7 +746,7 @@ namespace com.rg.RgOne
 			while (this.bigFlyEffect != null && this.bigFlyEffect.Go != null)
 			{
 				// The projectile freezes in place while another ultimate is paused.
-				while (this.mIsEnegySkillStop)
+				while (this.mIsEnergySkillStop)
 				{
 					yield return null;
 				}
@@ -805,7 +805,7 @@ namespace com.rg.RgOne
 		{
 			while (this.flyEffect != null && this.flyEffect.Go != null)
 			{
-				while (this.mIsEnegySkillStop)
+				while (this.mIsEnergySkillStop)
 				{
 					yield return null;
 				}
@@ -869,13 +869,13 @@ namespace com.rg.RgOne
 			yield break;
 		}
 
-		private CONFIG_COORDINATE GetCoordiNameData(int id)
+		private CONFIG_COORDINATE GetCoordinateData(int id)
 		{
-			for (int i = 0; i < TableMgr.inst.AddCoordiNameArray.items.Count; i++)
+			for (int i = 0; i < TableMgr.inst.CoordinateArray.items.Count; i++)
 			{
-				if (TableMgr.inst.AddCoordiNameArray.items[i].ID == id)
+				if (TableMgr.inst.CoordinateArray.items[i].ID == id)
 				{
-					return TableMgr.inst.AddCoordiNameArray.items[i];
+					return TableMgr.inst.CoordinateArray.items[i];
 				}
 			}
 			return null;

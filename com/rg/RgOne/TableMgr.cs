@@ -12,7 +12,7 @@ namespace com.rg.RgOne
         private static TableMgr mInstance;
         public static TableMgr inst { get { if (mInstance == null) mInstance = new TableMgr(); return mInstance; } }
 
-        public CONFIG_COORDINATE_ARRAY AddCoordiNameArray;
+        public CONFIG_COORDINATE_ARRAY CoordinateArray;
         public CONFIG_BROW_ARRAY BrowArray;
         public CONFIG_BUFF_ARRAY BuffArray;
         public CONFIG_BUILD_ARRAY BuildArray;
@@ -36,7 +36,7 @@ namespace com.rg.RgOne
 
         public TableMgr()
         {
-            AddCoordiNameArray = Load<CONFIG_COORDINATE_ARRAY>();
+            CoordinateArray = Load<CONFIG_COORDINATE_ARRAY>();
             BrowArray = Load<CONFIG_BROW_ARRAY>();
             BuffArray = Load<CONFIG_BUFF_ARRAY>();
             BuildArray = Load<CONFIG_BUILD_ARRAY>();

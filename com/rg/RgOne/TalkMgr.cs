@@ -166,7 +166,7 @@ namespace com.rg.RgOne
 
         public void RemoveEyeSprite()
         {
-            mEye = UtilG.Destory(mEye);
+            mEye = UtilG.Destroy(mEye);
         }
     }
 
@@ -216,7 +216,7 @@ namespace com.rg.RgOne
 
         private void End()
         {
-            mCont = UtilG.Destory(mCont);
+            mCont = UtilG.Destroy(mCont);
             if (mShouldReturnMazeInput)
                 MazeMgr.inst.CanInput();
             if (mOnEnd != null)

@@ -63,7 +63,7 @@ namespace com.rg.RgOne
             else if (act == "mazemove")
                 uWinBattle.RefreshMazeMsg();
             else if (key == "n5")
-                uWinCoffee.CreatFood();
+                uWinCoffee.CreateFood();
             else if (key == "f9")
                 uWinDormitory.ChooseGirl(tag);
             else if (act == "dormgift")
@@ -131,7 +131,7 @@ namespace com.rg.RgOne
         /// <summary>
         /// Shakes the UI root for t seconds.
         /// </summary>
-        public void SharkCam(float t)
+        public void ShakeCam(float t)
         {
             TaskManager.inst.RunSimpleTask(Shake(t));
         }

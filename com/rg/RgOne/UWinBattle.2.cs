@@ -102,7 +102,7 @@ namespace com.rg.RgOne
             // before the new one is appended, so the list never grows without limit.
             if (mLogText.Count > 6 && mLogText[0] != null)
             {
-                mLogText[0].mLogText = UtilG.Destory(mLogText[0].mLogText);
+                mLogText[0].mLogText = UtilG.Destroy(mLogText[0].mLogText);
                 mLogText[0] = null;
                 mLogText.RemoveAt(0);
             }
@@ -134,13 +134,13 @@ namespace com.rg.RgOne
             mLogText.Add(logText);
             // A running wink task would keep animating the eye sprite, so it is stopped before the
             // eye is destroyed and rebuilt.
-            if (mLeaderWinTasks != null)
+            if (mLeaderWinkTasks != null)
             {
-                TalkMgr.inst.StopWinkTask(mLeaderWinTasks);
+                TalkMgr.inst.StopWinkTask(mLeaderWinkTasks);
             }
-            mActorMouth = UtilG.Destory(mActorMouth);
-            mActorEye = UtilG.Destory(mActorEye);
-            mMazeActorFeelIcon = UtilG.Destory(mMazeActorFeelIcon);
+            mActorMouth = UtilG.Destroy(mActorMouth);
+            mActorEye = UtilG.Destroy(mActorEye);
+            mMazeActorFeelIcon = UtilG.Destroy(mMazeActorFeelIcon);
             // The face always follows the first girl in mMagicGirlsList. An empty list would throw
             // here.
             CONFIG_ACTER act = TalkMgr.inst.GetTalkActorData(UtilG.ConvertToInt32(mMagicGirlsList[0].mcdata.acter));
@@ -259,7 +259,7 @@ namespace com.rg.RgOne
             {
                 if (tBreadDownCont != null)
                 {
-                    tBreadDownCont = UtilG.Destory(tBreadDownCont);
+                    tBreadDownCont = UtilG.Destroy(tBreadDownCont);
                 }
             }, true);
         }
@@ -380,7 +380,7 @@ namespace com.rg.RgOne
                     MazeMgr.inst.CanInput();
                     MazeMgr.inst.mIsReady2Battle = false;
                     MazeMgr.inst.mIsGetOver = false;
-                    mEventCont = UtilG.Destory(mEventCont);
+                    mEventCont = UtilG.Destroy(mEventCont);
                 };
             }
             if (mContinueBt != null)
@@ -523,7 +523,7 @@ namespace com.rg.RgOne
         {
             if (mEventCont != null)
             {
-                mEventCont = UtilG.Destory(mEventCont);
+                mEventCont = UtilG.Destroy(mEventCont);
             }
             RgContainer tBlendKeyCont = RgCreator.CreateContainer(mWinCont, "tBlendKeyCont", 0, 0);
             tBlendKeyCont.SetPanel().depth = 11;
@@ -536,7 +536,7 @@ namespace com.rg.RgOne
                {
                    // Closing the key prompt restores maze input and clears the ready and get-over
                    // flags, the same way the event popup's close button does.
-                   tBlendKeyCont = UtilG.Destory(tBlendKeyCont);
+                   tBlendKeyCont = UtilG.Destroy(tBlendKeyCont);
                    MazeMgr.inst.CanInput();
                    MazeMgr.inst.mIsReady2Battle = false;
                    MazeMgr.inst.mIsGetOver = false;
@@ -611,7 +611,7 @@ namespace com.rg.RgOne
             RemoveKey(needKey);
             // Any popup still in mWinCont, such as the event or key prompt, is destroyed together
             // with the container, which is then recreated for the battle scene.
-            mWinCont = UtilG.Destory(mWinCont);
+            mWinCont = UtilG.Destroy(mWinCont);
             mWinCont = RgCreator.CreateContainer(this, "mAttackNewCont", 0, 0);
             string tBgName = string.Empty;
             if (mFieldData != null)
@@ -623,7 +623,7 @@ namespace com.rg.RgOne
             {
                 tBgName = mActFieldData.picb;
             }
-            tSceneeBg = RgCreator.CreateTexture(mWinCont, "externalNGUI/Textures/" + tBgName, tBgName, 0, 0, baseDepth, UIWidget.Pivot.Center, false);
+            tSceneBg = RgCreator.CreateTexture(mWinCont, "externalNGUI/Textures/" + tBgName, tBgName, 0, 0, baseDepth, UIWidget.Pivot.Center, false);
             UtilUI.CreateCoverLayer(mWinCont, 255, 0.5f, -1);
             mNowE = GetEntrustDataByID(battleId);
             mSendMonsters.Clear();

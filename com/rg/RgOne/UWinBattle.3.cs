@@ -10,7 +10,7 @@ namespace com.rg.RgOne
     {
         void GetStartBattle(bool isFirst)
         {
-            mTeamMsgCont = UtilG.Destory(mTeamMsgCont);
+            mTeamMsgCont = UtilG.Destroy(mTeamMsgCont);
             mTeamMsgCont = RgCreator.CreateContainer(mWinCont, "mGirlsCont", 0, 0, 10);
             UtilUI.CreateCoverLayer(mTeamMsgCont, 0xFF, 0.01f);
             mTeamMsgCont.SetPanel().depth = 10;
@@ -26,7 +26,7 @@ namespace com.rg.RgOne
                 mSoundTask = null;
             }
             mSoundTask = TaskManager.inst.RunSimpleTask(Sound.instance.PlaySoundByFadeOut(3f, "internalSound/bgm_pvp_page"));
-            tBattleBg = RgCreator.CreateTexture(mWinCont, "externalNGUI/Textures/battle2_mesh", "battle2_mesh", 0, 0, tSceneeBg.Depth + 1, UIWidget.Pivot.Center);
+            tBattleBg = RgCreator.CreateTexture(mWinCont, "externalNGUI/Textures/battle2_mesh", "battle2_mesh", 0, 0, tSceneBg.Depth + 1, UIWidget.Pivot.Center);
             tBattleBg.SetAlpha(0.01f);
             var t = tBattleBg.SetTweenTowardAlpha(1, 0.5f);
             EventDelegate.Add(t.onFinished, () =>
@@ -448,11 +448,11 @@ namespace com.rg.RgOne
             }
             if (mResultCont != null)
             {
-                mResultCont = UtilG.Destory(mResultCont);
+                mResultCont = UtilG.Destroy(mResultCont);
             }
             if (mWinCont != null)
             {
-                mWinCont = UtilG.Destory(mWinCont);
+                mWinCont = UtilG.Destroy(mWinCont);
             }
             if (eForResult != null)
             {
@@ -472,9 +472,9 @@ namespace com.rg.RgOne
             {
                 TalkMgr.inst.StopWinkTask(mWinkTasks);
             }
-            if (mLeaderWinTasks != null)
+            if (mLeaderWinkTasks != null)
             {
-                TalkMgr.inst.StopWinkTask(mLeaderWinTasks);
+                TalkMgr.inst.StopWinkTask(mLeaderWinkTasks);
             }
             if (mGetBreadTask != null)
             {
@@ -703,7 +703,7 @@ namespace com.rg.RgOne
         {
             // Input is restored before the drop container is destroyed and set to null.
             MazeMgr.inst.CanInput();
-            mDropCont = UtilG.Destory(mDropCont);
+            mDropCont = UtilG.Destroy(mDropCont);
         }
     }
 }

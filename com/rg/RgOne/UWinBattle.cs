@@ -24,7 +24,7 @@ namespace com.rg.RgOne
         private List<MagicGirlForBattle> mGirls = new List<MagicGirlForBattle>();
         private MagicGirlForBattle[] mSelectedGirls;
         private int mNowHadMagicGirlNum;
-        private bool mShuoldCheckFetteShow;
+        private bool mShouldCheckFetteShow;
         private int mBattleHeadType;
         private Dictionary<int, ItemForBattle> mItems = new Dictionary<int, ItemForBattle>();
         private Dictionary<int, ItemForBattle> mSelectItems = new Dictionary<int, ItemForBattle>();
@@ -58,7 +58,7 @@ namespace com.rg.RgOne
         public UIScrollView mBagShowScrollView;
         private RgSprite mLogBg, mLeaderActor, mActorMouth, mActorEye, mMazeActorFeelIcon;
         private List<LogTextItem> mLogText = new List<LogTextItem>();
-        private ITask[] mLeaderWinTasks;
+        private ITask[] mLeaderWinkTasks;
         private obdelin.CONFIG_FIELD mFieldData, mActFieldData;
         private RgContainer mMazeCont;//迷宫地图与信息栏
         public RgSprite mTeamMark;//队伍所在的格子
@@ -73,7 +73,7 @@ namespace com.rg.RgOne
         public bool isBattleOver = true;//没有进行中的战斗
         public bool mIsAnLei;
         private bool mHasSkip, isShowingItem, isShowingTeam;
-        private RgTexture tSceneeBg;
+        private RgTexture tSceneBg;
         public RgTexture tBattleBg;
         public RgContainer mTeamMsgCont;
         public MagicGirlForMsg[] mTeamGirls;
@@ -91,7 +91,7 @@ namespace com.rg.RgOne
         private bool mGetSilver, mGetGold;
         private Dictionary<string, ItemsForMaze> mEventItems, mEventBagItems;
         public RgContainer mHouseEventMask, mHouseBagMask, mVicMask, mBagMask;
-        public UIScrollView mHouseEventScroll, mHouseBagScroll, mVicScrol, mBagScrol;
+        public UIScrollView mHouseEventScroll, mHouseBagScroll, mVicScroll, mBagScroll;
         private RgLabel tBattleEndBagNum;
 
         public override void Init(UMain _rt)
@@ -198,7 +198,7 @@ namespace com.rg.RgOne
 
         /// <summary>
         /// Every frame while the team screen lives (hidden during the maze): a button's press (MazeMgr.SetClickBtn)
-        /// lasts its frame; after a girl went up (mShuoldCheckFetteShow) the pair marks: she takes the colour of her
+        /// lasts its frame; after a girl went up (mShouldCheckFetteShow) the pair marks: she takes the colour of her
         /// partner's slot when the partner is up, and a listed girl whose partner she is shows her slot's colour.
         /// </summary>
         private void Tick()
@@ -209,9 +209,9 @@ namespace com.rg.RgOne
                 return;
             }
             MazeMgr.inst.SetClickBtn(false);
-            if (!mShuoldCheckFetteShow)
+            if (!mShouldCheckFetteShow)
                 return;
-            mShuoldCheckFetteShow = false;
+            mShouldCheckFetteShow = false;
             int tNewID = mMagicGirlsList[mMagicGirlsList.Count - 1].mid;
             MagicGirlForBattle tNew = Array.Find(mSelectedGirls, g => g.mClothTex != null && g.mBattleData.mid == tNewID);
             MagicGirlForBattle tPartner = Array.Find(mSelectedGirls, g => g.mClothTex != null && g.mBattleData.mid == tNew.mFetteID);
@@ -308,7 +308,7 @@ namespace com.rg.RgOne
             mLogBg.SetStyle(UIBasicSprite.Type.Sliced);
             mLogBg.SetWH(380, 260);
             int tActer = UtilG.ConvertToInt32(mMagicGirlsList[0].mcdata.acter);
-            mLeaderActor = UWinTool.CreatNpc(mMazeCont, 400, 190, tActer, false, 0.5f, ref mActorMouth, ref mLeaderWinTasks, 3);
+            mLeaderActor = UWinTool.CreateNpc(mMazeCont, 400, 190, tActer, false, 0.5f, ref mActorMouth, ref mLeaderWinkTasks, 3);
             mActorEye = TalkMgr.inst.mWinkEyes[tActer].mEye;
             RgSprite tHome = RgCreator.CreateSprite(mMazeCont, "internalNGUI/Atlas/Base/Base", "blueBtn_bg", -540, 300, 2);
             RgCreator.CreateText(tHome.tf, "返回学园", 0, 0, 3, 25);
@@ -512,7 +512,7 @@ namespace com.rg.RgOne
         /// </summary>
         public void StartVS(string key)
         {
-            mTeamMsgCont = UtilG.Destory(mTeamMsgCont);
+            mTeamMsgCont = UtilG.Destroy(mTeamMsgCont);
             if (key == "j1" || key == "k1")
             {
                 BreadDown(UtilG.ConvertToInt32(mNowE.cost));
@@ -537,9 +537,9 @@ namespace com.rg.RgOne
             tBattleEndBagNum = RgCreator.CreateText(tBg.tf, string.Empty, 200, 200, tBg.Depth + 1, 25);
             tBattleEndBagNum.SetColor(0xa7805cff);
             mVicMask = UtilUI.CreateMask(mResultCont, new Vector3(-200, 0, 0), new Vector4(0, 0, 380, 330), mResultCont.SetPanel().depth + 1);
-            mVicScrol = mVicMask.parent.SetDragScrollView(UIScrollView.Movement.Vertical, UIWidget.Pivot.Top, 5f, true);
+            mVicScroll = mVicMask.parent.SetDragScrollView(UIScrollView.Movement.Vertical, UIWidget.Pivot.Top, 5f, true);
             mBagMask = UtilUI.CreateMask(mResultCont, new Vector3(200, 0, 0), new Vector4(0, 0, 380, 330), mResultCont.SetPanel().depth + 1);
-            mBagScrol = mBagMask.parent.SetDragScrollView(UIScrollView.Movement.Vertical, UIWidget.Pivot.Top, 5f, true);
+            mBagScroll = mBagMask.parent.SetDragScrollView(UIScrollView.Movement.Vertical, UIWidget.Pivot.Top, 5f, true);
             InitEventBag(true);
             mEventItems = new Dictionary<string, ItemsForMaze>();
             for (int i = 0; i < Dt.inst.dRewards.ks.Count; i++)
@@ -569,7 +569,7 @@ namespace com.rg.RgOne
         {
             RefreshExpendMsg();
 
-            tExNeedCont = UtilG.Destory<RgContainer>(tExNeedCont);
+            tExNeedCont = UtilG.Destroy<RgContainer>(tExNeedCont);
             tExNeedCont = RgCreator.CreateContainer(tBgDown.tf, "tExNeedCont", 50f, 0f, tBgDown.Depth + 1);
 
             // An empty material list means the item is already at full level. In that case
@@ -639,7 +639,7 @@ namespace com.rg.RgOne
             tExItemDesc.Text = MultiLanguage.inst.Format(mExpendDatas[mCurExpendShow].desc);
             if (tExItemHd != null)
             {
-                tExItemHd = UtilG.Destory<RgSprite>(tExItemHd);
+                tExItemHd = UtilG.Destroy<RgSprite>(tExItemHd);
             }
             tExItemHd = RgCreator.CreateSprite(tItemHdBg.tf, "externalNGUI/Atlas/Item/Item" + mExpendDatas[mCurExpendShow].iconteam, mExpendDatas[mCurExpendShow].icon, 0f, 0f, tItemHdBg.Depth + 1, UIWidget.Pivot.Center);
             tExItemHd.SetWH(90f, 90f);
@@ -768,9 +768,9 @@ namespace com.rg.RgOne
             }
             if (mShowMonster != null)
             {
-                mShowMonster = UtilG.Destory<RgSprite>(mShowMonster);
+                mShowMonster = UtilG.Destroy<RgSprite>(mShowMonster);
             }
-            mTeamCont = UtilG.Destory<RgContainer>(mTeamCont);
+            mTeamCont = UtilG.Destroy<RgContainer>(mTeamCont);
 			
 			UMain.mr.newBoard.CantInputForUI();
         }
@@ -785,7 +785,7 @@ namespace com.rg.RgOne
             // Does nothing once CAN_UPGIRL_NUM members are on the team.
             if (mNowHadMagicGirlNum < CAN_UPGIRL_NUM)
             {
-                mShuoldCheckFetteShow = true;
+                mShouldCheckFetteShow = true;
                 MagicGirlForBattle _girl = (MagicGirlForBattle)RgView.GetListener(_go).parameter;
                 PutUp(_girl);
             }
@@ -898,7 +898,7 @@ namespace com.rg.RgOne
                 }
             }
             // Destroying the cloth texture is what frees the slot for AddGirlToSelect.
-            m.mClothTex = UtilG.Destory<RgTexture>(m.mClothTex);
+            m.mClothTex = UtilG.Destroy<RgTexture>(m.mClothTex);
         }
 
         public void AddGirlToList(MagicGirlForBattle m)
@@ -1082,7 +1082,7 @@ namespace com.rg.RgOne
                 // reduced.
                 if (i.mBattleData.mNum <= 0)
                 {
-                    i.mIcon = UtilG.Destory<RgSprite>(i.mIcon);
+                    i.mIcon = UtilG.Destroy<RgSprite>(i.mIcon);
                     mSelectItems.Remove(i.mid);
                     if (mSelectItems.Count==0)
                     {

@@ -26,7 +26,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	/// Blocks repeated "end date" clicks while the farewell line is typing. DateOver sets it back
 	/// to true.
 	/// </summary>
-	private bool mCanQuiting=true;
+	private bool mCanQuit=true;
 	public override void Init (UMain _rt)
 	{
 		base.Init (_rt);
@@ -64,7 +64,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 			if (mIsDating==false) {
 				Debug.Log("邀请!!!");
 				// Serving stays blocked until the greeting line finishes. The greeting's callback
-				// in CreatNpc clears this flag.
+				// in CreateNpc clears this flag.
 				mFirstTalk=true;
 
 				AddGirls();
@@ -73,8 +73,8 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 			}else{
 				// Only the first click counts. DateOver runs after the farewell text, and it
 				// restores the flag.
-				if(mCanQuiting){
-					mCanQuiting=false;
+				if(mCanQuit){
+					mCanQuit=false;
 					if(tNpcTalkBg!=null){
 						tNpcTalkBg.active=true;
 						UpdateTalk(MultiLanguage.inst.Format("15875"),DateOver);
@@ -110,7 +110,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 				}
 			}
 		};
-		// Food id to dialogue text key, used by CreatFood after the dish animation.
+		// Food id to dialogue text key, used by CreateFood after the dish animation.
 		mFoodTxtDic.Add(6076,"15862");
 		mFoodTxtDic.Add(6077,"15863");
 		mFoodTxtDic.Add(6078,"15864");
@@ -132,7 +132,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	/// Plays the serving sequence. The icon grows to full size, then fades while rising 300 units
 	/// and is removed; the food's line follows. The order card is rebuilt when the growth finishes.
 	/// </summary>
-	public void CreatFood(){
+	public void CreateFood(){
 		UpdateCoinNum();
 		// The previous shake task is stopped first, so shakes do not stack on the NPC.
 		if (mShakeTask!=null){
@@ -142,7 +142,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		mShakeTask=TalkMgr.inst.NpcShake(mNpc,TalkShake.UpDown,0);
 		ChangeActorFeel(true);
 		Debug.Log(mCurFoodData.id);
-		int tServedID=mCurFoodData.id;// CreatFoodInfo puts the next order into mCurFoodData before she speaks
+		int tServedID=mCurFoodData.id;// CreateFoodInfo puts the next order into mCurFoodData before she speaks
 		mCurFood=RgCreator.CreateSprite(mBottomBg.tf,"externalNGUI/Atlas/Item/Item"+mCurFoodData.iconteam,mCurFoodData.icon,0,45,mBottomBg.Depth+1);//相应图标
 		mCurFood.SetScale(0.1f);
 		TweenScale cfst= mCurFood.SetTweenTowardScale(1f,0.5f,UITweener.Style.Once);//放大
@@ -151,7 +151,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 			
 			TweenPosition stTpos= mCurFood.SetTweenTowardPos(0,300,1,UITweener.Style.Once,UITweener.Method.EaseOut);//上移
 			EventDelegate.Add(stTpos.onFinished,()=>{
-				mCurFood=UtilG.Destory(mCurFood);mCurFood=null;//移除图标
+				mCurFood=UtilG.Destroy(mCurFood);mCurFood=null;//移除图标
 				if(tNpcTalkBg!=null){
 					tNpcTalkBg.active=true;
 					// Only the entry whose key equals the served food id speaks. Ids missing from
@@ -164,7 +164,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 				}
 			});
 			
-			CreatFoodInfo();
+			CreateFoodInfo();
 		});
 		
 		
@@ -173,7 +173,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	public void AddGirls(){
 		// The picker is rebuilt from scratch on each invite click, so old head sprites and
 		// listeners never pile up.
-		mGirlsCont= UtilG.Destory(mGirlsCont);
+		mGirlsCont= UtilG.Destroy(mGirlsCont);
 		mGirlsCont= RgCreator.CreateContainer(mCont,"mGirlsCont",0,0,5);
 		UtilUI.CreateCoverLayer(mGirlsCont,255,0.3f);
 		// Raises the main panel so the picker draws above the café.
@@ -183,7 +183,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		tGirlSel.SetColor(0x15718aff);
 		RgSprite tSelClose=RgCreator.CreateSprite(mGirlsBg.tf,"internalNGUI/Atlas/Base4/Base4","maintip_close",315,167,mGirlsBg.Depth+1);//关闭
 		tSelClose.GetEventLis(true,false,true).onClick+=delegate(GameObject _go) {
-			mGirlsCont= UtilG.Destory(mGirlsCont);
+			mGirlsCont= UtilG.Destroy(mGirlsCont);
 		};
 		RgSprite thIcon=RgCreator.CreateSprite(mGirlsBg.tf,"internalNGUI/Atlas/Base2/Base2","ready_outbot",-10,20,mGirlsBg.Depth+1);//头像底边
 		thIcon.SetWH(620,260);
@@ -198,8 +198,8 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		tInviteBg.GetEventLis(true,false,true).onClick+=delegate(GameObject _go){
 			Debug.Log("邀请!!!");
 			if(mGirlIndex!=-1){
-				mGirlsCont= UtilG.Destory(mGirlsCont);
-				CreatNpc(int.Parse(mGirlList[mGirlIndex].mClothesData.acter));
+				mGirlsCont= UtilG.Destroy(mGirlsCont);
+				CreateNpc(int.Parse(mGirlList[mGirlIndex].mClothesData.acter));
 			}
 		};
 		// With no eligible girls, only a tip is shown and mGirlList keeps whatever it held before.
@@ -339,7 +339,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		
 		EventDelegate.Add(heartT.onFinished,()=>{
 
-			hearIcon=UtilG.Destory(hearIcon);
+			hearIcon=UtilG.Destroy(hearIcon);
 			UpdateHeart();
 
 			// The first comma-separated field of dMgCoffeers decides the outcome. "1" ends the
@@ -386,9 +386,9 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	/// <summary>
 	/// 选中角色，创建
 	/// </summary>
-	private void CreatNpc(int actorID){
+	private void CreateNpc(int actorID){
 		mNpcCont= RgCreator.CreateContainer(mCaseBg.tf,"npcCont",0,0,3);
-		mNpc=UWinTool.CreatNpc(mNpcCont,0,-50,actorID,true,0.6f,ref mNpcMouth,ref mEyeTask,mCaseBg.Depth+1);
+		mNpc=UWinTool.CreateNpc(mNpcCont,0,-50,actorID,true,0.6f,ref mNpcMouth,ref mEyeTask,mCaseBg.Depth+1);
 		// A negative x scale mirrors the character horizontally.
 		mNpc.SetScale(new Vector3(-0.6f,0.6f,0.6f));
 		mNpc.SetTweenPos(0,10,1,UITweener.Style.PingPong);
@@ -415,9 +415,9 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	
 		mMsg.active=false;
 		EatState();
-		if(mPriceState!=null){mPriceState=UtilG.Destory(mPriceState);}//订单状态背景
+		if(mPriceState!=null){mPriceState=UtilG.Destroy(mPriceState);}//订单状态背景
 		mLeaveTxt.Text="上菜";//上菜
-		CreatFoodInfo();
+		CreateFoodInfo();
 		GirlQInfo();
 		
 	}
@@ -447,21 +447,21 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		mLeaveTxt.Text="离开";//离开
 		mHasFood=false;
 		mLastTalk=false;
-		mCanQuiting=true;
+		mCanQuit=true;
 		mDateTxt.SpacingX = 10;
-		mNpcCont=UtilG.Destory(mNpcCont);
-		mHeartCont=UtilG.Destory(mHeartCont);
+		mNpcCont=UtilG.Destroy(mNpcCont);
+		mHeartCont=UtilG.Destroy(mHeartCont);
 		if(mFoodBg !=null){
-			mFoodBg=UtilG.Destory(mFoodBg);
+			mFoodBg=UtilG.Destroy(mFoodBg);
 		}
 		if(mCurFood!=null){
-			mCurFood=UtilG.Destory(mCurFood);
+			mCurFood=UtilG.Destroy(mCurFood);
 			mCurFood=null;
 		}
 		if(mFoodState!=null){
-			mFoodState=UtilG.Destory(mFoodState);
+			mFoodState=UtilG.Destroy(mFoodState);
 		}
-		if(mPriceState!=null){mPriceState=UtilG.Destory(mPriceState);}
+		if(mPriceState!=null){mPriceState=UtilG.Destroy(mPriceState);}
 		
 		if(mNpcTask!=null){
 			TaskManager.inst.StopTask(mNpcTask);
@@ -471,8 +471,8 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		mMsg.Text="邀请一位少女来约会吧.";
 		mGirlIndex=-1;
 	}
-	private void CreatFoodInfo(){
-		if(mFoodBg!=null){mFoodBg=UtilG.Destory(mFoodBg);}
+	private void CreateFoodInfo(){
+		if(mFoodBg!=null){mFoodBg=UtilG.Destroy(mFoodBg);}
 		// Falls back to item 2005 when the ordered food id is not in the item table, so the card
 		// always has data.
 		mCurFoodData=TableMgr.inst.GetItemData(Dt.inst.dMgCoffee.food);
@@ -505,7 +505,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 			RgLabel Pricelab=RgCreator.CreateText(mFoodBg.tf,"？？？",15,-35,mFoodBg.Depth+1,25);
 			Pricelab.SetColor(0x4d4d4dff);
 		}
-		if(mPriceState!=null){mPriceState=UtilG.Destory(mPriceState);}
+		if(mPriceState!=null){mPriceState=UtilG.Destroy(mPriceState);}
 		// flag 2 shows the cheap tag and flag 3 the expensive one. Other values show no tag.
 		if (Dt.inst.dMgCoffee.flag == 2) {
 			mPriceState=RgCreator.CreateSprite(mCaseBg.tf,"internalNGUI/Atlas/Base5/Base5","coffee_05",480,80,mCaseBg.Depth+1);//廉价
@@ -518,7 +518,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	/// 亲密度信息
 	/// </summary>
 	private void GirlQInfo(){
-		mHeartCont=UtilG.Destory(mHeartCont);
+		mHeartCont=UtilG.Destroy(mHeartCont);
 		mHeartCont= RgCreator.CreateContainer(mCont,"mHeartCont",0,0);
 		RgSprite heartIcon=RgCreator.CreateSprite(mHeartCont,"internalNGUI/Atlas/Base3/Base3","dorm_61",-380,265,3);//心icon
 		mHeartBg=RgCreator.CreateSprite(heartIcon.tf,"internalNGUI/Atlas/Base3/Base3","dorm_68",8,7,heartIcon.Depth+1);//心背景
@@ -550,7 +550,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		UtilUI.WinScaleEffect2(null,tHeartCont,null);
 		RgSprite tCover=UtilUI.CreateCoverLayer(tHeartCont,255,0.01f);
 		tCover.GetEventLis(false,false,true).onClick+=delegate(GameObject _go){
-			tHeartCont= UtilG.Destory(tHeartCont);
+			tHeartCont= UtilG.Destroy(tHeartCont);
 		};
 		
 		RgTexture bg=RgCreator.CreateTexture(tHeartCont,"externalNGUI/Textures/sx_d5","sx_d5",0,0,1);
@@ -603,7 +603,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	/// 少女好感赠礼
 	/// </summary>
 	private void GotGift(){
-		mGiftCont=UtilG.Destory(mGiftCont);
+		mGiftCont=UtilG.Destroy(mGiftCont);
 		mGiftCont= RgCreator.CreateContainer(this,"mGiftCont",0,0);
 		UtilUI.CreateCoverLayer(mGiftCont,255,0.5f);
 		mGiftCont.SetPanel().depth=8;
@@ -643,7 +643,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 			if(giftEffect!=null){
 				giftEffect.RemoveEffect(0);
 			}
-			mGiftCont= UtilG.Destory(mGiftCont);
+			mGiftCont= UtilG.Destroy(mGiftCont);
 		};
 	}
 	#endregion
@@ -651,7 +651,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		base.CloseWin(go);
 		Dispose();
 		// The main container is destroyed here, and then the window is detached from UMain.
-		mCont=UtilG.Destory(mCont);
+		mCont=UtilG.Destroy(mCont);
 		// Only the first built building with data id 200001 gets a new random animation.
 		foreach (var kv in UMain.mr.newBoard.mDicHadBuild) {
 			if(kv.Value.mData.id == 200001){
@@ -690,11 +690,11 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		string atlasName=mNpc.mUISprite.spriteName.Replace("_stand",string.Empty);
 		string path="ActorTalk/"+atlasName+"/"+atlasName;
 		if(mNpcMouth!=null){
-			mNpcMouth=UtilG.Destory(mNpcMouth);
+			mNpcMouth=UtilG.Destroy(mNpcMouth);
 			mNpcMouth=TalkMgr.inst.GetFace(mNpc,path,browData.mouth,browData.flipm,browData.positionm);
 		}
 		if(mNpcEye!=null){
-			mNpcEye=UtilG.Destory(mNpcEye);
+			mNpcEye=UtilG.Destroy(mNpcEye);
 		}
 		// The eye sprite is created even when none existed, while the mouth is replaced only if
 		// one already exists.
@@ -715,7 +715,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	/// </summary>
 	public void StartEyeTask(){
 		if(mNpcEye!=null){
-			mNpcEye=UtilG.Destory(mNpcEye);
+			mNpcEye=UtilG.Destroy(mNpcEye);
 			obdelin.CONFIG_ACTER actorData = TalkMgr.inst.GetTalkActorData(int.Parse(mGirlList[mGirlIndex].mClothesData.acter));
 			mEyeTask=TalkMgr.inst.StartWink(mNpc,actorData.open,actorData.close,int.Parse(mGirlList[mGirlIndex].mClothesData.acter),0,false);
 		}	
@@ -724,7 +724,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	
 	#region 基本窗口
 	public RgSprite ShowDormConfirm(RgContainer _parentcont,string _title,string _msg=""){
-		tWinContcw=UtilG.Destory(tWinContcw);
+		tWinContcw=UtilG.Destroy(tWinContcw);
 		tWinContcw= RgCreator.CreateContainer(_parentcont,"tWinCont",0,0);
 		tWinContcw.SetPanel().depth=30;
 		UtilUI.CreateCoverLayer(tWinContcw,255,0.1f);
@@ -734,7 +734,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		Tit.SetColor(0xAC6F6EFF);	
 		Tit.SpacingX = 2;
 		RgSprite ConfirmClose=RgCreator.CreateSprite(resetTra.tf,"internalNGUI/Atlas/Base5/Base5","dorm_61",315,167,resetTra.Depth+1);//title close
-		ConfirmClose.GetEventLis(true,false,true).onClick+=delegate(GameObject _go){tWinContcw=UtilG.Destory(tWinContcw);
+		ConfirmClose.GetEventLis(true,false,true).onClick+=delegate(GameObject _go){tWinContcw=UtilG.Destroy(tWinContcw);
 			if(Dt.inst.dShowLvUpTalk){
 				TalkMgr.inst.AddTalkGroups(1858,-1,false);
 				Dt.inst.dShowLvUpTalk=false;

@@ -27,10 +27,10 @@ namespace com.rg.RgOne
         public RgSprite tNpcActor;
         public RgSprite tFaceEye;
         public RgSprite tFaceMouth;
-        public RgSprite tDefultNpcEye;
-        public RgSprite tDefultNpcMouth;
-        public RgSprite mDefultNpc;
-        public RgSprite mDefultNpcTalkBg;
+        public RgSprite tDefaultNpcEye;
+        public RgSprite tDefaultNpcMouth;
+        public RgSprite mDefaultNpc;
+        public RgSprite mDefaultNpcTalkBg;
 
         public RgSprite mHeartBg;
         public RgLabel mHeartLevel;
@@ -54,7 +54,7 @@ namespace com.rg.RgOne
         //声音播放task
         private ITask mSoundTask;
         public ITask[] mEyeTask = null;
-        public ITask[] mDefultEyeTask = null;
+        public ITask[] mDefaultEyeTask = null;
         private ITask mAddListTask;
         public WitchGirlList mWitchGirlList;
         public MagicAtlasList mMagicAtlasList;
@@ -62,7 +62,7 @@ namespace com.rg.RgOne
         public DormAlchemy mAlchemyWin;
         public DormClothes mClothesWin;
         public DormTalk mDormTalk;
-        public DormInteration mDormInteration;
+        public DormInteraction mDormInteraction;
 
         public TimeType mTimeType;
 
@@ -78,14 +78,14 @@ namespace com.rg.RgOne
         public CONFIG_ACTER mCurActorData;
         public int mCurFaceIndex;
 
-        public enum BtnTpye
+        public enum BtnType
         {
             HeadList = 0,//人物头像列表
             ChangeList = 1,//衣服列表
             AdornQuit = 2,//室内装饰
             RoomQuit = 3,//返回按钮
         }
-        public BtnTpye mBtnType = BtnTpye.HeadList;
+        public BtnType mBtnType = BtnType.HeadList;
         public ITask mPeiYinTask;
         public ITask mDefaultNpcTask;
         public ITask mNpcTask;
@@ -140,11 +140,11 @@ namespace com.rg.RgOne
 
         public void AddTypeBtn()
         {
-            mTypeBtnCont = UtilG.Destory(mTypeBtnCont);
+            mTypeBtnCont = UtilG.Destroy(mTypeBtnCont);
             mTypeBtnCont = RgCreator.CreateContainer(mMainCont, "mTypeBtnCont", 0, 0, 0, 0);
             // The greeting character and its click handler are built only once. Later rebuilds of
             // the buttons reuse it.
-            if (mDefultNpc == null)
+            if (mDefaultNpc == null)
             {
                 // The upper bound is exclusive, so every index of DormArray can be picked. An
                 // empty table gives an index of 0, which fails on the lookup.
@@ -154,14 +154,14 @@ namespace com.rg.RgOne
                 mRandomActorData = TableMgr.inst.GetActorData(mRanId);    
                 // The character is created off-screen at x = -1000. The tween below slides it in
                 // to -150, then starts a 10-unit ping-pong bob and shows the speech bubble.
-                mDefultNpc = UWinTool.CreatNpc(mMainCont, -1000, -80, mRanId, true, 0.6f, ref tDefultNpcMouth, ref mDefultEyeTask, 2);
+                mDefaultNpc = UWinTool.CreateNpc(mMainCont, -1000, -80, mRanId, true, 0.6f, ref tDefaultNpcMouth, ref mDefaultEyeTask, 2);
                 AddFeelingSound(mRandomActorData, mCurFaceIndex);
-                var tween = mDefultNpc.SetTweenTowardPos(-150, -80, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
+                var tween = mDefaultNpc.SetTweenTowardPos(-150, -80, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
                 EventDelegate.Add(tween.onFinished, () => {
-                    mDefultNpc.SetTweenPos(0, 10, 1, UITweener.Style.PingPong, UITweener.Method.EaseOut);
+                    mDefaultNpc.SetTweenPos(0, 10, 1, UITweener.Style.PingPong, UITweener.Method.EaseOut);
                     RandomNpcTalkTxt();
                 });
-                mDefultNpc.GetEventLis().onClick += (go) => {
+                mDefaultNpc.GetEventLis().onClick += (go) => {
                     UnityEngine.Debug.Log("点击NPC！！！！！！！");
                     // Any running expression task is stopped first, so a new click restarts the
                     // 2-second expression. The null check below then always passes.
@@ -171,7 +171,7 @@ namespace com.rg.RgOne
                     }
                     if (mDefaultNpcTask == null)
                     {
-                        mDefaultNpcTask = TaskManager.inst.RunSimpleTask(ChangeDeafultFeels(mDefultNpc, mRanId));
+                        mDefaultNpcTask = TaskManager.inst.RunSimpleTask(ChangeDefaultFeels(mDefaultNpc, mRanId));
                     }
                 };
                 ChangeForLesson();
@@ -202,7 +202,7 @@ namespace com.rg.RgOne
             // greeting character is hidden. This indexing needs at least five fields.
             if (Dt.inst.mguide.Split(',')[3] == "33" || Dt.inst.mguide.Split(',')[4] == "3")
             {
-                mDefultNpc.active = false;
+                mDefaultNpc.active = false;
             }
         }
 
@@ -222,8 +222,8 @@ namespace com.rg.RgOne
                 return;
             }
             // A hidden greeting character also mutes the room actor's voice, because this check
-            // always looks at mDefultNpc.
-            if (!mDefultNpc.active)
+            // always looks at mDefaultNpc.
+            if (!mDefaultNpc.active)
             {
                 return;
             }
@@ -269,23 +269,23 @@ namespace com.rg.RgOne
 
         public void RandomNpcTalkTxt()
         {
-            if (mDefultNpc == null || !mDefultNpc.active)
+            if (mDefaultNpc == null || !mDefaultNpc.active)
                 return;
             // The bubble is created once with a 0.1 scale, then tweened by a factor of 10 to full
             // size. Later calls add a new text label onto the same bubble.
-            if (mDefultNpcTalkBg == null && mTypeBtnCont != null)
+            if (mDefaultNpcTalkBg == null && mTypeBtnCont != null)
             {
-                mDefultNpcTalkBg = RgCreator.CreateSprite(mTypeBtnCont, "internalNGUI/Atlas/Base/Base", "dorm_13", -110, -225, mTypeBtnCont.Depth + 2);
-                mDefultNpcTalkBg.SetScale(0.1f);
-                mDefultNpcTalkBg.SetTweenScale(10, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
+                mDefaultNpcTalkBg = RgCreator.CreateSprite(mTypeBtnCont, "internalNGUI/Atlas/Base/Base", "dorm_13", -110, -225, mTypeBtnCont.Depth + 2);
+                mDefaultNpcTalkBg.SetScale(0.1f);
+                mDefaultNpcTalkBg.SetTweenScale(10, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
             }
             string[] talk = mRandomNpcData.talk.Split(',');
-            if (mDefultNpcTalkBg != null)
+            if (mDefaultNpcTalkBg != null)
             {
                 // Integer Random.Range excludes its upper bound, so with four talk ids the index
                 // runs from 0 to 3.
-                RgLabel lb = RgCreator.CreateText(mDefultNpcTalkBg.tf, MultiLanguage.inst.Format(talk[UnityEngine.Random.Range(0, talk.Length)])
-                , -260, 20, mDefultNpcTalkBg.Depth + 1, 24, UIWidget.Pivot.TopLeft);
+                RgLabel lb = RgCreator.CreateText(mDefaultNpcTalkBg.tf, MultiLanguage.inst.Format(talk[UnityEngine.Random.Range(0, talk.Length)])
+                , -260, 20, mDefaultNpcTalkBg.Depth + 1, 24, UIWidget.Pivot.TopLeft);
                 lb.SetColor(0x4e4d4bff);
                 lb.SetMaxWidth(520);
             }
@@ -326,7 +326,7 @@ namespace com.rg.RgOne
                 {
                     _item.isBattle = false;
                 }
-                _item.magicGirlDec = GetGirlInfoData(_data.info).desc;
+                _item.magicGirlDesc = GetGirlInfoData(_data.info).desc;
                 string[] str = Dt.inst.dDorm.ts[i].q.Split('/');
                 _item.heartLevel = Dt.inst.dDorm.ts[i].b;
                 // The affection string has the form "current/max". For example, "30/120" gives a
@@ -403,14 +403,14 @@ namespace com.rg.RgOne
                 }
             }
 
-            if (mDormInteration != null)
+            if (mDormInteraction != null)
             {
-                mDormInteration.Tick();
+                mDormInteraction.Tick();
             }
 
         }
 
-        public IEnumerator CreatDynaItem(RgContainer cont, RgSprite sprite = null, RgTexture texture = null)
+        public IEnumerator CreateDynaItem(RgContainer cont, RgSprite sprite = null, RgTexture texture = null)
         {
             if (sprite != null)
             {
@@ -492,7 +492,7 @@ namespace com.rg.RgOne
         {
             if (tFaceEye != null)
             {
-                tFaceEye = UtilG.Destory(tFaceEye);
+                tFaceEye = UtilG.Destroy(tFaceEye);
                 CONFIG_ACTER actor = TalkMgr.inst.GetTalkActorData(mActorId);
                 mEyeTask = TalkMgr.inst.StartWink(tNpcActor, actor.open, actor.close, mActorId, 0, false);
             }
@@ -500,7 +500,7 @@ namespace com.rg.RgOne
 
 
 
-        public void Interation()
+        public void Interaction()
         {
             UnityEngine.Debug.Log("互动");
             // This sends the same "dormgift" request as Gift.
@@ -514,7 +514,7 @@ namespace com.rg.RgOne
             RgNetwork.SendHttp(mRt, "dormgift", "&a=" + currentClothesID, 1);
         }
 
-        public void Achelmy()
+        public void Alchemy()
         {
             RgNetwork.SendHttp(mRt, "dormblend", "&a=" + currentClothesID, 1);
         }
@@ -535,7 +535,7 @@ namespace com.rg.RgOne
             {
                 TweenColor clr = tRoomBg.SetTweenTowardAlpha(0.01f, 0.6f, UITweener.Style.Once);
                 EventDelegate.Add(clr.onFinished, () => {
-                    tRoomBg = UtilG.Destory(tRoomBg);
+                    tRoomBg = UtilG.Destroy(tRoomBg);
                 });
             }
             tDormBg = RgCreator.CreateTexture(mMainCont, "externalNGUI/Textures/" + mDormBgName, mDormBgName, 0, 0, 0, UIWidget.Pivot.Center, false);
@@ -545,7 +545,7 @@ namespace com.rg.RgOne
 
         public void AddRoomMenu(int type)
         {
-            mTypeBtnCont = UtilG.Destory(mTypeBtnCont);
+            mTypeBtnCont = UtilG.Destroy(mTypeBtnCont);
             // Level 1 is always requested here, so the room is always a "dormRoom2_" variant for
             // the current time of day.
             mRoomName = AdornRoomName(1);
@@ -556,15 +556,15 @@ namespace com.rg.RgOne
                 TweenColor clr = tDormBg.SetTweenTowardAlpha(0.01f, 0.6f, UITweener.Style.Once);
                 EventDelegate.Add(clr.onFinished, () =>
                 {
-                    tDormBg = UtilG.Destory(tDormBg);
+                    tDormBg = UtilG.Destroy(tDormBg);
                 });
             }
-            tRoomBg = UtilG.Destory(tRoomBg);// a room button comes back here: one room background at a time
+            tRoomBg = UtilG.Destroy(tRoomBg);// a room button comes back here: one room background at a time
             tRoomBg = RgCreator.CreateTexture(mMainCont, "externalNGUI/Textures/" + mRoomName, mRoomName, 0, 0, 0, UIWidget.Pivot.Center, false);
             tRoomBg.SetAlpha(0.01f);
             TweenColor clr1 = tRoomBg.SetTweenTowardAlpha(1f, 0.6f, UITweener.Style.Once);
             // The heart panel is rebuilt each time, so repeated room entries do not stack panels.
-            mHeartCont = UtilG.Destory(mHeartCont);
+            mHeartCont = UtilG.Destroy(mHeartCont);
             mHeartCont = RgCreator.CreateContainer(mMainCont, "mHeartCont", 0, 0, 0, 0);
             RgSprite heartBg = RgCreator.CreateSprite(mHeartCont, "internalNGUI/Atlas/Base3/Base3", "dorm_61", -380, 265, 3);
             //cv
@@ -607,7 +607,7 @@ namespace com.rg.RgOne
             switch (type)
             {
                 case 0://互动
-                    Interation();
+                    Interaction();
                     break;
                 case 1://换装
                     Clothes();
@@ -618,14 +618,14 @@ namespace com.rg.RgOne
                 case 3://退出
                     // On exit, the actor slides out to x = -1000 and is destroyed only after that
                     // tween ends, while the dorm background fades back in.
-                    mHeartCont = UtilG.Destory(mHeartCont);
-                    mRoomBtnListCont = UtilG.Destory(mRoomBtnListCont);
+                    mHeartCont = UtilG.Destroy(mHeartCont);
+                    mRoomBtnListCont = UtilG.Destroy(mRoomBtnListCont);
                     var tween = mNpcCont.SetTweenTowardPos(-1000, -60, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
                     EventDelegate.Add(tween.onFinished, () => {
-                        mNpcCont = UtilG.Destory(mNpcCont);
+                        mNpcCont = UtilG.Destroy(mNpcCont);
                         if (tNpcActor != null)
                         {
-                            tNpcActor = UtilG.Destory(tNpcActor);
+                            tNpcActor = UtilG.Destroy(tNpcActor);
                         }
                     });
                     QuitRoom();
@@ -642,7 +642,7 @@ namespace com.rg.RgOne
             RgContainer tHeartCont = RgCreator.CreateContainer(mHeartCont, "tHeartCont", 0, 0, 6000, 0);
             UtilUI.WinScaleEffect2(null, tHeartCont);
             RgSprite mLayer = UtilUI.CreateCoverLayer(tHeartCont, 0xff, 0.01f);
-            mLayer.GetEventLis().onClick += (_go) => { tHeartCont = UtilG.Destory(tHeartCont); };
+            mLayer.GetEventLis().onClick += (_go) => { tHeartCont = UtilG.Destroy(tHeartCont); };
             RgTexture tBg = RgCreator.CreateTexture(tHeartCont, "externalNGUI/Textures/sx_d5", "sx_d5", 0, 0, 1);
             int maxBattleID = 0;
             // The star count is the highest s over all owned clothes, not just the current outfit.
@@ -721,9 +721,9 @@ namespace com.rg.RgOne
                         TalkMgr.inst.StopWinkTask(mEyeTask);
                         TalkMgr.inst.mWinkEyes.Remove(mActorId);
                     }
-                    if (mDefultEyeTask != null)
+                    if (mDefaultEyeTask != null)
                     {
-                        TalkMgr.inst.StopWinkTask(mDefultEyeTask);
+                        TalkMgr.inst.StopWinkTask(mDefaultEyeTask);
                         TalkMgr.inst.mWinkEyes.Remove(mRanId);
                     }
                 }
@@ -796,13 +796,13 @@ namespace com.rg.RgOne
             {
                 // The room actor is created once, starting at x = -1000 and sliding to 880.
                 // Exiting the room destroys it so it can be created again.
-                tNpcActor = UWinTool.CreatDefaultNpc(mNpcCont, -1000, -80, 0, currentClothesID, mEyeTask, true, 0.6f);//创建默认npc
+                tNpcActor = UWinTool.CreateDefaultNpc(mNpcCont, -1000, -80, 0, currentClothesID, mEyeTask, true, 0.6f);//创建默认npc
                 TweenPosition tween1 = mNpcCont.SetTweenTowardPos(880, -60, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
                 EventDelegate.Add(tween1.onFinished, () => {
                     mNpcCont.SetTweenPos(0, 10, 1, UITweener.Style.PingPong, UITweener.Method.EaseOut);
                 });
                 tNpcActor.GetEventLis().onClick += (_go) => {
-                    if (mDormInteration != null)
+                    if (mDormInteraction != null)
                     {
 
                     }
@@ -1101,7 +1101,7 @@ namespace com.rg.RgOne
         {
             // Only one confirm window exists at a time, because the previous one is destroyed
             // first. Panel depth 30 keeps it above sibling panels.
-            tWinContcw = UtilG.Destory(tWinContcw);
+            tWinContcw = UtilG.Destroy(tWinContcw);
             tWinContcw = RgCreator.CreateContainer(_parentcont, "tWinCont", 0, 0, 0, 0);
             tWinContcw.SetPanel().depth = 30;
             UtilUI.CreateCoverLayer(tWinContcw, 0xff, 0.1f);
@@ -1113,7 +1113,7 @@ namespace com.rg.RgOne
             RgSprite btnClose = RgCreator.CreateSprite(ct.tf, "internalNGUI/Atlas/Base5/Base5", "dorm_61", 315, 167, ct.Depth + 1);
             btnClose.GetEventLis(true).onClick += (_go) =>
             {
-                tWinContcw = UtilG.Destory(tWinContcw);
+                tWinContcw = UtilG.Destroy(tWinContcw);
                 // The level-up talk group plays at most once per flag set, because the flag is
                 // cleared right after it is queued.
                 if (Dt.inst.dShowLvUpTalk == true)
@@ -1208,18 +1208,18 @@ namespace com.rg.RgOne
             return str;
         }
         /// <summary>
-        /// 改变Defultnpc的表情
+        /// 改变Defaultnpc的表情
         /// </summary>
         /// <param name="npc"></param>
         /// <param name="acterId"></param>
         /// <returns></returns>
-        public IEnumerator ChangeDeafultFeels(RgSprite npc, int acterId)
+        public IEnumerator ChangeDefaultFeels(RgSprite npc, int acterId)
         {
             // The default blink is stopped while the expression shows, and it is restarted after
             // the wait.
-            if (mDefultEyeTask != null)
+            if (mDefaultEyeTask != null)
             {
-                TalkMgr.inst.StopWinkTask(mDefultEyeTask);
+                TalkMgr.inst.StopWinkTask(mDefaultEyeTask);
             }
             CONFIG_ACTER actorData = TalkMgr.inst.GetTalkActorData(acterId);
             CONFIG_BROW browData = null;
@@ -1235,20 +1235,20 @@ namespace com.rg.RgOne
             // "girl3_stand" gives the path "ActorTalk/girl3/girl3".
             string atlasName = npc.mUISprite.spriteName.Replace("_stand", string.Empty);
             string path = "ActorTalk/" + atlasName + "/" + atlasName;
-            if (tDefultNpcMouth != null)
+            if (tDefaultNpcMouth != null)
             {
-                tDefultNpcMouth = UtilG.Destory(tDefultNpcMouth);
+                tDefaultNpcMouth = UtilG.Destroy(tDefaultNpcMouth);
                 // The mouth is swapped only when a mouth sprite already exists. The eye below is
                 // always recreated.
                 var tFaceMouth = TalkMgr.inst.GetFace(npc, path, browData.mouth, browData.flipm, browData.positionm, false);
-                tDefultNpcMouth = tFaceMouth;
+                tDefaultNpcMouth = tFaceMouth;
             }
-            if (tDefultNpcEye != null)
+            if (tDefaultNpcEye != null)
             {
-                tDefultNpcEye = UtilG.Destory(tDefultNpcEye);
+                tDefaultNpcEye = UtilG.Destroy(tDefaultNpcEye);
             }
             var tFaceEye = TalkMgr.inst.GetFace(npc, path, browData.eye, browData.flipe, browData.positione, false);
-            tDefultNpcEye = tFaceEye;
+            tDefaultNpcEye = tFaceEye;
             // The actor's wink entry is dropped so the wink loop no longer drives the eye sprite
             // that was just replaced. The entry is removed whether or not it existed.
             if (TalkMgr.inst.mWinkEyes.ContainsKey(acterId))
@@ -1259,10 +1259,10 @@ namespace com.rg.RgOne
             // The expression is held for 2 seconds. After that, the blinking eyes are restored
             // only if the temporary eye sprite still exists.
             yield return new _Wait(2);
-            if (tDefultNpcEye != null)//恢复之前状态
+            if (tDefaultNpcEye != null)//恢复之前状态
             {
-                tDefultNpcEye = UtilG.Destory(tDefultNpcEye);
-                mDefultEyeTask = TalkMgr.inst.StartWink(npc, actorData.open, actorData.close, acterId, 0, false);
+                tDefaultNpcEye = UtilG.Destroy(tDefaultNpcEye);
+                mDefaultEyeTask = TalkMgr.inst.StartWink(npc, actorData.open, actorData.close, acterId, 0, false);
             }
             yield return null;
         }
@@ -1279,20 +1279,20 @@ namespace com.rg.RgOne
             int randIdx = UnityEngine.Random.Range(0, happyStr.Length);
             int id = int.Parse(happyStr[randIdx]);
             browData = TalkMgr.inst.GetBrowData(id);
-            // This follows the same flow as ChangeDeafultFeels, but it runs on the in-room actor
+            // This follows the same flow as ChangeDefaultFeels, but it runs on the in-room actor
             // and its eye task instead of the greeting character.
             Sound.instance.PlaySoundPeiYin("internalSound/PeiYin/" + SoundName(actorData, randIdx));
             string atlasName = npc.mUISprite.spriteName.Replace("_stand", string.Empty);
             string path = "ActorTalk/" + atlasName + "/" + atlasName;
             if (tFaceMouth != null)
             {
-                tFaceMouth = UtilG.Destory(tFaceMouth);
+                tFaceMouth = UtilG.Destroy(tFaceMouth);
                 var face2 = TalkMgr.inst.GetFace(npc, path, browData.mouth, browData.flipm, browData.positionm, false);
                 this.tFaceMouth = face2;
             }
             if (tFaceEye != null)
             {
-                tFaceEye = UtilG.Destory(tFaceEye);
+                tFaceEye = UtilG.Destroy(tFaceEye);
             }
             var tFaceEye1 = TalkMgr.inst.GetFace(npc, path, browData.eye, browData.flipe, browData.positione, false);
             this.tFaceEye = tFaceEye1;
@@ -1306,7 +1306,7 @@ namespace com.rg.RgOne
             // 2-second wait.
             if (tFaceEye != null)//恢复之前状态
             {
-                tFaceEye = UtilG.Destory(tFaceEye);
+                tFaceEye = UtilG.Destroy(tFaceEye);
                 mEyeTask = TalkMgr.inst.StartWink(npc, actorData.open, actorData.close, acterId, 0, false);
             }
             yield return null;
@@ -1328,9 +1328,9 @@ namespace com.rg.RgOne
             }
             // The entry is removed even when no eye task was started.
             TalkMgr.inst.mWinkEyes.Remove(mActorId);
-            if (mDefultEyeTask != null)
+            if (mDefaultEyeTask != null)
             {
-                TalkMgr.inst.StopWinkTask(mDefultEyeTask);
+                TalkMgr.inst.StopWinkTask(mDefaultEyeTask);
             }
             if (mWitchGirlList != null)
             {
@@ -1376,7 +1376,7 @@ namespace com.rg.RgOne
             // This restores the weather sound that Init stopped.
             WeatherEffect.inst.StartSoundTask();
             UnRegisterUpdate(TalkUpdate);
-            mMainCont = UtilG.Destory(mMainCont);
+            mMainCont = UtilG.Destroy(mMainCont);
             UMain.mr.RemoveWinDormitory();
         }
         /// <summary>
@@ -1401,7 +1401,7 @@ namespace com.rg.RgOne
             public string magicGirlMaterial3;//魔女合成素材 三级
             public string magicGirlMaterial4;//魔女合成素材 四级
 
-            public string magicGirlDec;
+            public string magicGirlDesc;
             public int heartLevel;//魔女亲密度等级
             public int heartValue;//魔女亲密度   
             public string heartTotalValue;

@@ -20,7 +20,7 @@ namespace com.rg.RgOne
             mBattleEndSub = EventManager.Subscribe("Battle:End");
             mBattleEndSub.Handler = delegate (EventArgs args)
             {
-                BattleMgr.inst.mWinCont = UtilG.Destory(BattleMgr.inst.mWinCont);
+                BattleMgr.inst.mWinCont = UtilG.Destroy(BattleMgr.inst.mWinCont);
                 BattleMgr.inst = null;
                 StartFight();
             };

@@ -26,7 +26,7 @@ namespace com.rg.RgOne
         private static IEnumerator FadeOut(RgContainer cont)
         {
             yield return new _Wait(1.5f);
-            EventDelegate.Add(cont.SetTweenTowardAlpha(0, 0.5f).onFinished, delegate { UtilG.Destory(cont); }, true);
+            EventDelegate.Add(cont.SetTweenTowardAlpha(0, 0.5f).onFinished, delegate { UtilG.Destroy(cont); }, true);
         }
 
         private static RgContainer Dialog(Transform parent, string name, string title)
@@ -61,10 +61,10 @@ namespace com.rg.RgOne
             text.SetMaxWidth(540);
             Button(cont, "blueBtn_bg", okText, 140).GetEventLis().onClick += delegate (GameObject _go)
             {
-                cont = UtilG.Destory(cont);
+                cont = UtilG.Destroy(cont);
                 onOk();
             };
-            Button(cont, "redBtn_bg", cancelText, -140).GetEventLis().onClick += delegate (GameObject _go) { cont = UtilG.Destory(cont); };
+            Button(cont, "redBtn_bg", cancelText, -140).GetEventLis().onClick += delegate (GameObject _go) { cont = UtilG.Destroy(cont); };
         }
 
         /// <summary>
@@ -76,13 +76,13 @@ namespace com.rg.RgOne
             RgSprite icon = RgCreator.CreateSprite(cont, "externalNGUI/Atlas/Item/Item" + item.iconteam, item.icon, 0, 40, 2);
             RgCreator.CreateText(cont, MultiLanguage.inst.Format(item.name), 0, -20, 3, 24).SetColor(0xa5683bff);
             RgCreator.CreateText(icon.tf, msg, 40, -40, 3, 20, UIWidget.Pivot.Right).SetOutline(Color.white);
-            Button(cont, "blueBtn_bg", btn, 0).GetEventLis().onClick += delegate (GameObject _go) { cont = UtilG.Destory(cont); };
+            Button(cont, "blueBtn_bg", btn, 0).GetEventLis().onClick += delegate (GameObject _go) { cont = UtilG.Destroy(cont); };
         }
 
         /// <summary>
         /// The actor's body with its first expression's mouth and blinking eyes, scaled.
         /// </summary>
-        public static RgSprite CreatNpc(RgContainer parent, float x, float y, int actorId, bool b, float scale, ref RgSprite mouth, ref ITask[] eyeTask, int depth)
+        public static RgSprite CreateNpc(RgContainer parent, float x, float y, int actorId, bool b, float scale, ref RgSprite mouth, ref ITask[] eyeTask, int depth)
         {
             RgSprite npc = TalkMgr.inst.CreateActor(parent.tf, x, y, depth, actorId, out mouth);
             CONFIG_ACTER actor = TalkMgr.inst.GetTalkActorData(actorId);
@@ -94,10 +94,10 @@ namespace com.rg.RgOne
         /// <summary>
         /// The npc of the actor who wears the clothes, at depth i.
         /// </summary>
-        public static RgSprite CreatDefaultNpc(RgContainer parent, float x, float y, int i, int clothesId, ITask[] eyeTask, bool b, float scale)
+        public static RgSprite CreateDefaultNpc(RgContainer parent, float x, float y, int i, int clothesId, ITask[] eyeTask, bool b, float scale)
         {
             RgSprite mouth = null;
-            return CreatNpc(parent, x, y, UtilG.ConvertToInt32(TableMgr.inst.GetClothesData(clothesId).acter), b, scale, ref mouth, ref eyeTask, i);
+            return CreateNpc(parent, x, y, UtilG.ConvertToInt32(TableMgr.inst.GetClothesData(clothesId).acter), b, scale, ref mouth, ref eyeTask, i);
         }
 
         /// <summary>

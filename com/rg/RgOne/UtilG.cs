@@ -5,9 +5,9 @@ namespace com.rg.RgOne
     public class UtilG
     {
         /// <summary>
-        /// Destroys the view's object (if any) and returns null, for <c>x = UtilG.Destory(x)</c>.
+        /// Destroys the view's object (if any) and returns null, for <c>x = UtilG.Destroy(x)</c>.
         /// </summary>
-        public static T Destory<T>(T obj) where T : RgView
+        public static T Destroy<T>(T obj) where T : RgView
         {
             if (obj != null)
                 UnityEngine.Object.Destroy(obj.go);

@@ -14,7 +14,7 @@ namespace com.rg.RgOne
         public WitchGirlList()
         {
             UWinDormitory tDorm = UMain.mr.uWinDormitory;
-            tDorm.mTypeBtnCont = UtilG.Destory(tDorm.mTypeBtnCont);
+            tDorm.mTypeBtnCont = UtilG.Destroy(tDorm.mTypeBtnCont);
             mCont = RgCreator.CreateContainer(tDorm.mMainCont, "mWitchGirlList", -1280, 0, 4, 0);
             mActorDefaultID = UtilG.ConvertToInt32(TableMgr.inst.GetClothesData(tDorm.magicGirlList[0].clothesID).acter);
             UtilUI.CreateStaticActor(mCont.tf, 420, -80, mCont.Depth + 1, null, ref mEyeTask, mActorDefaultID, 0).SetScale(0.6f);
@@ -32,7 +32,7 @@ namespace com.rg.RgOne
             {
                 TalkMgr.inst.StopWinkTask(mEyeTask);
                 TalkMgr.inst.mWinkEyes.Remove(mActorDefaultID);
-                SetTween(false, () => { mCont = UtilG.Destory(mCont); });
+                SetTween(false, () => { mCont = UtilG.Destroy(mCont); });
                 tDorm.AddTypeBtn();
             };
             SetTween(true);
