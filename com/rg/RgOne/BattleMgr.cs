@@ -249,7 +249,7 @@ namespace com.rg.RgOne
 			mVSCont = RgCreator.CreateContainer (parent, "mGirlsCont", 0, 0, 10, 0);
 			Sound.instance.PlaySoundOneShotSpecial ("internalSound/se_2050");
 
-			CONFIG_ACTER a=this.GetActerDataByID(mMagicGirlsList[0].mcdata.acter.ToString());
+			CONFIG_ACTER girlActer=this.GetActerDataByID(mMagicGirlsList[0].mcdata.acter.ToString());
 
 			RgTexture tBlueBot;
 			RgTexture tRedBot;
@@ -264,7 +264,7 @@ namespace com.rg.RgOne
 			RgSprite tMyTeam = UtilUI.CreateStaticActor(tBlueBot.tf,180,-30,tBlueBot.Depth+2, null, UtilG.ConvertToInt32(mMagicGirlsList[0].mcdata.acter), 1);
 			// Player art faces right when flip is "0", while enemy art below flips on "1", so the
 			// two sides face each other.
-			if(a.flip=="0")
+			if(girlActer.flip=="0")
 			{
 				tMyTeam.SetScale(new Vector3(-1,1,1));
 			}
@@ -281,8 +281,8 @@ namespace com.rg.RgOne
 			RgSprite tEnemy = null;
 			tEnemy = UtilUI.CreateStaticActor(tRedBot.tf,-250,-30,tRedBot.Depth+3, null, UtilG.ConvertToInt32(mSendMonster[0].mdata.acter), 2);
 
-			CONFIG_ACTER b=this.GetActerDataByID(mSendMonster[0].mdata.acter.ToString());
-			if(b.flip=="1")
+			CONFIG_ACTER enemyActer=this.GetActerDataByID(mSendMonster[0].mdata.acter.ToString());
+			if(enemyActer.flip=="1")
 			{
 				tEnemy.SetScale(new Vector3(-1,1,1));
 			}
@@ -298,19 +298,19 @@ namespace com.rg.RgOne
 			tEnemy.SetScale(0.5f);
 			tEnemy.SetTweenTowardPos(80,-30,0.3f,UITweener.Style.Once, UITweener.Method.EaseOut);
 
-			RgTexture t;
-			RgTexture t2;
+			RgTexture tBlue;
+			RgTexture tRed;
 			if ( PlayerPrefs.GetInt ("FIRSTPLAY_KEY", 0) == 0) {
-				t = RgCreator.CreateTexture (tBlueBot.tf, "internalNGUI/Textures/FirstPlay/battle2_blue", "battle2_blue", -500, 0, tBlueBot.Depth + 1);
+				tBlue = RgCreator.CreateTexture (tBlueBot.tf, "internalNGUI/Textures/FirstPlay/battle2_blue", "battle2_blue", -500, 0, tBlueBot.Depth + 1);
 		
-				t2 = RgCreator.CreateTexture (tRedBot.tf, "internalNGUI/Textures/FirstPlay/battle2_red", "battle2_red", 500, 0, tRedBot.Depth + 1);
+				tRed = RgCreator.CreateTexture (tRedBot.tf, "internalNGUI/Textures/FirstPlay/battle2_red", "battle2_red", 500, 0, tRedBot.Depth + 1);
 			} else {
-				t = RgCreator.CreateTexture (tBlueBot.tf, "externalNGUI/Textures/battle2_blue", "battle2_blue", -500, 0, tBlueBot.Depth + 1);
-				t2 = RgCreator.CreateTexture (tRedBot.tf, "externalNGUI/Textures/battle2_red", "battle2_red", 500, 0, tRedBot.Depth + 1);
+				tBlue = RgCreator.CreateTexture (tBlueBot.tf, "externalNGUI/Textures/battle2_blue", "battle2_blue", -500, 0, tBlueBot.Depth + 1);
+				tRed = RgCreator.CreateTexture (tRedBot.tf, "externalNGUI/Textures/battle2_red", "battle2_red", 500, 0, tRedBot.Depth + 1);
 			}
 		
-			t.SetTweenTowardPos (150, 0, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
-			TweenPosition toward = t2.SetTweenTowardPos (-125, 0, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
+			tBlue.SetTweenTowardPos (150, 0, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
+			TweenPosition toward = tRed.SetTweenTowardPos (-125, 0, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
 
 			EventDelegate.Add (toward.onFinished, delegate() {
 				Sound.instance.PlaySoundOneShotSpecial("internalSound/se_5000");
@@ -389,10 +389,10 @@ namespace com.rg.RgOne
 			return hpBg;
 		}
 
-		private RgSprite SetHpSlider (RgSprite parent, string path, Vector2 pos, int Y)
+		private RgSprite SetHpSlider (RgSprite parent, string path, Vector2 pos, int rotY)
 		{
 			RgSprite hpSlider = RgCreator.CreateSprite (parent.tf, "internalNGUI/Atlas/Base2/Base2", path, pos.x, pos.y, parent.Depth + 1, UIWidget.Pivot.Center);
-			hpSlider.RY = Y;
+			hpSlider.RY = rotY;
 			hpSlider.SetWH (372, 26);
 			hpSlider.SetStyle (UIBasicSprite.Type.Filled);
 			hpSlider.SetFillAmountDir (UIBasicSprite.FillDirection.Horizontal);
@@ -400,10 +400,10 @@ namespace com.rg.RgOne
 			return hpSlider;
 		}
 
-		private RgLabel SetHpText (RgSprite parent, string text, Vector2 pos, int Y)
+		private RgLabel SetHpText (RgSprite parent, string text, Vector2 pos, int rotY)
 		{
 			RgLabel hpText = RgCreator.CreateText (parent.tf, text, pos.x, pos.y, parent.Depth + 1, 25, UIWidget.Pivot.Center);
-			hpText.RY = Y;
+			hpText.RY = rotY;
 			hpText.SetColor (Color.black);
 			hpText.SetOutline (Color.white, 2, 2);
 			return hpText;
@@ -566,8 +566,8 @@ namespace com.rg.RgOne
 				TweenScale toward2 = tGirl.SetTweenScale (1.1f, 1.5f, UITweener.Style.Once, UITweener.Method.Linear);
 				EventDelegate.Add (toward2.onFinished, delegate() {
 					TweenColor tWeenColor = tParent.SetTweenTowardAlpha (0, 0.2f, UITweener.Style.Once);
-					TweenScale tScole = tParent.SetTweenTowardScale (1.5f, 0.2f, UITweener.Style.Once, UITweener.Method.Linear);
-					EventDelegate.Add (tScole.onFinished, delegate() {
+					TweenScale tScale = tParent.SetTweenTowardScale (1.5f, 0.2f, UITweener.Style.Once, UITweener.Method.Linear);
+					EventDelegate.Add (tScale.onFinished, delegate() {
 						tBiShaCont = UtilG.Destroy<RgContainer> (tBiShaCont);
 					}, true);
 				}, true);
@@ -623,39 +623,39 @@ namespace com.rg.RgOne
 				}
 
 				
-				string s = string.Empty;
+				string hpStr = string.Empty;
 				if (monData == null) {
-					s = "HP:" + (int)battleData.mHp;
+					hpStr = "HP:" + (int)battleData.mHp;
 				}
 				if (monData != null) {
-					s = "HP:" + monData.mHp.ToString("G7");
+					hpStr = "HP:" + monData.mHp.ToString("G7");
 				}
-				RgLabel hpText = RgCreator.CreateText (tTextCont, s, -500, -225, 1, 40, UIWidget.Pivot.Left);
+				RgLabel hpText = RgCreator.CreateText (tTextCont, hpStr, -500, -225, 1, 40, UIWidget.Pivot.Left);
 				hpText.SetOutline(0xC54A21FF,1,1);
 				
-				string  s2 = string.Empty;
+				string  atkStr = string.Empty;
 				if (monData == null) {
-					s2 = "ATK:" + (int)battleData.matk;
+					atkStr = "ATK:" + (int)battleData.matk;
 				}
 				if (monData != null) {
-					s2 = "ATK:" + monData.matk.ToString("G7");
+					atkStr = "ATK:" + monData.matk.ToString("G7");
 				}
 				RgLabel atkText =                                                                                   
-					RgCreator.CreateText (tTextCont, s2, -300, -225, 1, 40,                               
+					RgCreator.CreateText (tTextCont, atkStr, -300, -225, 1, 40,                               
 					                     UIWidget.Pivot.Left);
 				atkText.SetOutline(0xC54A21FF,1,1);
 				
-				string s3 = string.Empty;
+				string spdStr = string.Empty;
 				string bisha = string.Empty;
 				if (monData == null) {
-					s3 = "SPD:" + battleData.mSpd.ToString("G7");
+					spdStr = "SPD:" + battleData.mSpd.ToString("G7");
 					bisha = battleData.mdata.nameicon;
 				}
 				if (monData != null) {
-					s3 = "SPD:" + monData.mSpd.ToString("G7");
+					spdStr = "SPD:" + monData.mSpd.ToString("G7");
 					bisha = monData.mgirldata.nameicon;
 				}
-				RgLabel spdText = RgCreator.CreateText (tTextCont, s3, -100, -225, 1, 40, UIWidget.Pivot.Left);
+				RgLabel spdText = RgCreator.CreateText (tTextCont, spdStr, -100, -225, 1, 40, UIWidget.Pivot.Left);
 				spdText.SetOutline(0xC54A21FF,1,1);
 				RgSprite tNameIcon;
 				if ( PlayerPrefs.GetInt ("VERSION_KEY", 0) == 0) {
@@ -666,9 +666,9 @@ namespace com.rg.RgOne
 
 				}
 
-				TweenPosition WeenNameIcon=tNameIcon.SetTweenTowardPos(510, -160, 0.5f, UITweener.Style.Once, UITweener.Method.EaseIn);
+				TweenPosition tWeenNameIcon=tNameIcon.SetTweenTowardPos(510, -160, 0.5f, UITweener.Style.Once, UITweener.Method.EaseIn);
 
-				EventDelegate.Add(WeenNameIcon.onFinished,delegate() {
+				EventDelegate.Add(tWeenNameIcon.onFinished,delegate() {
 					tNameIcon.SetTweenTowardPos(550, -160, 1, UITweener.Style.Once, UITweener.Method.Linear);
 				},true);
 
@@ -678,7 +678,7 @@ namespace com.rg.RgOne
 					bishaName= battleData.mdata.nameicon;
 				}
 
-				RgSprite tDuangMassage = RgCreator.CreateSprite (tTextCont, "internalNGUI/Atlas/Text/Text",	bishaName, 550, -160, tDuang.Depth + 1,UIWidget.Pivot.Right);
+				RgSprite tDuangMessage = RgCreator.CreateSprite (tTextCont, "internalNGUI/Atlas/Text/Text",	bishaName, 550, -160, tDuang.Depth + 1,UIWidget.Pivot.Right);
 				
 				tDuang.SetAlpha (0);
 				tDuang.SetScale (3);
@@ -732,12 +732,12 @@ namespace com.rg.RgOne
 							tDuangXx = 150;
 						}
 						tDuangWhite.SetPos (tDuangXx, 350);
-						int tDuangXx2 = -50;
+						int tDuangRZ = -50;
 						if (monData != null) {
-							tDuangXx2 = -130;
+							tDuangRZ = -130;
 						}
 	
-						tDuangWhite.RZ = tDuangXx2;
+						tDuangWhite.RZ = tDuangRZ;
 
 						int tDuangXx3 = 125;
 						if (monData != null) {
@@ -915,8 +915,8 @@ namespace com.rg.RgOne
 				}
 				if (d.mTarget.mType == FighterType.Enemy) {
 					//自己伤害NPC
-					int emiDamage = Mathf.Min (damage - mFightingValue + mEShieldValue - mCurseValue + (int)mEFangyu, -1);
-					mEnemysHp += emiDamage;
+					int enemyDamage = Mathf.Min (damage - mFightingValue + mEShieldValue - mCurseValue + (int)mEFangyu, -1);
+					mEnemysHp += enemyDamage;
 					SetHpAmount (mEnemyHpSlider, mEnemysHp, mMaxEnemysHp, mEnemyHpText);
 					// Inspire is single-use: it is cleared after the first hit it boosts, and its
 					// buff entry is removed from our side's list.
@@ -934,21 +934,21 @@ namespace com.rg.RgOne
 							mEnemys [0].mReviveFaceTask = TaskManager.inst.RunSimpleTask (ReviveFace (mEnemys [0].mMonster, int.Parse (mEnemys [0].mData.acter), mEnemys [0].mData.sad, true, mEnemys [0]));
 						}
 						int i = UnityEngine.Random.Range (0, 2);
-						int emiId = 1005;
+						int faceIconId = 1005;
 						if ((float)mEnemysHp / (float)mMaxEnemysHp > 0.5f) {
 							if (i == 0) {
-								emiId = 1003;
+								faceIconId = 1003;
 							} else {
-								emiId = 1005;
+								faceIconId = 1005;
 							}
 						} else {
 							if (i == 0) {
-								emiId = 1002;
+								faceIconId = 1002;
 							} else {
-								emiId = 1004;
+								faceIconId = 1004;
 							}
 						}
-						mEnemys [0].ChangeFaceIcon (emiId, mEnemys [0].mMonster, mEnemys [0].mFighterEye, TalkDirection.Right);
+						mEnemys [0].ChangeFaceIcon (faceIconId, mEnemys [0].mMonster, mEnemys [0].mFighterEye, TalkDirection.Right);
 					}
 
 					Vector2 flyDir = new Vector2 (-600, 600);
@@ -956,11 +956,11 @@ namespace com.rg.RgOne
 					if (d.mTarget.mMonster != null) {
 						spawnPos = d.mTarget.mMonster.GetPos ();
 					}
-					DamageTextFly (spawnPos, emiDamage.ToString (), NumType.AtkNum, flyDir, crit);
+					DamageTextFly (spawnPos, enemyDamage.ToString (), NumType.AtkNum, flyDir, crit);
 				} else {
 					//NPC伤害自己
-					int mDamage = Mathf.Min (damage - mEFightingValue + mShieldValue - mECurseValue + (int)mFangyu, -1);
-					mFightersHp += mDamage;
+					int fighterDamage = Mathf.Min (damage - mEFightingValue + mShieldValue - mECurseValue + (int)mFangyu, -1);
+					mFightersHp += fighterDamage;
 					SetHpAmount (mHpSlider, mFightersHp, mMaxFightersHp, mHpText);
 					if (mEFightingValue != 0) {
 						mEFightingValue = 0;
@@ -975,28 +975,28 @@ namespace com.rg.RgOne
 							mReviveFaceTask = TaskManager.inst.RunSimpleTask (ReviveFace (mLeaderTexture, int.Parse (mFighters [0].mData.acter), mFighters [0].mData.sad, false));
 						}
 						int i = UnityEngine.Random.Range (0, 2);
-						int emiId = 1005;
+						int faceIconId = 1005;
 						if ((float)mFightersHp / (float)mMaxFightersHp > 0.5f) {
 							if (i == 0) {
-								emiId = 1003;
+								faceIconId = 1003;
 							} else {
-								emiId = 1005;
+								faceIconId = 1005;
 							}
 						} else {
 							if (i == 0) {
-								emiId = 1002;
+								faceIconId = 1002;
 							} else {
-								emiId = 1004;
+								faceIconId = 1004;
 							}
 						}
-						mFighters [0].ChangeFaceIcon (emiId, mLeaderTexture, mFighterEye, TalkDirection.Left);
+						mFighters [0].ChangeFaceIcon (faceIconId, mLeaderTexture, mFighterEye, TalkDirection.Left);
 					}
 					Vector2 flyDir = new Vector2 (600, 600);
 					Vector2 spawnPos = Vector2.zero;
 					if (mLeaderTexture != null) {
 						spawnPos = mLeaderTexture.GetPos ();
 					}
-					DamageTextFly (spawnPos, mDamage.ToString (), NumType.AtkNum, flyDir, crit);
+					DamageTextFly (spawnPos, fighterDamage.ToString (), NumType.AtkNum, flyDir, crit);
 				}
 			} else {
 				int damage = d.mDamage;
@@ -1164,13 +1164,13 @@ namespace com.rg.RgOne
 			CONFIG_TRAIN tData = TableMgr.inst.GetTrainDataByID (intenID);
 			string[] grow = tData.stargrow.Split (',');
 			string[] lv = tData.starlv.Split (',');
-			int m = intenLv;
+			int remainLv = intenLv;
 			float tResultValue = 0;
 			if (intenLv > 0) {
 				for (int i = 0; i < lv.Length; i++) {
-					if (m > 0) {
-						tResultValue = tResultValue + UtilG.ConvertToFloat (grow [i]) * Mathf.Min (m, UtilG.ConvertToInt32 (lv [i]));
-						m = m - Mathf.Min (m, UtilG.ConvertToInt32 (lv [i]));
+					if (remainLv > 0) {
+						tResultValue = tResultValue + UtilG.ConvertToFloat (grow [i]) * Mathf.Min (remainLv, UtilG.ConvertToInt32 (lv [i]));
+						remainLv = remainLv - Mathf.Min (remainLv, UtilG.ConvertToInt32 (lv [i]));
 					}
 
 				}

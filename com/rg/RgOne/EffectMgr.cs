@@ -23,9 +23,9 @@ namespace com.rg.RgOne
         /// <summary>
         /// Removes the effect after the given seconds.
         /// </summary>
-        public void RemoveEffect(int i)
+        public void RemoveEffect(int delay)
         {
-            EffectMgr.inst.DestroyEffect(this, i);
+            EffectMgr.inst.DestroyEffect(this, delay);
         }
     }
 

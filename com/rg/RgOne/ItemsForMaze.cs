@@ -78,25 +78,25 @@ namespace com.rg.RgOne
         /// <param name="id">0开始的从左到右</param>
         /// <param name="uWinBattle"></param>
         /// <param name="itemId"></param>
-        /// <param name="itemeNum"></param>
+        /// <param name="itemNum"></param>
         /// <param name="isItem"></param>
-        public ItemsForMaze (int id, UWinBattle uWinBattle, int itemId, int itemeNum, bool isItem, string key)
+        public ItemsForMaze (int id, UWinBattle uWinBattle, int itemId, int itemNum, bool isItem, string key)
         {
             // Victory reward tile, laid out in a grid of three columns.
             mKey = key;
             mIsBattleEnd = true;//打完战斗
             // mBattleData is set even when the count is zero, so callers can still read the id and
             // count.
-            mBattleData = new FightItem (itemId, itemeNum, isItem);
+            mBattleData = new FightItem (itemId, itemNum, isItem);
             // With a zero count no UI is built and tCont, tItemBg, tItemHd, mNum_Txt and uClick
             // all stay null.
-            if (itemeNum == 0)
+            if (itemNum == 0)
                 return;//道具数量为0，即无道具
             // Three columns 125 apart and rows 110 apart; id 4 lands at column 1, row 1, so x = 0
             // and y = -55.
             tCont = RgCreator.CreateContainer (uWinBattle.mVicMask, "itemCont", -125 + (id % 3) * 125, 55 - 110 * (int)(id / 3), uWinBattle.mVicMask.Depth + 2);
             tItemBg = RgCreator.CreateSprite (tCont, "internalNGUI/Atlas/Base5/Base5", "g5_8", 0, 0, tCont.Depth + 1, UIWidget.Pivot.Center);
-            mNum_Txt = RgCreator.CreateText (tItemBg.tf, itemeNum.ToString (), 45, -37, tItemBg.Depth + 2, 20, UIWidget.Pivot.Right);
+            mNum_Txt = RgCreator.CreateText (tItemBg.tf, itemNum.ToString (), 45, -37, tItemBg.Depth + 2, 20, UIWidget.Pivot.Right);
             mNum_Txt.SetColor (0x008ED9FFU);
             uClick = tCont.GetEventLis (true);
             uClick.parameter = mKey;

@@ -67,7 +67,7 @@ namespace com.rg.RgOne
                 return;
             // Swap with mTeamGirls[0]: this card takes the leader's data, and the leader takes
             // this card's old data held in mTempGirl.
-            MagicGirlForMsg tMinor = uWinBattle.mTeamGirls [0];
+            MagicGirlForMsg tLeader = uWinBattle.mTeamGirls [0];
 
             // The old data has to be kept before mbattledata is overwritten just below, or the
             // leader would get its own data back.
@@ -84,21 +84,21 @@ namespace com.rg.RgOne
             tPro = BattleMgr.inst.CreateProSprite (mBg.tf, mbattledata.mcdata.id, 95, 0, mHd.Depth + 1);
             tPro.SetScale (0.7f);
 
-            tMinor.mbattledata = new MagicGirlsForFight (uWinBattle.mTempGirl.mbattledata.mNetData);
-            tMinor.mHd = UtilG.Destroy (tMinor.mHd);
-            tMinor.mHd = RgCreator.CreateTexture (tMinor.mCont, "externalNGUI/Textures/MagicHead/" + tMinor.mbattledata.mcdata.head, tMinor.mbattledata.mcdata.head, 0, 0, tMinor.mBg.Depth + 1, UIWidget.Pivot.Center);
-            tMinor.tPro = UtilG.Destroy (tMinor.tPro);
-            tMinor.tPro = BattleMgr.inst.CreateProSprite (tMinor.mCont.tf, tMinor.mbattledata.mcdata.id, 95, 0, tMinor.mHd.Depth + 1);
-            tMinor.tPro.SetScale (0.7f);
+            tLeader.mbattledata = new MagicGirlsForFight (uWinBattle.mTempGirl.mbattledata.mNetData);
+            tLeader.mHd = UtilG.Destroy (tLeader.mHd);
+            tLeader.mHd = RgCreator.CreateTexture (tLeader.mCont, "externalNGUI/Textures/MagicHead/" + tLeader.mbattledata.mcdata.head, tLeader.mbattledata.mcdata.head, 0, 0, tLeader.mBg.Depth + 1, UIWidget.Pivot.Center);
+            tLeader.tPro = UtilG.Destroy (tLeader.tPro);
+            tLeader.tPro = BattleMgr.inst.CreateProSprite (tLeader.mCont.tf, tLeader.mbattledata.mcdata.id, 95, 0, tLeader.mHd.Depth + 1);
+            tLeader.tPro.SetScale (0.7f);
 
             // Only the leader card's text fields are refreshed; they must have been created
             // elsewhere, because this class never assigns them.
-            tMinor.tSkillDesc.Text = "[2eabed]队长技能:[-][5fb15d]" + tMinor.mbattledata.mcdata.leaderdes + "[-]";
-            tMinor.tProDesc.Text = "[2eabed]克制目标:[-][5fb15d]" + ShowProDesc (
-                tMinor.mbattledata.mcdata.type, tMinor.mbattledata.mdata.nature.ToString (), uWinBattle) + "%[-]";
-            tMinor.tMingzhong.Text = "[2eabed]团队命中:[-][5fb15d]" + uWinBattle.TeamMingzhong () + "%[-]";
-            tMinor.tShanbi.Text = "[2eabed]团队闪避:[-][5fb15d]" + uWinBattle.TeamShanbi () + "%[-]";
-            tMinor.tFangyu.Text = "[2eabed]团队防御:[-][5fb15d]+" + uWinBattle.TeamFangyu () + "[-]";
+            tLeader.tSkillDesc.Text = "[2eabed]队长技能:[-][5fb15d]" + tLeader.mbattledata.mcdata.leaderdes + "[-]";
+            tLeader.tProDesc.Text = "[2eabed]克制目标:[-][5fb15d]" + ShowProDesc (
+                tLeader.mbattledata.mcdata.type, tLeader.mbattledata.mdata.nature.ToString (), uWinBattle) + "%[-]";
+            tLeader.tMingzhong.Text = "[2eabed]团队命中:[-][5fb15d]" + uWinBattle.TeamMingzhong () + "%[-]";
+            tLeader.tShanbi.Text = "[2eabed]团队闪避:[-][5fb15d]" + uWinBattle.TeamShanbi () + "%[-]";
+            tLeader.tFangyu.Text = "[2eabed]团队防御:[-][5fb15d]+" + uWinBattle.TeamFangyu () + "[-]";
         }
 
         /// <summary>

@@ -146,7 +146,7 @@ namespace com.rg.RgOne
 				BattleMgr.inst.mEnemyEnergy += 5;
 				if (BattleMgr.inst.mEnemyEnergy >= BattleMgr.inst.mMaxEnemyEnergy)
 				{
-					List<Fighter> mTempList = new List<Fighter>();
+					List<Fighter> candidates = new List<Fighter>();
 					// When the enemy meter fills, the ultimate caster is picked from type1==2
 					// enemies first if the enemies' HP is at or under half, then from the other
 					// enemies if the fighters' HP is at or under a third. Each list is sorted by
@@ -158,43 +158,43 @@ namespace com.rg.RgOne
 						{
 							if (BattleMgr.inst.mEnemys[j].mSkillController.mSkillData.type1 == 2)
 							{
-								mTempList.Add(BattleMgr.inst.mEnemys[j]);
+								candidates.Add(BattleMgr.inst.mEnemys[j]);
 							}
 						}
 					}
-					if (BattleMgr.inst.mFightersHp <= BattleMgr.inst.mMaxFightersHp / 3 && mTempList.Count == 0)
+					if (BattleMgr.inst.mFightersHp <= BattleMgr.inst.mMaxFightersHp / 3 && candidates.Count == 0)
 					{
 						for (int k = 0; k < BattleMgr.inst.mEnemys.Count; k++)
 						{
 							if (BattleMgr.inst.mEnemys[k].mSkillController.mSkillData.type1 != 2)
 							{
-								mTempList.Add(BattleMgr.inst.mEnemys[k]);
+								candidates.Add(BattleMgr.inst.mEnemys[k]);
 							}
 						}
 					}
-					Fighter mF;
-					if (mTempList.Count == 0)
+					Fighter caster;
+					if (candidates.Count == 0)
 					{
-						mF = BattleMgr.inst.mEnemys[UnityEngine.Random.Range(0, BattleMgr.inst.mEnemys.Count)];
+						caster = BattleMgr.inst.mEnemys[UnityEngine.Random.Range(0, BattleMgr.inst.mEnemys.Count)];
 					}
 					else
 					{
-						mTempList.Sort(delegate(Fighter m1, Fighter m2)
+						candidates.Sort(delegate(Fighter m1, Fighter m2)
 							{int result;
 							 result = -m1.mAllAtk.CompareTo(m2.mAllAtk);
 							 return result;});
-						mF = mTempList[0];
+						caster = candidates[0];
 					}
-					Fighter Etarget = null;
+					Fighter skillTarget = null;
 					// A type1==2 ultimate is aimed at the enemies' own first slot. Any other is
 					// aimed at the first fighter.
-					if(mF.mSkillController.mSkillData.type1 == 2){
-						Etarget = BattleMgr.inst.mEnemys[0];
+					if(caster.mSkillController.mSkillData.type1 == 2){
+						skillTarget = BattleMgr.inst.mEnemys[0];
 					}
 					else{
-						Etarget = BattleMgr.inst.mFighters[0];
+						skillTarget = BattleMgr.inst.mFighters[0];
 					}
-					BattleMgr.inst.mEnergySkillTask = TaskManager.inst.RunSimpleTask(BattleMgr.inst.EnergySkillDelay(mF, Etarget, true), 0u);
+					BattleMgr.inst.mEnergySkillTask = TaskManager.inst.RunSimpleTask(BattleMgr.inst.EnergySkillDelay(caster, skillTarget, true), 0u);
 					// The meter is reset right after the ultimate is queued, so a full meter
 					// starts only one ultimate.
 					BattleMgr.inst.mEnemyEnergy = 0;
@@ -565,11 +565,11 @@ namespace com.rg.RgOne
 					{
 						// Enemies outside slot 0 start from a random coordinate row, mirrored on x
 						// and moved by 0.1. The offset is expected as "x,y".
-						CONFIG_COORDINATE data2 = TableMgr.inst.CoordinateArray.items[UnityEngine.Random.Range(0, TableMgr.inst.CoordinateArray.items.Count)];
-						spawnPos = new Vector3(-float.Parse(data2.offset.Split(new char[]
+						CONFIG_COORDINATE randomCoord = TableMgr.inst.CoordinateArray.items[UnityEngine.Random.Range(0, TableMgr.inst.CoordinateArray.items.Count)];
+						spawnPos = new Vector3(-float.Parse(randomCoord.offset.Split(new char[]
 						{
 							','
-						})[0]) + 0.1f, float.Parse(data2.offset.Split(new char[]
+						})[0]) + 0.1f, float.Parse(randomCoord.offset.Split(new char[]
 						{
 							','
 						})[1]), -1f);
@@ -577,11 +577,11 @@ namespace com.rg.RgOne
 				}
 				else
 				{
-					CONFIG_COORDINATE data3 = GetCoordinateData(this.mFighter.mIndex);
-					spawnPos = new Vector3(float.Parse(data3.offset.Split(new char[]
+					CONFIG_COORDINATE coord = GetCoordinateData(this.mFighter.mIndex);
+					spawnPos = new Vector3(float.Parse(coord.offset.Split(new char[]
 					{
 						','
-					})[0]), float.Parse(data3.offset.Split(new char[]
+					})[0]), float.Parse(coord.offset.Split(new char[]
 					{
 						','
 					})[1]), -1f);
@@ -636,7 +636,7 @@ namespace com.rg.RgOne
 							// Ultimates and type1==2 skills use the target's own height.
 							castPos = new Vector3(castPos.x, spawnPos.y, -1f);
 						}
-						Effect effect2 = EffectMgr.inst.AddEffect(castPos, EffectType.SceneEffect, hitPath, 0);
+						Effect hitEffect = EffectMgr.inst.AddEffect(castPos, EffectType.SceneEffect, hitPath, 0);
 						if (this.mFighter.mType == FighterType.Enemy || this.mFighter.mIndex == 0)
 						{
 							if (!string.IsNullOrEmpty(this.mSkillData.bighitsound))
@@ -648,21 +648,21 @@ namespace com.rg.RgOne
 						{
 							Sound.instance.PlaySoundOneShotSpecial("internalSound/" + this.mSkillData.hitsound);
 						}
-						this.mHitSkillEffect.Add(effect2);
+						this.mHitSkillEffect.Add(hitEffect);
 						//魔法朝向
 						if(this.mSkillData.type1 != 2)
 						{
 							if(target.mType == FighterType.MagicGirl)
 							{
-								effect2.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-130f));
+								hitEffect.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-130f));
 							}
 							else
 							{
-								effect2.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-50f));
+								hitEffect.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-50f));
 							}
 						}
 						Hit(fighter, target, false);
-						EffectMgr.inst.DestroyEffect(effect2, 1f);
+						EffectMgr.inst.DestroyEffect(hitEffect, 1f);
 					}
 				}
 				if (this.mFighter.mType == FighterType.Enemy || this.mFighter.mIndex == 0)
@@ -765,7 +765,7 @@ namespace com.rg.RgOne
 				{
 					if (!string.IsNullOrEmpty(hitPath))
 					{
-						Effect effect2 = EffectMgr.inst.AddEffect(targetPos, EffectType.SceneEffect, hitPath, 0);
+						Effect hitEffect = EffectMgr.inst.AddEffect(targetPos, EffectType.SceneEffect, hitPath, 0);
 						if (this.mFighter.mType == FighterType.Enemy || this.mFighter.mIndex == 0)
 						{
 							if (!string.IsNullOrEmpty(this.mSkillData.bighitsound))
@@ -777,20 +777,20 @@ namespace com.rg.RgOne
 						{
 							Sound.instance.PlaySoundOneShotSpecial("internalSound/" + this.mSkillData.hitsound);
 						}
-						this.mHitSkillEffect.Add(effect2);
+						this.mHitSkillEffect.Add(hitEffect);
 						//魔法朝向
 						if(this.mSkillData.type1 != 2)
 						{
 							if(target.mType == FighterType.MagicGirl)
 							{
-								effect2.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-130f));
+								hitEffect.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-130f));
 							}
 							else
 							{
-								effect2.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-50f));
+								hitEffect.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-50f));
 							}
 						}
-						EffectMgr.inst.DestroyEffect(effect2, 1f);
+						EffectMgr.inst.DestroyEffect(hitEffect, 1f);
 					}
 					this.bigFlyEffect.RemoveEffect(true);
 					Hit(fighter, target, true);
@@ -833,7 +833,7 @@ namespace com.rg.RgOne
 				{
 					if (!string.IsNullOrEmpty(hitPath))
 					{
-						Effect effect2 = EffectMgr.inst.AddEffect(targetPos, EffectType.SceneEffect, hitPath, 0);
+						Effect hitEffect = EffectMgr.inst.AddEffect(targetPos, EffectType.SceneEffect, hitPath, 0);
 						if (this.mFighter.mType == FighterType.Enemy || this.mFighter.mIndex == 0)
 						{
 							if (!string.IsNullOrEmpty(this.mSkillData.bighitsound))
@@ -845,20 +845,20 @@ namespace com.rg.RgOne
 						{
 							Sound.instance.PlaySoundOneShotSpecial("internalSound/" + this.mSkillData.hitsound);
 						}
-						this.mHitSkillEffect.Add(effect2);
+						this.mHitSkillEffect.Add(hitEffect);
 						//魔法朝向
 						if(this.mSkillData.type1 != 2)
 						{
 							if(target.mType == FighterType.MagicGirl)
 							{
-								effect2.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-130f));
+								hitEffect.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-130f));
 							}
 							else
 							{
-								effect2.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-50f));
+								hitEffect.Go.transform.rotation = Quaternion.Euler(new Vector3(0f,0f,-50f));
 							}
 						}
-						EffectMgr.inst.DestroyEffect(effect2, 1f);
+						EffectMgr.inst.DestroyEffect(hitEffect, 1f);
 					}
 					EffectMgr.inst.DestroyEffect(this.flyEffect, 0f);
 					Hit(fighter, target, false);

@@ -151,7 +151,7 @@ namespace com.rg.RgOne
             // feeldesc list. An index past the end of that list throws.
             CONFIG_BROW browData = TalkMgr.inst.GetBrowData(UtilG.ConvertToInt32(feelDesc[int.Parse(mli.mData.expression)]));
             string routeforshort = route.Replace("_stand", string.Empty);
-            string resath = "ActorTalk/" + routeforshort + "/" + routeforshort;
+            string resPath = "ActorTalk/" + routeforshort + "/" + routeforshort;
             if (isflip == "1")
             {
                 // A negative X scale mirrors the actor when the config flip flag is "1". The scale
@@ -164,8 +164,8 @@ namespace com.rg.RgOne
                 mLeaderActor.SetScale(new Vector3(1, 1, 1));
             }
             mLeaderActor.SetScale(0.5f);
-            mActorMouth = TalkMgr.inst.GetFace(mLeaderActor, resath, browData.mouth, browData.flipm, browData.positionm, false);
-            mActorEye = TalkMgr.inst.GetFace(mLeaderActor, resath, browData.eye, browData.flipe, browData.positione, false);
+            mActorMouth = TalkMgr.inst.GetFace(mLeaderActor, resPath, browData.mouth, browData.flipm, browData.positionm, false);
+            mActorEye = TalkMgr.inst.GetFace(mLeaderActor, resPath, browData.eye, browData.flipe, browData.positione, false);
             // The bubble icon is anchored to the new eye sprite, so it has to be created after the
             // eye.
             mMazeActorFeelIcon = TalkMgr.inst.GetFaceIcon(int.Parse(mli.mData.bubble), mLeaderActor, mActorEye, TalkDirection.Right, true);
@@ -354,13 +354,13 @@ namespace com.rg.RgOne
             mContentText.SpacingY = 5;
             mContentText.SetColor(0x2aaacfff);
             mContentText.SetOutline(Color.white, 1, 1);
-            bool mHasKey1 = false;
+            bool isLocked = false;
             RgSprite mCloseWinBt = null;
             RgSprite mContinueBt = null;
             // The grid is treated as locked whenever locked is not "0". A null or empty value also
             // counts as locked.
             if (mNowGrid != null && mNowGrid.mData != null && mNowGrid.mData.locked != "0")
-                mHasKey1 = true;
+                isLocked = true;
             mCloseWinBt = RgCreator.CreateSprite(mNormalTextureBg.tf, "internalNGUI/Atlas/Base4/Base4",
                "maintip_close", 225, 238, mNormalTextureBg.Depth + 1, UIWidget.Pivot.Center);
             mContinueBt = RgCreator.CreateSprite(mContentCont, "internalNGUI/Atlas/Base/Base",
@@ -398,11 +398,11 @@ namespace com.rg.RgOne
                 {
                     key = mNowGrid.mData.locked + "i";
                 }
-                if (mHasKey1)
+                if (isLocked)
                 {
-                    RgSprite ItemBol = RgCreator.CreateSprite(mContinueBt.tf, "externalNGUI/Atlas/Item/Item",
+                    RgSprite tKeyIcon = RgCreator.CreateSprite(mContinueBt.tf, "externalNGUI/Atlas/Item/Item",
                         mNowGrid.mData.locked, 65, 0, mContinueBt.Depth + 1, UIWidget.Pivot.Center);
-                    ItemBol.SetScale(0.5f);
+                    tKeyIcon.SetScale(0.5f);
                     if (!mBagItems.ContainsKey(key))
                     {
                         hasKey = false;
@@ -424,7 +424,7 @@ namespace com.rg.RgOne
                     // Bread is checked only in the player's own maze, never in a friend's.
                     if (MazeMgr.inst.mBreadNum <= 0 && !MazeMgr.inst.mIsFriend)
                     {
-                        bool isHavebroadShop = false;
+                        bool hasBreadShop = false;
                         if (UMain.mr.newBoard != null)
                         {
                             // Finds the first owned building with config id 300004 and remembers
@@ -434,13 +434,13 @@ namespace com.rg.RgOne
                             {
                                 if (tData.Value.mData.id == 300004)
                                 {
-                                    isHavebroadShop = true;
+                                    hasBreadShop = true;
                                     mResBid = tData.Key;
                                     break;
                                 }
                             }
                         }
-                        if (isHavebroadShop == false)
+                        if (hasBreadShop == false)
                         {
                             UWinTool.ConfirmWinNew(mRt, "面包不足", "您携带的面包不足, 无法进入战斗事件。(面包可以通过‘西餐店’进行生产)",
                                   BackHome, false, "返回学园",
@@ -529,7 +529,7 @@ namespace com.rg.RgOne
             tBlendKeyCont.SetPanel().depth = 11;
             UtilUI.CreateCoverLayer(tBlendKeyCont, 255, 0.5f, -1);
             RgTexture Bg = RgCreator.CreateTexture(tBlendKeyCont, "externalNGUI/Textures/battlebot_small", "battlebot_small", 0, 0, 0, UIWidget.Pivot.Center, false);
-            RgSprite buleBot = RgCreator.CreateSprite(Bg.tf, "internalNGUI/Atlas/Base4/Base4", "blendkey_01", 0, 15, Bg.Depth + 1, UIWidget.Pivot.Center);
+            RgSprite blueBot = RgCreator.CreateSprite(Bg.tf, "internalNGUI/Atlas/Base4/Base4", "blendkey_01", 0, 15, Bg.Depth + 1, UIWidget.Pivot.Center);
             RgSprite mCloseWinBt = RgCreator.CreateSprite(Bg.tf, "internalNGUI/Atlas/Base2/Base2", "beibao_05", 320, 170, Bg.Depth + 1, UIWidget.Pivot.Center);
             mCloseWinBt.GetEventLis(true, false, true).onClick +=
                (GameObject _go) =>
@@ -543,13 +543,13 @@ namespace com.rg.RgOne
                };
             RgLabel mTitleText1 = RgCreator.CreateText(Bg.tf, "缺少钥匙", 0, 125, Bg.Depth + 1, 35, UIWidget.Pivot.Center);
             mTitleText1.SetOutline(0x2097b7ff, 1f, 1f);
-            RgSprite mKeyBg = RgCreator.CreateSprite(buleBot.tf, "internalNGUI/Atlas/Base2/Base2", "make_starbot1", 0, 25, buleBot.Depth + 1, UIWidget.Pivot.Center);
+            RgSprite mKeyBg = RgCreator.CreateSprite(blueBot.tf, "internalNGUI/Atlas/Base2/Base2", "make_starbot1", 0, 25, blueBot.Depth + 1, UIWidget.Pivot.Center);
             RgSprite tItem = RgCreator.CreateSprite(mKeyBg.tf, "externalNGUI/Atlas/Item/Item", key.ToString(), 0, 0, mKeyBg.Depth + 1, UIWidget.Pivot.Center);
             CONFIG_ITEM tData = TableMgr.inst.GetItemData(key);
             RgLabel mTitleText = RgCreator.CreateText(mKeyBg.tf, MultiLanguage.inst.Format(tData.name), 0, -66, mKeyBg.Depth + 1, 20
                 , UIWidget.Pivot.Center);
             mTitleText.SetColor(0x2c5f7eff);
-            RgLabel mTitleText2 = RgCreator.CreateText(buleBot.tf, "是否返回学园合成钥匙？", 0, -68, buleBot.Depth + 1, 20,
+            RgLabel mTitleText2 = RgCreator.CreateText(blueBot.tf, "是否返回学园合成钥匙？", 0, -68, blueBot.Depth + 1, 20,
                 UIWidget.Pivot.Center);
             mTitleText2.SetOutline(0x6d3100ff, 1f, 1f);
             RgSprite blue = RgCreator.CreateSprite(Bg.tf, "internalNGUI/Atlas/Base3/Base3", "maze_btnb", 0, -115, Bg.Depth + 1, UIWidget.Pivot.Center);

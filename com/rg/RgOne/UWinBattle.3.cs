@@ -579,24 +579,24 @@ namespace com.rg.RgOne
 
         public void RefreshNowBagHadNum()
         {
-            int _godbag = 0;
+            int tTotalNum = 0;
             foreach (var _bag in mBagItems)
             {
                 // The bag fill is the total count of all stacks, not the number of distinct items;
                 // it is compared against the capacity Dt.inst.dChoose.n.
-                _godbag += _bag.Value.mNum;
+                tTotalNum += _bag.Value.mNum;
             }
-            tNowBagHadNum = _godbag;
+            tNowBagHadNum = tTotalNum;
         }
 
         public void RefreshNowSelectNum()
         {
-            int _godbag = 0;
+            int tTotalNum = 0;
             foreach (var _bag in mEventBagItems)
             {
-                _godbag += _bag.Value.mBattleData.mNum;
+                tTotalNum += _bag.Value.mBattleData.mNum;
             }
-            tNowSelectNum = _godbag;
+            tNowSelectNum = tTotalNum;
             if (tBattleEndBagNum != null)
             {
                 tBattleEndBagNum.Text = tNowSelectNum + "/" + Dt.inst.dChoose.n;

@@ -1114,12 +1114,12 @@ namespace com.rg.RgOne
 
         public void RefreshMsg()
         {
-            float _mark = 0f;
-            float _markDown = 0f;
+            float _totalHp = 0f;
+            float _totalAtk = 0f;
             for (int i = 0; i < mMagicGirlsList.Count; i++)//我方人员
             {
                 float _atk = mMagicGirlsList[i].mBaseAtk;
-                _mark += mMagicGirlsList[i].mBaseHp;
+                _totalHp += mMagicGirlsList[i].mBaseHp;
                 for (int j = 0; j < mMagicGirlsList.Count; j++)//精灵合击
                 {
                     // Pairing bonus: fette holds "partnerID,percent". If the partner is also on
@@ -1131,7 +1131,7 @@ namespace com.rg.RgOne
                         _atk *= 1 + UtilG.ConvertToFloat(mMagicGirlsList[i].mdata.fette.Split(',')[1]) / 100;
                     }
                 }
-                _markDown+=_atk;
+                _totalAtk+=_atk;
             }
             // Only the first member with captain data counts as captain, because the loop breaks
             // after handling it. The bonus loops below start at index 1, so they assume the
@@ -1190,7 +1190,7 @@ namespace com.rg.RgOne
                                     // leadernum "10" with two others at 400 and 600 adds 100.
                                     for (int j = 1; j < mMagicGirlsList.Count; j++)
                                     {
-                                        _markDown += mMagicGirlsList[j].mBaseAtk * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
+                                        _totalAtk += mMagicGirlsList[j].mBaseAtk * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
                                     }
                                     break;
                                 // 2002 changes only speed in the fight calculation, and speed is
@@ -1200,7 +1200,7 @@ namespace com.rg.RgOne
                                 case "2003":
                                     for (int j = 1; j < mMagicGirlsList.Count; j++)
                                     {
-                                        _mark += mMagicGirlsList[j].mBaseHp * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
+                                        _totalHp += mMagicGirlsList[j].mBaseHp * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
                                     }                             
                                     break;
                                 default:
@@ -1226,11 +1226,11 @@ namespace com.rg.RgOne
                             {
                                 if (NatureString == "2004" || NatureString == "2005" || NatureString == "2006" || NatureString == "2007")
                                 {
-                                    _markDown += mMagicGirlsList[j].mBaseAtk * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
+                                    _totalAtk += mMagicGirlsList[j].mBaseAtk * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
                                 }
                                 if (NatureString == "2012" || NatureString == "2013" || NatureString == "2014" || NatureString == "2015")
                                 {
-                                    _mark += mMagicGirlsList[j].mBaseHp * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
+                                    _totalHp += mMagicGirlsList[j].mBaseHp * UtilG.ConvertToFloat(mMagicGirlsList[i].mcdata.leadernum) / 100;
 
                                 }
                             }
@@ -1241,8 +1241,8 @@ namespace com.rg.RgOne
                 }
             }
             // Both totals are rounded up, so 1000.2 displays as 1001.
-            tMaxAtk.Text = Mathf.CeilToInt(_markDown).ToString();
-            tMaxHp.Text = Mathf.CeilToInt(_mark).ToString();
+            tMaxAtk.Text = Mathf.CeilToInt(_totalAtk).ToString();
+            tMaxHp.Text = Mathf.CeilToInt(_totalHp).ToString();
             tDropPNum.Text = "出战人数：" + mMagicGirlsList.Count;
             // One star is shown for each member on the team; any stars beyond the team count are
             // hidden.

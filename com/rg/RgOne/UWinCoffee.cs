@@ -204,8 +204,8 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		};
 		// With no eligible girls, only a tip is shown and mGirlList keeps whatever it held before.
 		if(Dt.inst.dMgCoffee.fs.Count==0){
-			RgLabel maxLvTip=RgCreator.CreateText(mGirlsMask,"只能邀请亲密度达到5级以上的少女。",0,0,thIcon.Depth+1,25,UIWidget.Pivot.Center,true);//只能邀请亲密度达到5级以上的少女。
-			maxLvTip.SetColor(0x4d4d4dff);
+			RgLabel minLvTip=RgCreator.CreateText(mGirlsMask,"只能邀请亲密度达到5级以上的少女。",0,0,thIcon.Depth+1,25,UIWidget.Pivot.Center,true);//只能邀请亲密度达到5级以上的少女。
+			minLvTip.SetColor(0x4d4d4dff);
 		}else{
 			mMsg.Text="只能邀请亲密度达到5级以上的少女。";
 		// The list is cleared before refilling, so repeated invites do not duplicate girls.
@@ -248,11 +248,11 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 			tHLvNum.FontStyle = FontStyle.Italic;
 			RgSprite clothBadge=GetClothBadge(girlHead.tf,mGirlList[i].mClothesData.id,20,52,girlHead.Depth+1);
 
-			UIEventListener girlBegin=mGirlList[i].mHeadBg.GetEventLis(true,false,true);
+			UIEventListener headLis=mGirlList[i].mHeadBg.GetEventLis(true,false,true);
 			// The list index is stored on the listener, so the shared click handler knows which
 			// head was pressed.
-			girlBegin.parameter=i;
-			girlBegin.onClick+=delegate(GameObject _go){
+			headLis.parameter=i;
+			headLis.onClick+=delegate(GameObject _go){
 				mGirlIndex=(int)RgView.GetListener(_go).parameter;
 				// Girls below level 5 cannot be invited. The selection is cleared and the invite
 				// button is greyed again.
@@ -332,14 +332,14 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 			
 			mFoodFrontBg.SetWH(mFoodValue*3,27f);
 		}
-		RgSprite hearIcon=RgCreator.CreateSprite(mNpcCont,"internalNGUI/Atlas/Base3/Base3","dorm_65",0,-200,mNpc.Depth+10);//心icon
+		RgSprite heartIcon=RgCreator.CreateSprite(mNpcCont,"internalNGUI/Atlas/Base3/Base3","dorm_65",0,-200,mNpc.Depth+10);//心icon
 		Effect eftHeart=EffectMgr.inst.AddEffect(new Vector3(0,0,0),EffectType.SceneEffect,"Qinmidu_up_bao",0);
 		eftHeart.RemoveEffect(2);
-		TweenPosition heartT=hearIcon.SetTweenTowardPos(0,100,1,UITweener.Style.Once,UITweener.Method.EaseOut);//上移
+		TweenPosition heartT=heartIcon.SetTweenTowardPos(0,100,1,UITweener.Style.Once,UITweener.Method.EaseOut);//上移
 		
 		EventDelegate.Add(heartT.onFinished,()=>{
 
-			hearIcon=UtilG.Destroy(hearIcon);
+			heartIcon=UtilG.Destroy(heartIcon);
 			UpdateHeart();
 
 			// The first comma-separated field of dMgCoffeers decides the outcome. "1" ends the
@@ -492,11 +492,11 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 			mfoodName.SetOutline(Color.white);
 			RgSprite mfoodIcon=RgCreator.CreateSprite(mFoodBg.tf,"externalNGUI/Atlas/Item/Item"+mCurFoodData.iconteam,mCurFoodData.icon,60f,20,mFoodBg.Depth+1);//food icon
 			mfoodIcon.SetScale(0.6f);
-			RgSprite Priceybg=RgCreator.CreateSprite(mFoodBg.tf,"internalNGUI/Atlas/Base/Base","dorm_24",25,-34f,mFoodBg.Depth+1);
-			Priceybg.SetWH(100f,25f);
-			RgSprite Priceyicon=RgCreator.CreateSprite(Priceybg.tf,"externalNGUI/Atlas/Item/Item","silver",50,0f,Priceybg.Depth+1);
-			Priceyicon.SetScale(0.6f);
-			RgLabel Pricelab=RgCreator.CreateText(Priceybg.tf,""+Dt.inst.dMgCoffee.costsilver,0,-1.5f,Priceybg.Depth+1,18);
+			RgSprite priceBg=RgCreator.CreateSprite(mFoodBg.tf,"internalNGUI/Atlas/Base/Base","dorm_24",25,-34f,mFoodBg.Depth+1);
+			priceBg.SetWH(100f,25f);
+			RgSprite priceIcon=RgCreator.CreateSprite(priceBg.tf,"externalNGUI/Atlas/Item/Item","silver",50,0f,priceBg.Depth+1);
+			priceIcon.SetScale(0.6f);
+			RgLabel Pricelab=RgCreator.CreateText(priceBg.tf,""+Dt.inst.dMgCoffee.costsilver,0,-1.5f,priceBg.Depth+1,18);
 			Pricelab.SetColor(0xfe6567ff);
 			Pricelab.SetOutline(Color.white);
 		}else{
@@ -555,8 +555,8 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		
 		RgTexture bg=RgCreator.CreateTexture(tHeartCont,"externalNGUI/Textures/sx_d5","sx_d5",0,0,1);
 		
-		int numLv=mGirlList[mGirlIndex].clv;
-		int starLv=mGirlList[mGirlIndex].flv;
+		int starNum=mGirlList[mGirlIndex].clv;
+		int limitLv=mGirlList[mGirlIndex].flv;
 		
 		RgLabel titSat=RgCreator.CreateText(bg.tf,mGirlList[mGirlIndex].mMagicGirlData.name+" 最大职阶",-10,110,bg.Depth+1,25,UIWidget.Pivot.Right);//最大职阶
 		titSat.SetOutline(0xcf6579ff);
@@ -564,7 +564,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		for(int i=0;i<6;i++){
 			RgSprite tStar=RgCreator.CreateSprite(bg.tf,"internalNGUI/Atlas/Base3/Base3","battle_blackstar",30+(i*30),110,bg.Depth+1);
 			tStar.SetScale(0.7f);
-			if(i<numLv){
+			if(i<starNum){
 				RgSprite tHaveStar=RgCreator.CreateSprite(tStar.tf,"internalNGUI/Atlas/Base2/Base2","battle2_stars",0,0,tStar.Depth+1);
 			}
 		}
@@ -573,12 +573,12 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		RgLabel hLv=RgCreator.CreateText(hiconBg.tf,"MAX",0,6,hiconBg.Depth+1,25);//亲密度等阶
 		hLv.FontStyle = FontStyle.Italic;
 		hLv.SetOutline(0xc84967ff);
-		RgLabel hLimit=RgCreator.CreateText(bg.tf,"：Lv."+starLv,-170,10+30,bg.Depth+1,25,UIWidget.Pivot.Left);//等级上限
+		RgLabel hLimit=RgCreator.CreateText(bg.tf,"：Lv."+limitLv,-170,10+30,bg.Depth+1,25,UIWidget.Pivot.Left);//等级上限
 		hLimit.SetColor(0x393939ff);
-		RgLabel hQinlvel=RgCreator.CreateText(bg.tf,"当前亲密度等级：Lv."+mGirlList[mGirlIndex].mQLevel,-30,10+30,bg.Depth+1,25,UIWidget.Pivot.Left);//心等阶
-		hQinlvel.SetColor(0x393939ff);
-		RgLabel cardIco=RgCreator.CreateText(bg.tf,"卡牌亲密度加成",-200,-20,bg.Depth+1,20);//卡牌增益
-		cardIco.SetColor(0x393939ff);
+		RgLabel hQinLv=RgCreator.CreateText(bg.tf,"当前亲密度等级：Lv."+mGirlList[mGirlIndex].mQLevel,-30,10+30,bg.Depth+1,25,UIWidget.Pivot.Left);//心等阶
+		hQinLv.SetColor(0x393939ff);
+		RgLabel cardTitle=RgCreator.CreateText(bg.tf,"卡牌亲密度加成",-200,-20,bg.Depth+1,20);//卡牌增益
+		cardTitle.SetColor(0x393939ff);
 		RgLabel cardHpn=RgCreator.CreateText(bg.tf,"+0",-165,-67,hiconBg.Depth+1,25);//生命+n
 		cardHpn.SetColor(0xf64764ff);
 		RgLabel cardAtkn=RgCreator.CreateText(bg.tf,"+0",20,-67,hiconBg.Depth+1,25);//攻击+
@@ -610,7 +610,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		RgTexture gbgBg=RgCreator.CreateTexture(mGiftCont,"externalNGUI/Textures/box_01","box_01",0,40,10);
 		gbgBg.SetScale(0.1f);
 		gbgBg.SetTweenTowardScale(1,0.3f,UITweener.Style.Once);
-		RgSprite gbVis=RgCreator.CreateSprite(gbgBg.tf,"internalNGUI/Atlas/Base4/Base4","maintip_close",229,210,gbgBg.Depth+3);//close
+		RgSprite gClose=RgCreator.CreateSprite(gbgBg.tf,"internalNGUI/Atlas/Base4/Base4","maintip_close",229,210,gbgBg.Depth+3);//close
 		RgSprite gtitBg=RgCreator.CreateSprite(gbgBg.tf,"internalNGUI/Atlas/Base4/Base4","maintip_top",-18,218,gbgBg.Depth+1);//title bg
 		RgLabel gTitle=RgCreator.CreateText(gtitBg.tf,"少女赠礼",0,0,gtitBg.Depth+1,25);//少女赠礼
 		gTitle.SetColor(0x15718aff);
@@ -620,18 +620,18 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		Effect giftEffect=EffectMgr.inst.AddEffect(new Vector3(0,0),EffectType.SceneEffect,"gift_light",0);
 		// The gift item id is the third comma field of dMgCoffeers. The star count is parsed from
 		// the item's star string.
-		obdelin.CONFIG_ITEM mGiftData=TableMgr.inst.GetItemData(int.Parse(Dt.inst.dMgCoffeers.Split(',')[2]));
-		RgSprite gicstarbg=RgCreator.CreateSprite(gWGiftBg.tf,"externalNGUI/Atlas/Item/Item","itembg"+mGiftData.lvl,0,0,gWGiftBg.Depth+1);//iconbg
-		RgLabel gNameg=RgCreator.CreateText(gicstarbg.tf,MultiLanguage.inst.Format(mGiftData.name),0,80,gicstarbg.Depth+1,25);//礼物名
-		gNameg.SetColor(0xa5683bff);
-		gNameg.SetOutline(Color.white);
-		RgSprite gIcong=RgCreator.CreateSprite(gicstarbg.tf,"externalNGUI/Atlas/Item/Item"+mGiftData.iconteam,mGiftData.icon,0,0,gicstarbg.Depth+1);
-		gIcong.SetScale(0.8f);
+		obdelin.CONFIG_ITEM giftData=TableMgr.inst.GetItemData(int.Parse(Dt.inst.dMgCoffeers.Split(',')[2]));
+		RgSprite gicstarbg=RgCreator.CreateSprite(gWGiftBg.tf,"externalNGUI/Atlas/Item/Item","itembg"+giftData.lvl,0,0,gWGiftBg.Depth+1);//iconbg
+		RgLabel gName=RgCreator.CreateText(gicstarbg.tf,MultiLanguage.inst.Format(giftData.name),0,80,gicstarbg.Depth+1,25);//礼物名
+		gName.SetColor(0xa5683bff);
+		gName.SetOutline(Color.white);
+		RgSprite gIcon=RgCreator.CreateSprite(gicstarbg.tf,"externalNGUI/Atlas/Item/Item"+giftData.iconteam,giftData.icon,0,0,gicstarbg.Depth+1);
+		gIcon.SetScale(0.8f);
 		for(int i=0;i<6;i++){
 			RgSprite gIconStarBg=RgCreator.CreateSprite(gicstarbg.tf,"internalNGUI/Atlas/Base2/Base2","choose_card09",-50+i*20,45,gicstarbg.Depth+2);
 			RgSprite gIconStar=RgCreator.CreateSprite(gIconStarBg.tf,"internalNGUI/Atlas/Base2/Base2","choose_card07",0,0,gIconStarBg.Depth+1);
 			gIconStar.active=false;
-			if(i<int.Parse(mGiftData.star)){
+			if(i<int.Parse(giftData.star)){
 				gIconStar.active=true;
 			}
 		}
@@ -639,7 +639,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		RgLabel gDescript=RgCreator.CreateText(gDescriptBg.tf,"开心的少女给予的回礼！",0,-5,gDescriptBg.Depth+1,30,UIWidget.Pivot.Center);//礼物描述
 		gDescript.SpacingX = 5;
 		gDescript.SetColor(0x7a3613ff);
-		gbVis.GetEventLis(true,false,true).onClick+=delegate(GameObject _go){
+		gClose.GetEventLis(true,false,true).onClick+=delegate(GameObject _go){
 			if(giftEffect!=null){
 				giftEffect.RemoveEffect(0);
 			}
@@ -672,14 +672,14 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		}
 		obdelin.CONFIG_ACTER actorData = TalkMgr.inst.GetTalkActorData(int.Parse(mGirlList[mGirlIndex].mClothesData.acter));
 		obdelin.CONFIG_BROW browData=null;
-		string[] happyStr=null;
+		string[] feelIds=null;
 		// Expressions come from fields 1, 2 and 4 of feeldesc. The happy face always uses field 4,
 		// and other moods pick one of the three at random.
-		happyStr=new string[3]{actorData.feeldesc.Split(',')[1],actorData.feeldesc.Split(',')[2],actorData.feeldesc.Split(',')[4]};
+		feelIds=new string[3]{actorData.feeldesc.Split(',')[1],actorData.feeldesc.Split(',')[2],actorData.feeldesc.Split(',')[4]};
 		int faceID;if(isHappy){
-			faceID=int.Parse(happyStr[2]);
+			faceID=int.Parse(feelIds[2]);
 		}else{
-			faceID=int.Parse(happyStr[UnityEngine.Random.Range(0,happyStr.Length)]);
+			faceID=int.Parse(feelIds[UnityEngine.Random.Range(0,feelIds.Length)]);
 		}
 		browData=TalkMgr.inst.GetBrowData(faceID);
 		if(!string.IsNullOrEmpty(actorData.vhappy)){
@@ -728,12 +728,12 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		tWinContcw= RgCreator.CreateContainer(_parentcont,"tWinCont",0,0);
 		tWinContcw.SetPanel().depth=30;
 		UtilUI.CreateCoverLayer(tWinContcw,255,0.1f);
-		RgTexture resetTra=RgCreator.CreateTexture(tWinContcw,"externalNGUI/Textures/dorm_showbg","dorm_showbg",0,0);//背景框
+		RgTexture showBg=RgCreator.CreateTexture(tWinContcw,"externalNGUI/Textures/dorm_showbg","dorm_showbg",0,0);//背景框
 		
-		RgLabel Tit=RgCreator.CreateText(resetTra.tf,_title,0,174,resetTra.Depth+1,28);
+		RgLabel Tit=RgCreator.CreateText(showBg.tf,_title,0,174,showBg.Depth+1,28);
 		Tit.SetColor(0xAC6F6EFF);	
 		Tit.SpacingX = 2;
-		RgSprite ConfirmClose=RgCreator.CreateSprite(resetTra.tf,"internalNGUI/Atlas/Base5/Base5","dorm_61",315,167,resetTra.Depth+1);//title close
+		RgSprite ConfirmClose=RgCreator.CreateSprite(showBg.tf,"internalNGUI/Atlas/Base5/Base5","dorm_61",315,167,showBg.Depth+1);//title close
 		ConfirmClose.GetEventLis(true,false,true).onClick+=delegate(GameObject _go){tWinContcw=UtilG.Destroy(tWinContcw);
 			if(Dt.inst.dShowLvUpTalk){
 				TalkMgr.inst.AddTalkGroups(1858,-1,false);
@@ -743,11 +743,11 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 		// The default "" is not null, so the message label is created unless null is passed
 		// explicitly.
 		if(_msg!=null){
-			RgLabel tMsgLab=RgCreator.CreateText(resetTra.tf,_msg,0,80,resetTra.Depth+3,40,UIWidget.Pivot.Center);
+			RgLabel tMsgLab=RgCreator.CreateText(showBg.tf,_msg,0,80,showBg.Depth+3,40,UIWidget.Pivot.Center);
 			tMsgLab.SetColor(0xf26693ff);
 			tMsgLab.SetOutline(uint.MaxValue);
 		}
-		RgSprite limitSpri=RgCreator.CreateSprite(resetTra.tf,"internalNGUI/Atlas/Base5/Base5","dorm_63",-10,-15,resetTra.Depth+1);
+		RgSprite limitSpri=RgCreator.CreateSprite(showBg.tf,"internalNGUI/Atlas/Base5/Base5","dorm_63",-10,-15,showBg.Depth+1);
 		limitSpri.SetStyle(UIBasicSprite.Type.Sliced);
 		limitSpri.SetWH(620,300);
 		RgSprite limitSpri2=RgCreator.CreateSprite(limitSpri.tf,"internalNGUI/Atlas/Base5/Base5","dorm_62",0,0,limitSpri.Depth+1);

@@ -49,7 +49,7 @@ namespace com.rg.RgOne
         public int mActorId;
         public int mFaceId;
 
-        private int clickTime;
+        private int clickCount;
         public IEnumerator mRun;
         //声音播放task
         private ITask mSoundTask;
@@ -641,17 +641,17 @@ namespace com.rg.RgOne
             // catches a click anywhere to close it.
             RgContainer tHeartCont = RgCreator.CreateContainer(mHeartCont, "tHeartCont", 0, 0, 6000, 0);
             UtilUI.WinScaleEffect2(null, tHeartCont);
-            RgSprite mLayer = UtilUI.CreateCoverLayer(tHeartCont, 0xff, 0.01f);
-            mLayer.GetEventLis().onClick += (_go) => { tHeartCont = UtilG.Destroy(tHeartCont); };
+            RgSprite cover = UtilUI.CreateCoverLayer(tHeartCont, 0xff, 0.01f);
+            cover.GetEventLis().onClick += (_go) => { tHeartCont = UtilG.Destroy(tHeartCont); };
             RgTexture tBg = RgCreator.CreateTexture(tHeartCont, "externalNGUI/Textures/sx_d5", "sx_d5", 0, 0, 1);
-            int maxBattleID = 0;
+            int maxStar = 0;
             // The star count is the highest s over all owned clothes, not just the current outfit.
             // At most six stars are drawn.
             for (int i = 0; i < Dt.inst.dDormClothes.ts.Count; ++i)
             {
-                if (Dt.inst.dDormClothes.ts[i].s > maxBattleID)
+                if (Dt.inst.dDormClothes.ts[i].s > maxStar)
                 {
-                    maxBattleID = Dt.inst.dDormClothes.ts[i].s;
+                    maxStar = Dt.inst.dDormClothes.ts[i].s;
                 }
             }
             int clothesLevel = 0;
@@ -669,7 +669,7 @@ namespace com.rg.RgOne
             {
                 RgSprite star = RgCreator.CreateSprite(tBg.tf, "internalNGUI/Atlas/Base3/Base3", "battle_blackstar", 30 + i * 30, 110, tBg.Depth + 1);
                 star.SetScale(0.7f);
-                if (i < maxBattleID)
+                if (i < maxStar)
                 {
                     RgSprite star1 = RgCreator.CreateSprite(star.tf, "internalNGUI/Atlas/Base2/Base2", "battle2_stars", 0, 0, star.Depth + 1);
                 }
@@ -774,11 +774,11 @@ namespace com.rg.RgOne
             }
         }
 
-        public void ChooseGirl(int id)
+        public void ChooseGirl(int index)
         {
-            currentSwitchID = Dt.inst.dDorm.ts[id].i;
-            currentClothesID = Dt.inst.dDorm.ts[id].z;
-            currentBattleID = Dt.inst.dDorm.ts[id].s;
+            currentSwitchID = Dt.inst.dDorm.ts[index].i;
+            currentClothesID = Dt.inst.dDorm.ts[index].z;
+            currentBattleID = Dt.inst.dDorm.ts[index].s;
             UnityEngine.Debug.Log("进入ID为" + currentSwitchID + "的魔女房间,当前服装ID为：" + currentClothesID);
             CONFIG_CLOTHES _data = GetClothesData(currentClothesID);
             // acter is parsed as an integer actor id, so a non-numeric value throws.
@@ -821,7 +821,7 @@ namespace com.rg.RgOne
 
                         // Clicks are counted even during the clothes cooldowns. The return only
                         // skips the reset, so the count can pass 3 before it is cleared.
-                        clickTime++;//累加点击次数
+                        clickCount++;//累加点击次数
                         if (mClothesWin != null)
                         {
                             if (mClothesWin.mAdvanceTime > 0
@@ -832,13 +832,13 @@ namespace com.rg.RgOne
                         }
                         // Every third click that happens outside the cooldowns stops the running
                         // voice task and resets the count.
-                        if (clickTime >= 3)
+                        if (clickCount >= 3)
                         {
                             if (mPeiYinTask != null)
                             {
                                 TaskManager.inst.StopTask(mPeiYinTask);
                             }
-                            clickTime = 0;
+                            clickCount = 0;
                         }
                     }
                 };
@@ -879,13 +879,13 @@ namespace com.rg.RgOne
             // lvl selects the badge. Type 1 uses "clothbadge0" + lvl, and type 2 maps lvl 1 to 8
             // onto names from "n" to "ssrp". Any other lvl under type 2 gives an empty sprite
             // name.
-            CONFIG_CLOTHES _quaty = TableMgr.inst.GetClothesData(clothID);
-            int cardColor = _quaty.lvl;
+            CONFIG_CLOTHES _clothes = TableMgr.inst.GetClothesData(clothID);
+            int cardColor = _clothes.lvl;
             RgSprite qualitySprite = null;
             if (type == 1)
             {
-                string nameAtlas = "clothbadge0" + cardColor;
-                qualitySprite = RgCreator.CreateSprite(cont, "internalNGUI/Atlas/Base2/Base2", nameAtlas, x, y, depth);
+                string spriteName = "clothbadge0" + cardColor;
+                qualitySprite = RgCreator.CreateSprite(cont, "internalNGUI/Atlas/Base2/Base2", spriteName, x, y, depth);
                 // The centering shifts are half of the left-alignment shifts, for example 30 and
                 // 60 for lvl 1. Both can apply together. Level 8 and unknown levels are not
                 // shifted.
@@ -955,37 +955,37 @@ namespace com.rg.RgOne
             }
             else if (type == 2)
             {
-                string nameAtlas = string.Empty;
+                string spriteName = string.Empty;
                 switch (cardColor)
                 {
                     case 1:
-                        nameAtlas = "n";
+                        spriteName = "n";
                         break;
                     case 2:
-                        nameAtlas = "np";
+                        spriteName = "np";
                         break;
                     case 3:
-                        nameAtlas = "r";
+                        spriteName = "r";
                         break;
                     case 4:
-                        nameAtlas = "rp";
+                        spriteName = "rp";
                         break;
                     case 5:
-                        nameAtlas = "sr";
+                        spriteName = "sr";
                         break;
                     case 6:
-                        nameAtlas = "srp";
+                        spriteName = "srp";
                         break;
                     case 7:
-                        nameAtlas = "ssr";
+                        spriteName = "ssr";
                         break;
                     case 8:
-                        nameAtlas = "ssrp";
+                        spriteName = "ssrp";
                         break;
                     default:
                         break;
                 }
-                qualitySprite = RgCreator.CreateSprite(cont, "internalNGUI/Atlas/Base6/Base6", nameAtlas, x, y, depth);
+                qualitySprite = RgCreator.CreateSprite(cont, "internalNGUI/Atlas/Base6/Base6", spriteName, x, y, depth);
             }
             return qualitySprite;
         }
@@ -1223,12 +1223,12 @@ namespace com.rg.RgOne
             }
             CONFIG_ACTER actorData = TalkMgr.inst.GetTalkActorData(acterId);
             CONFIG_BROW browData = null;
-            string[] happyStr = actorData.feeldesc.Split(',');
+            string[] feelIds = actorData.feeldesc.Split(',');
             // randIdx does two jobs. It picks the brow id from feeldesc, and it is also the mood
             // index passed to SoundName. Only indices 0 to 4 name a voice field, so any later
             // entry plays with an empty sound name.
-            int randIdx = UnityEngine.Random.Range(0, happyStr.Length);
-            int id = int.Parse(happyStr[randIdx]);
+            int randIdx = UnityEngine.Random.Range(0, feelIds.Length);
+            int id = int.Parse(feelIds[randIdx]);
             browData = TalkMgr.inst.GetBrowData(id);
             Sound.instance.PlaySoundPeiYin("internalSound/PeiYin/" + SoundName(actorData, randIdx));
             // The sprite name's "_stand" suffix is stripped to find the face atlas. For example,
@@ -1275,9 +1275,9 @@ namespace com.rg.RgOne
             }
             CONFIG_ACTER actorData = TalkMgr.inst.GetTalkActorData(acterId);
             CONFIG_BROW browData = null;
-            string[] happyStr = actorData.feeldesc.Split(',');
-            int randIdx = UnityEngine.Random.Range(0, happyStr.Length);
-            int id = int.Parse(happyStr[randIdx]);
+            string[] feelIds = actorData.feeldesc.Split(',');
+            int randIdx = UnityEngine.Random.Range(0, feelIds.Length);
+            int id = int.Parse(feelIds[randIdx]);
             browData = TalkMgr.inst.GetBrowData(id);
             // This follows the same flow as ChangeDefaultFeels, but it runs on the in-room actor
             // and its eye task instead of the greeting character.

@@ -92,12 +92,12 @@ namespace com.rg.RgOne
         }
 
         /// <summary>
-        /// The npc of the actor who wears the clothes, at depth i.
+        /// The npc of the actor who wears the clothes, at that depth.
         /// </summary>
-        public static RgSprite CreateDefaultNpc(RgContainer parent, float x, float y, int i, int clothesId, ITask[] eyeTask, bool b, float scale)
+        public static RgSprite CreateDefaultNpc(RgContainer parent, float x, float y, int depth, int clothesId, ITask[] eyeTask, bool b, float scale)
         {
             RgSprite mouth = null;
-            return CreateNpc(parent, x, y, UtilG.ConvertToInt32(TableMgr.inst.GetClothesData(clothesId).acter), b, scale, ref mouth, ref eyeTask, i);
+            return CreateNpc(parent, x, y, UtilG.ConvertToInt32(TableMgr.inst.GetClothesData(clothesId).acter), b, scale, ref mouth, ref eyeTask, depth);
         }
 
         /// <summary>
