@@ -58,8 +58,7 @@ public class UIDrawCall
 
 public class UIPanel : MonoBehaviour
 {
-	/// <summary>BuildQueue is this project's own value (stock NGUI stops at Explicit).</summary>
-	public enum RenderQueue { Automatic, StartAt, Explicit, BuildQueue }
+	public enum RenderQueue { Automatic, StartAt, Explicit }
 
 	public int depth;
 	public float alpha = 1f;

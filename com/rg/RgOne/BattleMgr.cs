@@ -530,7 +530,7 @@ namespace com.rg.RgOne
 		public void ShowBiSha (RgContainer parent, int baseDepth, MagicGirlsForFight battleData, FightMonster monData)
 		{
 			RgContainer tBiShaCont = RgCreator.CreateContainer (parent, "tBiShaCont", 0, 0, baseDepth, 0);
-			tBiShaCont.SetPanel ().renderQueue = UIPanel.RenderQueue.BuildQueue;
+			tBiShaCont.SetPanel ().renderQueue = UIPanel.RenderQueue.StartAt;
 			RgSprite tParent = RgCreator.CreateSprite (tBiShaCont, "internalNGUI/Atlas/Base/Base", "bg_white", 0, 0);
 			tParent.SetWH (2, 2);
 			RgSprite tBlackBg = UtilUI.CreateCoverLayer (tBiShaCont, 255, 0.5f, -1);
