@@ -172,7 +172,7 @@ namespace RgOne.Tests
                 host.Click("small_11002");
                 Assert.Equal(90, bm.mFighterEnergy);
                 Assert.Null(Engine.Find("tBiShaCont"));
-                bm.mFighterEnergy = 100;
+                bm.mFighterEnergy = bm.mMaxFighterEnergy;
                 host.Click("small_11002");
                 Assert.Equal(0, bm.mFighterEnergy);
                 Assert.NotNull(Engine.Find("tBiShaCont"));

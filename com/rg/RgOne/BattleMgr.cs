@@ -166,8 +166,7 @@ namespace com.rg.RgOne
 		{    
 			// The data string holds one entry per level, separated by '|'. lv is a 0-based index,
 			// and an index past the last entry throws.
-			string str=datas.Split('|')[lv];
-			return str;
+			return datas.Split('|')[lv];
 		}
 
 		/// <summary>
@@ -414,8 +413,7 @@ namespace com.rg.RgOne
 			SetHpTextValue (hpText, curHp, maxHp);
 			// Fill is the fraction of current over max HP. A max of 0 would divide by zero and
 			// give NaN or infinity.
-			float amount = curHp / (float)maxHp;
-			sprite.SetFillAmount (amount);
+			sprite.SetFillAmount (curHp / (float)maxHp);
 		}
 
 		private void SetHpTextValue (RgLabel hpText, int curHp, int maxHp)
@@ -928,14 +926,14 @@ namespace com.rg.RgOne
 						ChangeFace (mEnemys [0].mMonster, int.Parse (mEnemys [0].mData.acter), mEnemys [0].mData.angry, true, mEnemys [0]);
 						// The face shown after the 0.5 s angry flash depends on remaining HP:
 						// above half returns to relaxed, half or less switches to sad.
-						if ((float)mEnemysHp / (float)mMaxEnemysHp > 0.5f) {
+						if ((float)mEnemysHp / mMaxEnemysHp > 0.5f) {
 							mEnemys [0].mReviveFaceTask = TaskManager.inst.RunSimpleTask (ReviveFace (mEnemys [0].mMonster, int.Parse (mEnemys [0].mData.acter), mEnemys [0].mData.relex, true, mEnemys [0]));
 						} else {
 							mEnemys [0].mReviveFaceTask = TaskManager.inst.RunSimpleTask (ReviveFace (mEnemys [0].mMonster, int.Parse (mEnemys [0].mData.acter), mEnemys [0].mData.sad, true, mEnemys [0]));
 						}
 						int i = UnityEngine.Random.Range (0, 2);
 						int faceIconId = 1005;
-						if ((float)mEnemysHp / (float)mMaxEnemysHp > 0.5f) {
+						if ((float)mEnemysHp / mMaxEnemysHp > 0.5f) {
 							if (i == 0) {
 								faceIconId = 1003;
 							} else {
@@ -969,14 +967,14 @@ namespace com.rg.RgOne
 
 					if (mLeaderTexture != null) {
 						ChangeFace (mLeaderTexture, int.Parse (mFighters [0].mData.acter), mFighters [0].mData.angry, false, null);
-						if ((float)mFightersHp / (float)mMaxFightersHp > 0.5f) {
+						if ((float)mFightersHp / mMaxFightersHp > 0.5f) {
 							mReviveFaceTask = TaskManager.inst.RunSimpleTask (ReviveFace (mLeaderTexture, int.Parse (mFighters [0].mData.acter), mFighters [0].mData.relex, false));
 						} else {
 							mReviveFaceTask = TaskManager.inst.RunSimpleTask (ReviveFace (mLeaderTexture, int.Parse (mFighters [0].mData.acter), mFighters [0].mData.sad, false));
 						}
 						int i = UnityEngine.Random.Range (0, 2);
 						int faceIconId = 1005;
-						if ((float)mFightersHp / (float)mMaxFightersHp > 0.5f) {
+						if ((float)mFightersHp / mMaxFightersHp > 0.5f) {
 							if (i == 0) {
 								faceIconId = 1003;
 							} else {
@@ -1325,7 +1323,7 @@ namespace com.rg.RgOne
 				Fighter target = mEnemys [0];
 				// A skill whose type1 is 2 targets its own side's leader, index 0, instead of the
 				// opposing leader.
-				if (mFighters [i].mSkillController.mSkillData.type1 == 2) {
+				if (mFighters [i].mSkillController.mSkillData.type1 == (int)SkillType.Revive) {
 					target = mFighters [0];
 				}
 				DoAction (mFighters [i], target);
@@ -1336,7 +1334,7 @@ namespace com.rg.RgOne
 			for (int i = 0; i < mEnemys.Count; ++i) {
 				mEnemys [i].Tick ();
 				Fighter target = mFighters [0];
-				if (mEnemys [i].mSkillController.mSkillData.type1 == 2) {
+				if (mEnemys [i].mSkillController.mSkillData.type1 == (int)SkillType.Revive) {
 					target = mEnemys [0];
 				}
 				DoAction (mEnemys [i], target, true);
@@ -1410,14 +1408,14 @@ namespace com.rg.RgOne
 						// Our energy is not capped here. Tick clamps it to the maximum once it
 						// reaches mMaxFighterEnergy, and the enemy branch below clamps right away.
 						mFighterEnergy += 10;
-						SetEnergyAmount (mFighterEnergySprite, (float)mFighterEnergy / (float)mMaxFighterEnergy);
+						SetEnergyAmount (mFighterEnergySprite, (float)mFighterEnergy / mMaxFighterEnergy);
 						break;
 					case FighterType.Enemy:
 						mEnemyEnergy += 10;
 						if (mEnemyEnergy >= mMaxEnemyEnergy) {
 							mEnemyEnergy = mMaxEnemyEnergy;
 						}
-						SetEnergyAmount (mEnemyEnergySprite, (float)mEnemyEnergy / (float)mMaxEnemyEnergy);
+						SetEnergyAmount (mEnemyEnergySprite, (float)mEnemyEnergy / mMaxEnemyEnergy);
 						break;
 					}
 				}
@@ -1436,7 +1434,7 @@ namespace com.rg.RgOne
 			mFighterEnergy = 0;
 			SetEnergyAmount (mFighterEnergySprite, 0);
 			Fighter target = mEnemys [0];
-			if (fighter.mSkillController.mSkillData.type1 == 2) {
+			if (fighter.mSkillController.mSkillData.type1 == (int)SkillType.Revive) {
 				target = mFighters [0];
 
 			}
@@ -1502,8 +1500,8 @@ namespace com.rg.RgOne
 
 		public void SetFeverMax ()
 		{
-			mFighterEnergy = 100;
-			SetEnergyAmount (mFighterEnergySprite, (float)mFighterEnergy / (float)mMaxFighterEnergy);
+			mFighterEnergy = mMaxFighterEnergy;
+			SetEnergyAmount (mFighterEnergySprite, (float)mFighterEnergy / mMaxFighterEnergy);
 		}
 
 		public void GetOutFromBattle ()

@@ -103,10 +103,10 @@ namespace com.rg.RgOne
                 case 4:
                     Shield();
                     break;
-                case 5:
+                case (int)BuffType.Dedication:
                     Dedication();
                     break;
-                case 6:
+                case (int)BuffType.Fighting:
                     Fighting();
                     break;
                 case 7:
@@ -196,7 +196,7 @@ namespace com.rg.RgOne
                     }
                     break;
 
-                case 5:
+                case (int)BuffType.Dedication:
                     switch (mFighter.mType)
                     {
                         case FighterType.MagicGirl:
@@ -210,7 +210,7 @@ namespace com.rg.RgOne
                     }
                     break;
 
-                case 6:
+                case (int)BuffType.Fighting:
                     switch (mFighter.mType)
                     {
                         case FighterType.MagicGirl:

@@ -50,8 +50,7 @@ namespace com.rg.RgOne
             effect.Go = new GameObject(name);
             effect.Go.transform.parent = mRoot.transform;
             effect.Go.transform.position = pos;
-            Renderer renderer = effect.Go.AddComponent<Renderer>();
-            effect.mRenderers = new Renderer[] { renderer };
+            effect.mRenderers = new Renderer[] { effect.Go.AddComponent<Renderer>() };
             return effect;
         }
 

@@ -33,8 +33,7 @@ namespace com.rg.RgOne
         {
             foreach (obdelin.CONFIG_ITEM data in TableMgr.inst.ItemArray.items)
             {
-                int tID = data.id;
-                if (tID == mid)
+                if (data.id == mid)
                 {
                     midata = data;
                     break;
@@ -46,8 +45,7 @@ namespace com.rg.RgOne
         {
             foreach (obdelin.CONFIG_ITEM data in TableMgr.inst.ItemArray.items)
             {
-                int tID = data.id;
-                if (tID == mid)
+                if (data.id == mid)
                 {
                     mrdata = data;
                     break;

@@ -64,8 +64,7 @@ namespace com.rg.RgOne
         {
             foreach (obdelin.CONFIG_MONSTER data in TableMgr.inst.MonsterArray.items)
             {
-                int tID = data.id;
-                if (tID == mid)
+                if (data.id == mid)
                 {
                     mdata = data;
                     break;
@@ -77,10 +76,9 @@ namespace com.rg.RgOne
         {
             foreach (obdelin.CONFIG_SKILL data in TableMgr.inst.SkillArray.items)
             {
-                int tID = data.id;
                 // Indexed by the level after the star floor, so the skills list needs more than
                 // mlv entries.
-                if (tID.ToString () == mdata.skills.Split (new char[] { '|' }) [mlv])
+                if (data.id.ToString () == mdata.skills.Split (new char[] { '|' }) [mlv])
                 {
                     mSkillName = data.flybig;
                     break;
@@ -92,8 +90,7 @@ namespace com.rg.RgOne
         {
             foreach (obdelin.CONFIG_MAGICGIRL data in TableMgr.inst.MagicGirlArray.items)
             {
-                int tID = data.ID;
-                if (tID.ToString () == mdata.girlid)
+                if (data.ID.ToString () == mdata.girlid)
                 {
                     mgirldata = data;
                     break;

@@ -290,8 +290,7 @@ namespace com.rg.RgOne
         /// </summary>
         public obdelin.CONFIG_ACTER GetActerDataByID(string id)
         {
-            var array = TableMgr.inst.TalkActorArray.items;
-            foreach (var data in array)
+            foreach (var data in TableMgr.inst.TalkActorArray.items)
             {
                 if (data.ID.ToString() == id)
                 {
@@ -305,8 +304,7 @@ namespace com.rg.RgOne
         /// </summary>
         public obdelin.CONFIG_CLOTHES GetClothesData(int id)
         {
-            var array = TableMgr.inst.ClothesArray.items;
-            foreach (var data in array)
+            foreach (var data in TableMgr.inst.ClothesArray.items)
             {
                 if (data.id == id)
                 {
@@ -348,7 +346,7 @@ namespace com.rg.RgOne
             viewTime += (mSpeed + mSpeedUp) / (1 / Time.deltaTime);
             // The card gauge fills at the same rate but wraps every 10 units. Each wrap plays a
             // short pulse to 0.65 scale and back to 0.6.
-            if (viewTime >= 10)
+            if (viewTime >= BattleMgr.TIME_LINE_MAX)
             {
                 viewTime = 0;
                 if (mCard != null)
@@ -365,8 +363,7 @@ namespace com.rg.RgOne
             if (mTimeCD != null)
             {
                 // viewTime 4 gives a fill of 0.4. After a wrap the fill restarts from 0.
-                float per = viewTime / 10;
-                mTimeCD.SetFillAmount(per);
+                mTimeCD.SetFillAmount(viewTime / BattleMgr.TIME_LINE_MAX);
             }
         }
 

@@ -94,7 +94,7 @@ namespace com.rg.RgOne
                 return;//道具数量为0，即无道具
             // Three columns 125 apart and rows 110 apart; id 4 lands at column 1, row 1, so x = 0
             // and y = -55.
-            tCont = RgCreator.CreateContainer (uWinBattle.mVicMask, "itemCont", -125 + (id % 3) * 125, 55 - 110 * (int)(id / 3), uWinBattle.mVicMask.Depth + 2);
+            tCont = RgCreator.CreateContainer (uWinBattle.mVicMask, "itemCont", -125 + (id % 3) * 125, 55 - 110 * (id / 3), uWinBattle.mVicMask.Depth + 2);
             tItemBg = RgCreator.CreateSprite (tCont, "internalNGUI/Atlas/Base5/Base5", "g5_8", 0, 0, tCont.Depth + 1, UIWidget.Pivot.Center);
             mNum_Txt = RgCreator.CreateText (tItemBg.tf, itemNum.ToString (), 45, -37, tItemBg.Depth + 2, 20, UIWidget.Pivot.Right);
             mNum_Txt.SetColor (0x008ED9FFU);
@@ -142,7 +142,7 @@ namespace com.rg.RgOne
                 if (mBattleData.mNum == 0)
                     return;//数量为0
                 // Right-hand bag grid with five columns 120 apart; id 7 lands at x = -0, y = 30.
-                tCont = RgCreator.CreateContainer (uWinBattle.mBagItemMask, "mItemCont", -240 + (id % 5) * 120, 150 - 120 * (int)(id / 5), uWinBattle.mBagItemMask.Depth + 2);
+                tCont = RgCreator.CreateContainer (uWinBattle.mBagItemMask, "mItemCont", -240 + (id % 5) * 120, 150 - 120 * (id / 5), uWinBattle.mBagItemMask.Depth + 2);
                 // In this layout tItemBg and mNum_Txt are never assigned and no click listener is
                 // attached.
                 RgSprite btnItembg = RgCreator.CreateSprite (tCont, "internalNGUI/Atlas/Base5/Base5", "maze_bbd", 0, 0, tCont.Depth + 1, UIWidget.Pivot.Center);
@@ -164,7 +164,7 @@ namespace com.rg.RgOne
                     return;//道具数量为0，即无道具
                 // Same three-column grid as the victory tiles but under mBagMask; clicks go to
                 // GetBagItemToEvent instead.
-                tCont = RgCreator.CreateContainer (uWinBattle.mBagMask, "itemCont", -125 + (id % 3) * 125, 55 - 110 * (int)(id / 3), uWinBattle.mBagMask.Depth + 2);
+                tCont = RgCreator.CreateContainer (uWinBattle.mBagMask, "itemCont", -125 + (id % 3) * 125, 55 - 110 * (id / 3), uWinBattle.mBagMask.Depth + 2);
                 tItemBg = RgCreator.CreateSprite (tCont, "internalNGUI/Atlas/Base5/Base5", "g5_8", 0, 0, tCont.Depth + 1, UIWidget.Pivot.Center);
                 mNum_Txt = RgCreator.CreateText (tItemBg.tf, mBattleData.mNum.ToString (), 45, -37, tItemBg.Depth + 2, 20, UIWidget.Pivot.Right);
                 mNum_Txt.SetColor (0x008ED9FFU);

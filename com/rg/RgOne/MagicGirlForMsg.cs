@@ -160,8 +160,7 @@ namespace com.rg.RgOne
         {
             foreach (obdelin.CONFIG_RANK data in TableMgr.inst.RankArray.items)
             {
-                int tID = data.id;
-                if (tID.ToString () == type)
+                if (data.id.ToString () == type)
                 {
                     return data;
                 }
@@ -172,8 +171,7 @@ namespace com.rg.RgOne
         {
             foreach (obdelin.CONFIG_NATURE data in TableMgr.inst.NatureArray.items)
             {
-                int tID = data.id;
-                if (tID.ToString () == nature)
+                if (data.id.ToString () == nature)
                 {
                     return data;
                 }

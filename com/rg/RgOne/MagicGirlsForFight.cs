@@ -117,8 +117,7 @@ namespace com.rg.RgOne
         {
             foreach (obdelin.CONFIG_MAGICGIRL data in TableMgr.inst.MagicGirlArray.items)
             {
-                int tID = data.ID;
-                if (tID == mid)
+                if (data.ID == mid)
                 {
                     mdata = data;
                     break;
@@ -130,8 +129,7 @@ namespace com.rg.RgOne
         {
             foreach (obdelin.CONFIG_CLOTHES data in TableMgr.inst.ClothesArray.items)
             {
-                int tID = data.id;
-                if (tID == cid)
+                if (data.id == cid)
                 {
                     mcdata = data;
                     break;
@@ -143,10 +141,9 @@ namespace com.rg.RgOne
         {
             foreach (obdelin.CONFIG_SKILL data in TableMgr.inst.SkillArray.items)
             {
-                int tID = data.id;
                 // The skills string is split on '|' and indexed by level, so the level must be
                 // lower than the number of entries.
-                if (tID.ToString () == mcdata.skills.Split (new char[] { '|' }) [lv])
+                if (data.id.ToString () == mcdata.skills.Split (new char[] { '|' }) [lv])
                 {
                     mSkillName = data.flybig;
                     break;

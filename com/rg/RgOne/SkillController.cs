@@ -139,7 +139,7 @@ namespace com.rg.RgOne
 				{
 					BattleMgr.inst.mFighterEnergy = BattleMgr.inst.mMaxFighterEnergy;
 				}
-				BattleMgr.inst.SetEnergyAmount(BattleMgr.inst.mFighterEnergySprite, (float)BattleMgr.inst.mFighterEnergy / (float)BattleMgr.inst.mMaxFighterEnergy);
+				BattleMgr.inst.SetEnergyAmount(BattleMgr.inst.mFighterEnergySprite, (float)BattleMgr.inst.mFighterEnergy / BattleMgr.inst.mMaxFighterEnergy);
 			}
 			else
 			{
@@ -156,7 +156,7 @@ namespace com.rg.RgOne
 					{
 						for (int j = 0; j < BattleMgr.inst.mEnemys.Count; j++)
 						{
-							if (BattleMgr.inst.mEnemys[j].mSkillController.mSkillData.type1 == 2)
+							if (BattleMgr.inst.mEnemys[j].mSkillController.mSkillData.type1 == (int)SkillType.Revive)
 							{
 								candidates.Add(BattleMgr.inst.mEnemys[j]);
 							}
@@ -166,7 +166,7 @@ namespace com.rg.RgOne
 					{
 						for (int k = 0; k < BattleMgr.inst.mEnemys.Count; k++)
 						{
-							if (BattleMgr.inst.mEnemys[k].mSkillController.mSkillData.type1 != 2)
+							if (BattleMgr.inst.mEnemys[k].mSkillController.mSkillData.type1 != (int)SkillType.Revive)
 							{
 								candidates.Add(BattleMgr.inst.mEnemys[k]);
 							}
@@ -180,15 +180,13 @@ namespace com.rg.RgOne
 					else
 					{
 						candidates.Sort(delegate(Fighter m1, Fighter m2)
-							{int result;
-							 result = -m1.mAllAtk.CompareTo(m2.mAllAtk);
-							 return result;});
+							{return -m1.mAllAtk.CompareTo(m2.mAllAtk);});
 						caster = candidates[0];
 					}
 					Fighter skillTarget = null;
 					// A type1==2 ultimate is aimed at the enemies' own first slot. Any other is
 					// aimed at the first fighter.
-					if(caster.mSkillController.mSkillData.type1 == 2){
+					if(caster.mSkillController.mSkillData.type1 == (int)SkillType.Revive){
 						skillTarget = BattleMgr.inst.mEnemys[0];
 					}
 					else{
@@ -199,7 +197,7 @@ namespace com.rg.RgOne
 					// starts only one ultimate.
 					BattleMgr.inst.mEnemyEnergy = 0;
 				}
-				BattleMgr.inst.SetEnergyAmount(BattleMgr.inst.mEnemyEnergySprite, (float)BattleMgr.inst.mEnemyEnergy / (float)BattleMgr.inst.mMaxEnemyEnergy);
+				BattleMgr.inst.SetEnergyAmount(BattleMgr.inst.mEnemyEnergySprite, (float)BattleMgr.inst.mEnemyEnergy / BattleMgr.inst.mMaxEnemyEnergy);
 			}
 			float allAtk = this.mFighter.mAllAtk;
 			if (target.mType == FighterType.Enemy && this.mFighter.mType == FighterType.MagicGirl)
@@ -337,18 +335,18 @@ namespace com.rg.RgOne
 						// is kept at 1 or more and damage2 is not. With atk1=3, atk2=1 and 100 net
 						// attack, damage1=75 and damage2=25. If both values are 0, the ratio is
 						// 0/0.
-						this.mSkillDamage1 = Mathf.Max(Mathf.CeilToInt((allAtk - this.mFighter.mDecreaseAtk + mFighter.mInspireAtk) * ((float)this.mSkillAtk1 / (float)(this.mSkillAtk1 + this.mSkillAtk2))),1);
-						this.mSkillDamage2 = Mathf.CeilToInt((allAtk - this.mFighter.mDecreaseAtk + mFighter.mInspireAtk) * ((float)this.mSkillAtk2 / (float)(this.mSkillAtk1 + this.mSkillAtk2)));
+						this.mSkillDamage1 = Mathf.Max(Mathf.CeilToInt((allAtk - this.mFighter.mDecreaseAtk + mFighter.mInspireAtk) * ((float)this.mSkillAtk1 / (this.mSkillAtk1 + this.mSkillAtk2))),1);
+						this.mSkillDamage2 = Mathf.CeilToInt((allAtk - this.mFighter.mDecreaseAtk + mFighter.mInspireAtk) * ((float)this.mSkillAtk2 / (this.mSkillAtk1 + this.mSkillAtk2)));
 						// The thresholds in timenormal are read as cumulative seconds, and at
 						// least one is expected.
 						if (index < times.Length - 1)
 						{
 							// Each non-final part takes 1/count of the full damage. With 3 parts
 							// and 90 total: parts 0 and 1 deal (int)(90*1/3)=30.
-							this.mSkillDamage1 = (int)(this.mSkillDamage1 * (1f / (float)times.Length));
+							this.mSkillDamage1 = (int)(this.mSkillDamage1 * (1f / times.Length));
 							damage1.Add(this.mSkillDamage1);
 							
-							this.mSkillDamage2 = (int)(this.mSkillDamage2 * (1f / (float)times.Length));
+							this.mSkillDamage2 = (int)(this.mSkillDamage2 * (1f / times.Length));
 							damage2.Add(this.mSkillDamage2);
 						}
 						else if (index == times.Length - 1)
@@ -466,8 +464,7 @@ namespace com.rg.RgOne
 		{
 			for (int i = 0; i < TableMgr.inst.RankArray.items.Count; i++)
 			{
-				var id = TableMgr.inst.RankArray.items[i].id;
-				if (id.ToString() == type)
+				if (TableMgr.inst.RankArray.items[i].id.ToString() == type)
 				{
 					return TableMgr.inst.RankArray.items[i];
 				}
@@ -478,8 +475,7 @@ namespace com.rg.RgOne
 		{
 			for (int i = 0; i < TableMgr.inst.NatureArray.items.Count; i++)
 			{
-				var id = TableMgr.inst.NatureArray.items[i].id;
-				if (id.ToString() == nature)
+				if (TableMgr.inst.NatureArray.items[i].id.ToString() == nature)
 				{
 					return TableMgr.inst.NatureArray.items[i];
 				}
@@ -515,8 +511,7 @@ namespace com.rg.RgOne
 				}
 				else
 				{
-					BattleMgr inst = BattleMgr.inst;
-					if (inst.mLeaderTexture != null && inst.mLeaderTexture.tf != null)
+					if (BattleMgr.inst.mLeaderTexture != null && BattleMgr.inst.mLeaderTexture.tf != null)
 					{
 						BattleMgr.inst.mLeaderTexture.Y = -100f;
 						TweenPosition posT3 = BattleMgr.inst.mLeaderTexture.SetTweenTowardPos(-370f, BattleMgr.inst.mLeaderTexture.Y, 0.25f, UITweener.Style.Once, UITweener.Method.EaseOut);
@@ -603,7 +598,7 @@ namespace com.rg.RgOne
 					this.bigFlyEffect = EffectMgr.inst.AddEffect(new Vector3(spawnPos.x, spawnPos.y, -1f), EffectType.SceneEffect, flyPath, 0);
 					this.mBigTask = TaskManager.inst.RunSimpleTask(this.BigFly(fighter, target, spawnPos, hitPath), 0u);
 				}
-				else if (this.mFighter.mSkillController.mSkillData.type1 != 2)
+				else if (this.mFighter.mSkillController.mSkillData.type1 != (int)SkillType.Revive)
 				{
 					this.flyEffect = EffectMgr.inst.AddEffect(new Vector3(spawnPos.x, spawnPos.y, -1f), EffectType.SceneEffect, flyPath, 0);
 					portal = EffectMgr.inst.AddEffect(spawnPos,EffectType.SceneEffect,this.mFighter.mEffectCustomName, 0);
@@ -626,7 +621,7 @@ namespace com.rg.RgOne
 						{
 							castPos = BattleMgr.inst.mLeaderSpawn;
 						}
-						if (isEnergySkill || this.mSkillData.type1 == 2)
+						if (isEnergySkill || this.mSkillData.type1 == (int)SkillType.Revive)
 						{
 							castPos = new Vector3(castPos.x, castPos.y, -1f);
 						}
@@ -650,7 +645,7 @@ namespace com.rg.RgOne
 						}
 						this.mHitSkillEffect.Add(hitEffect);
 						//魔法朝向
-						if(this.mSkillData.type1 != 2)
+						if(this.mSkillData.type1 != (int)SkillType.Revive)
 						{
 							if(target.mType == FighterType.MagicGirl)
 							{
@@ -756,10 +751,8 @@ namespace com.rg.RgOne
 					targetPos = BattleMgr.inst.mLeaderSpawn;
 				}
 				targetPos = new Vector3(targetPos.x, targetPos.y, -1f);
-				float speed = 4.5f;
-				// The 4.5 default is always replaced by the table speed. Parsing an empty or
-				// invalid value throws.
-				speed = float.Parse(this.mSkillData.speed);
+				// Parsing an empty or invalid table speed throws.
+				float speed = float.Parse(this.mSkillData.speed);
 				this.bigFlyEffect.Go.transform.position = Vector3.MoveTowards(this.bigFlyEffect.Go.transform.position, targetPos, Time.deltaTime * speed);
 				if (Vector3.Distance(this.bigFlyEffect.Go.transform.position, targetPos) <= 0.2f)
 				{
@@ -779,7 +772,7 @@ namespace com.rg.RgOne
 						}
 						this.mHitSkillEffect.Add(hitEffect);
 						//魔法朝向
-						if(this.mSkillData.type1 != 2)
+						if(this.mSkillData.type1 != (int)SkillType.Revive)
 						{
 							if(target.mType == FighterType.MagicGirl)
 							{
@@ -814,7 +807,7 @@ namespace com.rg.RgOne
 				{
 					targetPos = BattleMgr.inst.mLeaderSpawn;
 				}
-				if (this.mSkillData.type1 == 2)
+				if (this.mSkillData.type1 == (int)SkillType.Revive)
 				{
 					targetPos = new Vector3(targetPos.x, targetPos.y, -1f);
 				}
@@ -847,7 +840,7 @@ namespace com.rg.RgOne
 						}
 						this.mHitSkillEffect.Add(hitEffect);
 						//魔法朝向
-						if(this.mSkillData.type1 != 2)
+						if(this.mSkillData.type1 != (int)SkillType.Revive)
 						{
 							if(target.mType == FighterType.MagicGirl)
 							{

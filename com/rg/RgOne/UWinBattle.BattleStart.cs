@@ -59,8 +59,7 @@ namespace com.rg.RgOne
                     tAtk.SetOutline(Color.white, 2, 2);
 
                     var numBot3 = RgCreator.CreateSprite(tMsgBotBg.tf, "internalNGUI/Atlas/Base2/Base2", "battle2_numbot", 225, -65, tMsgBotBg.Depth + 1);
-                    float spd = mSendMonsters[0].mSpd;
-                    var tSpd = RgCreator.CreateText(numBot3.tf, "SPD : " + spd.ToString("G7"), 0, 0, numBot1.Depth + 1, 25, UIWidget.Pivot.Center);
+                    var tSpd = RgCreator.CreateText(numBot3.tf, "SPD : " + mSendMonsters[0].mSpd.ToString("G7"), 0, 0, numBot1.Depth + 1, 25, UIWidget.Pivot.Center);
                     tSpd.SetColor(0xfb4146ff);
                     tSpd.SetOutline(Color.white, 2, 2);
 
@@ -221,7 +220,6 @@ namespace com.rg.RgOne
         /// </summary>
         public int TeamMingzhong()
         {
-            int num = 0;
             float myteam = 0f;//我方团队
             float enemy = 0f;//敌方团队
             // Hit rate compares our weighted hit against the enemy's weighted dodge. The leader
@@ -257,8 +255,7 @@ namespace com.rg.RgOne
             // Result = our / (our + enemy) * 100, truncated. Example: our 150 and enemy 50 give
             // 75. If both sums are zero the division is NaN and the int cast gives an undefined
             // value.
-            num = (int)((myteam / (myteam + enemy)) * 100);
-            return num;
+            return (int)((myteam / (myteam + enemy)) * 100);
         }
 
         /// <summary>
@@ -266,7 +263,6 @@ namespace com.rg.RgOne
         /// </summary>
         public int TeamShanbi()
         {
-            int num = 0;
             float myteam = 0f;//我方团队
             float enemy = 0f;//敌方团队
             // Dodge mirrors TeamMingzhong with the sides swapped: the enemy's weighted hit against
@@ -299,8 +295,7 @@ namespace com.rg.RgOne
             }
             // Our dodge is 100 minus the enemy's truncated hit chance. Example: enemy hit 60
             // against our dodge 40 gives 100 - 60 = 40.
-            num = 100 - (int)((myteam / (myteam + enemy)) * 100);
-            return num;
+            return 100 - (int)((myteam / (myteam + enemy)) * 100);
         }
 
         /// <summary>

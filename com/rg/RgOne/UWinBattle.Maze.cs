@@ -69,14 +69,12 @@ namespace com.rg.RgOne
             // the newest entry lands lowest and older entries stack above it.
             for (int i = tLogList.Count - 1; i >= 0; i--)
             {
-                int tLine = 1;
                 string tText = MultiLanguage.inst.Format(
                     tLogList[i].mLog, tLogList[i].mParam);
                 // Estimated wrapped line count: each character is taken as about 18 px wide, so a
                 // 330 px line holds roughly 18 characters. A 40-character entry gives
                 // CeilToInt(720 / 330f) = 3 lines.
-                tLine = Mathf.CeilToInt((tText.Length * 18) / 330f);
-                tLinesNum += tLine;
+                tLinesNum += Mathf.CeilToInt((tText.Length * 18) / 330f);
                 RgLabel tLogText = RgCreator.CreateText(mLogBg.tf, tText, -165, (tLinesNum - 1) * 23 - 90, mLogBg.Depth + 1, 18,
                     UIWidget.Pivot.TopLeft);
                 tLogText.SetColor(new Color(0.1764706f, 0.1764706f, 0.1764706f));
@@ -84,8 +82,7 @@ namespace com.rg.RgOne
                 // The stored line count is the cumulative total up to and including this entry.
                 // AddMazeLog relies on that total when it shifts every label up by the height of a
                 // new entry. Each older entry goes in front, so index 0 is the oldest, as in AddMazeLog.
-                LogTextItem logText = new LogTextItem(tLogText, tLinesNum);
-                mLogText.Insert(0, logText);
+                mLogText.Insert(0, new LogTextItem(tLogText, tLinesNum));
             }
         }
 
@@ -130,8 +127,7 @@ namespace com.rg.RgOne
             tLogText.SetTweenTowardPos(-165, (icount - 1) * 23 - 90, 0.5f, UITweener.Style.Once, UITweener.Method.EaseOut);
             // The new entry's cumulative line count is only its own height, because it is the
             // lowest entry on the log.
-            LogTextItem logText = new LogTextItem(tLogText, icount);
-            mLogText.Add(logText);
+            mLogText.Add(new LogTextItem(tLogText, icount));
             // A running wink task would keep animating the eye sprite, so it is stopped before the
             // eye is destroyed and rebuilt.
             if (mLeaderWinkTasks != null)

@@ -576,14 +576,12 @@ namespace com.rg.RgOne
             // mCanExpend is left unchanged and returns without being set.
             if (Dt.inst.dMake.ts[mCurExpendShow].info.Count == 0)
             {
-                RgLabel roView = RgCreator.CreateText(tExNeedCont, "道具已达到满级", -50f, 0f, tBgDown.Depth + 1, 30, UIWidget.Pivot.Center, true);
-                roView.SetColor(2270901503u);
+                RgCreator.CreateText(tExNeedCont, "道具已达到满级", -50f, 0f, tBgDown.Depth + 1, 30, UIWidget.Pivot.Center, true).SetColor(2270901503u);
                 return;
             }
             else
             {
-                RgLabel roView = RgCreator.CreateText(tExNeedCont, "升级材料", -280f, 0f, tBgDown.Depth + 1, 30, UIWidget.Pivot.Center, true);
-                roView.SetColor(2270901503u);
+                RgCreator.CreateText(tExNeedCont, "升级材料", -280f, 0f, tBgDown.Depth + 1, 30, UIWidget.Pivot.Center, true).SetColor(2270901503u);
                 // Starts as true and is set to false by any material whose count is short, so
                 // upgrading is allowed only when every material is sufficient.
                 mCanExpend = true;
@@ -786,8 +784,7 @@ namespace com.rg.RgOne
             if (mNowHadMagicGirlNum < CAN_UPGIRL_NUM)
             {
                 mShouldCheckFetteShow = true;
-                MagicGirlForBattle _girl = (MagicGirlForBattle)RgView.GetListener(_go).parameter;
-                PutUp(_girl);
+                PutUp((MagicGirlForBattle)RgView.GetListener(_go).parameter);
             }
         }
 

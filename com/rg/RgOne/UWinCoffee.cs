@@ -283,8 +283,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 	private void SortByQin(){
 		if(mGirlList.Count==0)return;
 		mGirlList.Sort((SelectGirls m1,SelectGirls m2)=>{
-			int i=-m1.mQLevel.CompareTo(m2.mQLevel);
-		    return i;
+			return -m1.mQLevel.CompareTo(m2.mQLevel);
 		});
 
 	}
@@ -842,7 +841,7 @@ private obdelin.CONFIG_ITEM mCurFoodData;private RgLabel mMsg;private RgLabel mF
 				}
 				yield break;
 				}
-			float percent=((float)mIndex / (float)mMessageArray.Length) * 100;
+			float percent=((float)mIndex / mMessageArray.Length) * 100;
 			mStr += mMessageArray[mIndex].ToString();
 			if(tTalkMsg!=null){
 				tTalkMsg.Text=mStr;

@@ -444,8 +444,7 @@ namespace com.rg.RgOne
 
         private void OnClickRoomMenu(GameObject go)
         {
-            int mRoomBtnType = (int)RgView.GetListener(go).parameter;
-            AddRoomMenu(mRoomBtnType);
+            AddRoomMenu((int)RgView.GetListener(go).parameter);
         }
 
         private void AddDormStaff()
@@ -1154,26 +1153,20 @@ namespace com.rg.RgOne
             string[] speedStr = _data.speed.Split(',');
             string[] atkStr = _data.atk.Split(',');
             string totalStr = string.Empty;
-            string txt1 = string.Empty;
-            string txt2 = string.Empty;
-            string txt3 = string.Empty;
             // hpStr[level] is the value at the new level and hpStr[level - 1] is the value at the
             // previous one. Only positive gains are listed. For example, with hp "100,150,220" and
             // level 2, the prompt shows 220 - 150 = 70.
             if (float.Parse(hpStr[level]) > float.Parse(hpStr[level - 1]))
             {
-                txt1 = "血量+" + (float.Parse(hpStr[level]) - float.Parse(hpStr[level - 1]));
-                totalStr += txt1;
+                totalStr += "血量+" + (float.Parse(hpStr[level]) - float.Parse(hpStr[level - 1]));
             }
             if (float.Parse(speedStr[level]) > float.Parse(speedStr[level - 1]))
             {
-                txt2 = " 速度+" + (float.Parse(speedStr[level]) - float.Parse(speedStr[level - 1])).ToString("G7");// 7 digits as on Unity's runtime
-                totalStr += txt2;
+                totalStr += " 速度+" + (float.Parse(speedStr[level]) - float.Parse(speedStr[level - 1])).ToString("G7");// 7 digits as on Unity's runtime
             }
             if (float.Parse(atkStr[level]) > float.Parse(atkStr[level - 1]))
             {
-                txt3 = " 攻击+" + (float.Parse(atkStr[level]) - float.Parse(atkStr[level - 1]));
-                totalStr += txt3;
+                totalStr += " 攻击+" + (float.Parse(atkStr[level]) - float.Parse(atkStr[level - 1]));
             }
             UWinTool.ShowTextPrompt(UMain.mr, "亲密度等级提升 " + totalStr);
         }
@@ -1240,15 +1233,13 @@ namespace com.rg.RgOne
                 tDefaultNpcMouth = UtilG.Destroy(tDefaultNpcMouth);
                 // The mouth is swapped only when a mouth sprite already exists. The eye below is
                 // always recreated.
-                var tFaceMouth = TalkMgr.inst.GetFace(npc, path, browData.mouth, browData.flipm, browData.positionm, false);
-                tDefaultNpcMouth = tFaceMouth;
+                tDefaultNpcMouth = TalkMgr.inst.GetFace(npc, path, browData.mouth, browData.flipm, browData.positionm, false);
             }
             if (tDefaultNpcEye != null)
             {
                 tDefaultNpcEye = UtilG.Destroy(tDefaultNpcEye);
             }
-            var tFaceEye = TalkMgr.inst.GetFace(npc, path, browData.eye, browData.flipe, browData.positione, false);
-            tDefaultNpcEye = tFaceEye;
+            tDefaultNpcEye = TalkMgr.inst.GetFace(npc, path, browData.eye, browData.flipe, browData.positione, false);
             // The actor's wink entry is dropped so the wink loop no longer drives the eye sprite
             // that was just replaced. The entry is removed whether or not it existed.
             if (TalkMgr.inst.mWinkEyes.ContainsKey(acterId))
@@ -1287,15 +1278,13 @@ namespace com.rg.RgOne
             if (tFaceMouth != null)
             {
                 tFaceMouth = UtilG.Destroy(tFaceMouth);
-                var face2 = TalkMgr.inst.GetFace(npc, path, browData.mouth, browData.flipm, browData.positionm, false);
-                this.tFaceMouth = face2;
+                tFaceMouth = TalkMgr.inst.GetFace(npc, path, browData.mouth, browData.flipm, browData.positionm, false);
             }
             if (tFaceEye != null)
             {
                 tFaceEye = UtilG.Destroy(tFaceEye);
             }
-            var tFaceEye1 = TalkMgr.inst.GetFace(npc, path, browData.eye, browData.flipe, browData.positione, false);
-            this.tFaceEye = tFaceEye1;
+            tFaceEye = TalkMgr.inst.GetFace(npc, path, browData.eye, browData.flipe, browData.positione, false);
             if (TalkMgr.inst.mWinkEyes.ContainsKey(acterId))
             {
                 TalkMgr.inst.mWinkEyes[acterId].RemoveEyeSprite();
