@@ -854,7 +854,7 @@ namespace com.rg.RgOne
 
         #region 获取相对应表里的数据
 
-        public Vector3 SetNpcFacePos(int clothesID)
+        public Vector3 GetNpcFacePos(int clothesID)
         {
             CONFIG_ACTER _actor = TalkMgr.inst.GetTalkActorData(int.Parse(GetClothesData(clothesID).acter));
             CONFIG_BROW _brow = TalkMgr.inst.GetBrowData(mFaceId);
