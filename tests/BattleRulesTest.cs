@@ -211,7 +211,7 @@ namespace RgOne.Tests
                     win.mNowE = win.GetEntrustDataByID(100103);
                     List<MagicGirlsForFight> girls = Dt.inst.dGirls.Select(g => new MagicGirlsForFight(g)).ToList();
                     List<FightMonster> monsters = new List<FightMonster> { new FightMonster(3104, win.mNowE, 0, 0) };
-                    win.ReFreshGirlsAtk(girls);
+                    win.RefreshGirlsAtk(girls);
                     win.RefreshMonstersAtk(monsters);
                     BattleMgr.inst.ShowVS(win, girls, monsters, win.mMaxHp, win.mMaxEHp, 0);
                     Assert.True(host.RunUntil(() => BattleMgr.inst.mIsStartBattle, 2));

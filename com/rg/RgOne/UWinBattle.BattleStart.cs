@@ -378,7 +378,7 @@ namespace com.rg.RgOne
                 isShowingItem = false;
                 isShowingTeam = false;
 
-                ReFreshGirlsAtk(mMagicGirlsList);
+                RefreshGirlsAtk(mMagicGirlsList);
                 // The request key depends on the mode: friend battle, hidden encounter (boss or
                 // normal), or maze grid battle, where the current grid coordinates are also sent.
                 if (MazeMgr.inst.mIsFriend)

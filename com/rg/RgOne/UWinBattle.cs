@@ -315,7 +315,7 @@ namespace com.rg.RgOne
             UIEventListener tHomeLis = tHome.GetEventLis(true);
             tHomeLis.onPress += BtnPress;
             tHomeLis.onClick += delegate (GameObject _go) { MazeMgr.inst.CloseMaze(0); };
-            ReFreshBread();
+            RefreshBread();
             KeyNumInfo();
             InitMazeLog();
         }
@@ -363,7 +363,7 @@ namespace com.rg.RgOne
         }
 
         /// <summary>
-        /// The enemies' counterpart of ReFreshGirlsAtk: finals from the bases, the leader's (index 0)
+        /// The enemies' counterpart of RefreshGirlsAtk: finals from the bases, the leader's (index 0)
         /// team-wide skill (mdata.leaderid, leadernum percent) on the others, the enemy defence, dodge and
         /// hit as the leader's plus 10% of each other's, and mMaxEHp as the health summed and rounded up.
         /// A monster row has no leadera, so there are no single-nature skills.
@@ -673,7 +673,7 @@ namespace com.rg.RgOne
             }
         }
 
-        public void ReFreshBread()
+        public void RefreshBread()
         {
             if (mBagItems.ContainsKey("3002i") && mBagItems["3002i"].mNum > 0)
             {
@@ -1263,7 +1263,7 @@ namespace com.rg.RgOne
         /// pairing multiplier applies on top of any captain attack boost. The list must not be
         /// empty, because index 0 is read.
         /// </summary>
-        public void ReFreshGirlsAtk(List<MagicGirlsForFight> mGirls)
+        public void RefreshGirlsAtk(List<MagicGirlsForFight> mGirls)
         {
             #region 重置梦梦队员属性
             for (int i = 0; i < mGirls.Count; i++)//我方人员

@@ -42,7 +42,7 @@ namespace com.rg.RgOne
             List<FightMonster> tMonsters = new List<FightMonster>();
             foreach (string id in tE.monster.Split(','))
                 tMonsters.Add(new FightMonster(UtilG.ConvertToInt32(id), tE, 0, 0));
-            tRules.ReFreshGirlsAtk(tGirls);
+            tRules.RefreshGirlsAtk(tGirls);
             tRules.RefreshMonstersAtk(tMonsters);
             BattleMgr.inst.ShowVS(this, tGirls, tMonsters, tRules.mMaxHp, tRules.mMaxEHp, 0);
         }
